@@ -1,0 +1,4 @@
+/// <summary>
+/// Callback that takes a single bool.
+/// </summary>
+public delegate void BoolDelegate(bool param);

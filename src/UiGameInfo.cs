@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class UiGameInfo {
+
+	public static int GAME_STATE = UiGameState.RUN;
+}
