@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using PureMVC.Interfaces;
+using PureMVC.Patterns;
 using UnityEngine;
 
 
@@ -25,8 +26,8 @@ public class ActivityMediator : BaseMediator
 	public override IList<string> ListNotificationInterests()
 	{
 		List<string> list = new List<string>();
-		list.Add(NCmd.OPEN_ACTIVITY);
-		list.Add(NCmd.CLOSE_ACTIVITY);
+		list.Add(NotifyDef.OPEN_ACTIVITY);
+		list.Add(NotifyDef.CLOSE_ACTIVITY);
 		
 		return list;
 	}
@@ -35,7 +36,7 @@ public class ActivityMediator : BaseMediator
 	{
 		switch (notification.Name)
 		{
-		case NCmd.OPEN_ACTIVITY:
+		case NotifyDef.OPEN_ACTIVITY:
 			MainSceneManager.SetHasNews(13,false);
 			if (!string.IsNullOrEmpty(notification.Type))
 			{
@@ -65,7 +66,7 @@ public class ActivityMediator : BaseMediator
 				UITool.ShowLoading(isLoading);
 			});
 			break;
-		case NCmd.CLOSE_ACTIVITY:
+		case NotifyDef.CLOSE_ACTIVITY:
 			CloseView();
 			break;
 		}
@@ -151,7 +152,7 @@ public class ActivityMediator : BaseMediator
 		case "MsgBoxBtn1":  //清理背包
 			view.MsgBoxLabel.text = string.Empty;
 			view.MyMsgBox.SetActive(false);
-			Facade.Instance.SendNotification(NCmd.OPEN_CHARACTAR);
+			Facade.Instance.SendNotification(NotifyDef.OPEN_CHARACTAR);
 			break;
 		case "MsgBoxBtn2":  //购买背包
 			// The shop entry is keyed by the enum member's name.
@@ -175,7 +176,7 @@ public class ActivityMediator : BaseMediator
             break;
 	    case BtnName.Tab_Redeem:
             NGUITools.SetActive(view.excitingActivities, false);
-	        item.Show();
+	        item.Show(true);
 	        break;
 
 		}

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using PureMVC.Interfaces;
-using Dict.MessageDefine;
 using UnityEngine;
 using System;
 
@@ -20,7 +19,7 @@ public class AidSelectMediator : BaseMediator
         : base(MEDIATOR_NAME)
     {
         _uiLayer = UIManager.Layer.Second;
-        mNotify = MessageID.OPEN_AID_SELECT;
+        mNotify = NotifyDef.OPEN_AID_SELECT;
     }
     /// <summary>
     /// Write-only; ignored until the view exists, so setting it before the first open has no
@@ -39,7 +38,7 @@ public class AidSelectMediator : BaseMediator
     public override IList<string> ListNotificationInterests()
     {
         List<string> lst = new List<string>();
-        lst.Add(MessageID.OPEN_AID_SELECT);
+        lst.Add(NotifyDef.OPEN_AID_SELECT);
         return lst;
     }
 
@@ -47,7 +46,7 @@ public class AidSelectMediator : BaseMediator
     {
         switch (notification.Name)
         {
-            case MessageID.OPEN_AID_SELECT:
+            case NotifyDef.OPEN_AID_SELECT:
                 {
                     // An empty notification type keeps the previous lastNotify instead of clearing
                     // it.
@@ -87,16 +86,16 @@ public class AidSelectMediator : BaseMediator
                 {
                     case SceneControl.BattleType.Level:
                         Debug.LogError(".BattleType.Level333");
-                        SendNotification(MessageID.OPEN_BATTLE);
+                        SendNotification(NotifyDef.OPEN_BATTLE);
                         break;
                     case SceneControl.BattleType.PaTaDup:
-                        SendNotification(MessageID.OPEN_DUP,DupView.Tab.PataDup);
+                        SendNotification(NotifyDef.OPEN_DUP,DupView.Tab.PataDup);
                         break;
                     case SceneControl.BattleType.TimeLimitDup:
-                        SendNotification(MessageID.OPEN_DUP, DupView.Tab.TimeLimitDup);
+                        SendNotification(NotifyDef.OPEN_DUP, DupView.Tab.TimeLimitDup);
                         break;
                     case SceneControl.BattleType.Challenge:
-                        SendNotification(MessageID.OPEN_CHALLENGE);
+                        SendNotification(NotifyDef.OPEN_CHALLENGE);
                         break;
                 }
                 break;
@@ -107,7 +106,7 @@ public class AidSelectMediator : BaseMediator
                 {
                     Role role = view.clipView.focusItem.itemVO as Role;
                     UIDataManager.Instance.AidRole = role;
-                    SendNotification(MessageID.OPEN_EMBATTLE);
+                    SendNotification(NotifyDef.OPEN_EMBATTLE);
                 }
                 else
                 {

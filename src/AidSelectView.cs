@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System;
 using UnityEngine;
-using Dict.MessageDefine;
 
 /// <summary>
 /// Helper list panel; data is cached and refetched when refresh is set, when none is held, or when

@@ -173,7 +173,7 @@ public class ArenaManager : MonoBehaviour {
 		// GAME_STATE 5 marks a request in flight; other handlers return while it is non-zero, and
 		// the callback resets it to 0.
 		UiGameInfo.GAME_STATE = 5;
-		Cmds.GetPvPRivalList(data=>{
+		Cmds1.GetPvPRivalList(data=>{
 			Debug.Log(" -------------------- 获取PVP对手列表 -------------------- kxr ");
 			PvPRivalDic = data;
 			SetChallengeRoles(PvPRivalDic);
@@ -191,7 +191,7 @@ public class ArenaManager : MonoBehaviour {
 			PvPAroundDictionary = list;
 			// Chains into the random-roles request; loading and GAME_STATE are cleared only in
 			// that second callback.
-			Cmds.RandomHelpRoles(TestGetPvPRivalListCallback, null);
+			Cmds1.RandomHelpRoles(TestGetPvPRivalListCallback, null);
 		}
 	}
 
@@ -357,7 +357,7 @@ public class ArenaManager : MonoBehaviour {
 		
 		// Lineup is fetched first; globals are set only once it arrives, so the editor opens with
 		// the enemy formation loaded.
-		Cmds.GetRoleZhen(role._id, zhenconfig=>{
+		Cmds1.GetRoleZhen(role._id, zhenconfig=>{
 
 			Global.ChallengeRole = role;
 			DataSource.CurrentEnemyZhen = zhenconfig;
@@ -454,7 +454,7 @@ public class ArenaManager : MonoBehaviour {
 				ll = null;
 			}else{
 				//根据角色信息找，角色信息返回的 8 格阵容，点击玩家头像，右下角阵容信息为空。
-				Cmds.GetRoleZhen(role._id, zhenConfig=>{
+				Cmds1.GetRoleZhen(role._id, zhenConfig=>{
 					string icon = string.Empty;
 					Debug.Log(" -------------------- zhenConfig.Waves[0].Heros.Count  -------------------- kxr " + zhenConfig.Waves[0].Heros.Count);
 					List<HeroConfig> ll = new List<HeroConfig>();
@@ -512,7 +512,7 @@ public class ArenaManager : MonoBehaviour {
 			                               + role.RoleInfo.HeadCard.CardId 
 										   + DataSource.GetImageInfo(role.RoleInfo.HeadCard.lvData[role.RoleInfo.HeadCard.CurrQualityIndex].Quality);
 
-		Cmds.GetRoleZhen(role._id, GetRoleZhenCallback, null);
+		Cmds1.GetRoleZhen(role._id, GetRoleZhenCallback, null);
 	}
 
 	private void GetRoleZhenCallback (ZhenConfig zhenConfig) {
@@ -569,7 +569,7 @@ public class ArenaManager : MonoBehaviour {
 			return;
 		}
 		UiGameInfo.GAME_STATE = 5;
-		Cmds.GetPvPTop10(GetPvPTop10Callback, null);
+		Cmds1.GetPvPTop10(GetPvPTop10Callback, null);
 
 		UITool.ShowLoading(true);
 
@@ -702,7 +702,7 @@ public class ArenaManager : MonoBehaviour {
 		UiGameInfo.GAME_STATE = 5;
 
 		Debug.Log("向 " + jjcSaveConfig.thisRoleID + "发起复仇!");
-		Cmds.SearchRoleById(jjcSaveConfig.thisRoleID, AgainCallback, null);
+		Cmds1.SearchRoleById(jjcSaveConfig.thisRoleID, AgainCallback, null);
 	}
 
 	private void AgainCallback (Role role) {

@@ -1,4 +1,3 @@
-using Dict.MessageDefine;
 using PureMVC.Interfaces;
 using System.Collections.Generic;
 using UnityEngine;
@@ -22,15 +21,15 @@ public class AtlasMediator : BaseMediator
         :base(MEDIATOR_NAME)
     {
         _uiLayer = UIManager.Layer.Second;
-        mNotify = MessageID.OPEN_ATLAS_VIEW;
+        mNotify = NotifyDef.OPEN_ATLAS_VIEW;
     }
 
     public override IList<string> ListNotificationInterests()
     {
         List<string> lst = new List<string>();
-        lst.Add(MessageID.OPEN_ATLAS_VIEW);
-        lst.Add(MessageID.CLOSE_ATLAS_VIEW);
-        lst.Add(MessageID.UPDATE_BAG);
+        lst.Add(NotifyDef.OPEN_ATLAS_VIEW);
+        lst.Add(NotifyDef.CLOSE_ATLAS_VIEW);
+        lst.Add(NotifyDef.UPDATE_BAG);
         
         return lst;
     }
@@ -39,7 +38,7 @@ public class AtlasMediator : BaseMediator
     {
         switch (notification.Name)
         {
-            case MessageID.OPEN_ATLAS_VIEW:
+            case NotifyDef.OPEN_ATLAS_VIEW:
                 {
                     if (!string.IsNullOrEmpty(notification.Type))
                     {
@@ -59,12 +58,12 @@ public class AtlasMediator : BaseMediator
                     }
                 }
                 break;
-            case  MessageID.CLOSE_ATLAS_VIEW:
+            case  NotifyDef.CLOSE_ATLAS_VIEW:
             {
                 CloseView();
             }
                 break;
-            case MessageID.UPDATE_BAG:
+            case NotifyDef.UPDATE_BAG:
                 // Only flags the change; the bag is scanned when the album next opens.
                 needCheckBag = true;
                               

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using PureMVC.Patterns;
 
 public class BagCardView : BaseView
 {
@@ -161,7 +162,7 @@ public class BagCardView : BaseView
                 {
                     if (sellDetail.selectList.Count > 0)
                     {
-                        Facade.Instance.SendNotification(NotificationConst.OPEN_SELLCARD, sellDetail);
+                        Facade.Instance.SendNotification(NotifyDef.OPEN_SELLCARD, sellDetail);
                     }
                     else
                     {

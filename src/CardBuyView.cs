@@ -77,12 +77,12 @@ public class CardBuyView : BaseView
             onePrice.text = priceInfo.Price.ToString();
             // The icon shows friendship points for the Point unit and the gold sprite for every
             // other unit.
-            onePriceIcon.spriteName = priceInfo.Unit == Unit.Point ? "frdpoint" : "gold";
+            onePriceIcon.spriteName = priceInfo.Unit == UnitType.FriendPoint ? "frdpoint" : "gold";
 
             // Ten-draw prices use cardBuyType + 6, the same offset the mediator uses when buying.
             tenPriceInfo = UIDataManager.Instance.cardPricesConfig[(GetNewCardType)(cardBuyType + 6)];
             tenPrice.text = tenPriceInfo.Price.ToString();
-            tenPriceIcon.spriteName = tenPriceInfo.Unit == Unit.Point ? "frdpoint" : "gold";
+            tenPriceIcon.spriteName = tenPriceInfo.Unit == UnitType.FriendPoint ? "frdpoint" : "gold";
         }
 
         // 判断武将新手引导

@@ -18,15 +18,15 @@ public class ChallengeMediator : BaseMediator
     public ChallengeMediator() : base("ChallengeMediator")
     {
         _uiLayer = UIManager.Layer.First;
-        mNotify = (MsgList.OPEN_CHALLENGE);
+        mNotify = (NotifyDef.OPEN_CHALLENGE);
     }
 
     public override IList<string> ListNotificationInterests()
     {
         List<string> list = new List<string>();
-        list.Add(MsgList.OPEN_CHALLENGE);
-        list.Add(MsgList.CLOSE_CHALLENGE);
-        list.Add(MsgList.UPDATE_ROLE_INFO);
+        list.Add(NotifyDef.OPEN_CHALLENGE);
+        list.Add(NotifyDef.CLOSE_CHALLENGE);
+        list.Add(NotifyDef.UPDATE_ROLE_INFO);
         return list;
     }
 
@@ -34,17 +34,17 @@ public class ChallengeMediator : BaseMediator
     {
         switch (notification.Name)
         {
-            case MsgList.OPEN_CHALLENGE:
+            case NotifyDef.OPEN_CHALLENGE:
                 OpenView();
                 if (view != null)
                     initView();
                 break;
 
-            case MsgList.CLOSE_CHALLENGE:
+            case NotifyDef.CLOSE_CHALLENGE:
                 CloseView();
                 break;
 
-            case MsgList.UPDATE_ROLE_INFO:
+            case NotifyDef.UPDATE_ROLE_INFO:
                 if (view != null)
                 {
                     view.SetMainViewInfo(UIDataManager.Instance.role.RoleInfo.jjcRank.ToString(),
@@ -169,7 +169,7 @@ public class ChallengeMediator : BaseMediator
                 DataSource.ChallengeRoleTalent = role.Talents;
                 Debug.Log("挑战" + role.Nick);
                 SceneControl.Instance.battleType = SceneControl.BattleType.Challenge;
-                facade.SendNotification(MsgList.OPEN_EMBATTLE);
+                Facade.SendNotification(NotifyDef.OPEN_EMBATTLE);
             }));
         }
     }

@@ -16,17 +16,17 @@ public class CharactarMediator : BaseMediator
 
 	public CharactarMediator() : base(MEDIATOR_NAME)
 	{
-		this.mNotify = NotificationConst.OPEN_CHARACTAR;
+		this.mNotify = NotifyDef.OPEN_CHARACTAR;
 	}
 
     public override IList<string> ListNotificationInterests()
 	{
 		IList<string> list = new List<string>();
-        list.Add(NotificationConst.OPEN_DEBRIS_BAG);
-        list.Add(NotificationConst.OPEN_CHARACTAR);
-        list.Add(NotificationConst.UPDATE_BAG);
-        list.Add(NotificationConst.UPDATE_DEBRIS_BAG);
-        list.Add(NotificationConst.UPDATE_ROLE_INFO);
+        list.Add(NotifyDef.OPEN_DEBRIS_BAG);
+        list.Add(NotifyDef.OPEN_CHARACTAR);
+        list.Add(NotifyDef.UPDATE_BAG);
+        list.Add(NotifyDef.UPDATE_DEBRIS_BAG);
+        list.Add(NotifyDef.UPDATE_ROLE_INFO);
 		
 		return list;
 	}
@@ -38,13 +38,13 @@ public class CharactarMediator : BaseMediator
         lastNotify = notification.Type;
 		switch (notification.Name) 
 		{
-		    case NotificationConst.OPEN_CHARACTAR:
+		    case NotifyDef.OPEN_CHARACTAR:
                 // The tab is chosen before OpenView, and Open reapplies it, so a reopen honours
                 // whichever notification caused it.
                 currTab = CharactarView.Tab.Bag;
 	        	OpenView();
 	        	break;
-            case NotificationConst.UPDATE_BAG:
+            case NotifyDef.UPDATE_BAG:
                 // BagDataChange runs before the assignment so the view reads the updated bag.
                 UIDataManager.Instance.BagDataChange();
                 // view stays null until the panel is first opened; Init then reads the role's data
@@ -52,18 +52,18 @@ public class CharactarMediator : BaseMediator
                 if (view != null)
                     view.bagView.dataSource = UIDataManager.Instance.role.Bag;
                 break;
-            case NotificationConst.OPEN_DEBRIS_BAG:
+            case NotifyDef.OPEN_DEBRIS_BAG:
                 currTab = CharactarView.Tab.Debris;
                 OpenView();
                 break;
-            case NotificationConst.UPDATE_DEBRIS_BAG:
+            case NotifyDef.UPDATE_DEBRIS_BAG:
                 if (view != null)
                 {
                     Log.Wsy("Fragments:" + UIDataManager.Instance.role.Fragments.Count);
                     view.partCardView.dataSource = UIDataManager.Instance.role.Fragments;
                 }
                 break;
-            case NotificationConst.UPDATE_ROLE_INFO:
+            case NotifyDef.UPDATE_ROLE_INFO:
                 UpdateData();
                 break;
 		}

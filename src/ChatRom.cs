@@ -40,7 +40,7 @@ public class ChatRom : MonoBehaviour {
 		public void Connect(){
 				
               nickName = UIDataManager.Instance.role.Nick;
-              userName =ConvertHelper.SerializeToBase64(nickName);
+              userName =ConvertHelper1.SerializeToBase64(nickName);
               foreach (string item in replaceStr)
               {
                   userName = userName.Replace(item, string.Empty);

@@ -604,7 +604,7 @@ public static class Cmds1 { //web api 方法类
 	/// <summary>
 	/// 获得新手竞技天梯赛用的随机十个敌人
 	/// </summary>
-	public static void DebugGetEnemy(Action<bool> callback, Action<string> error = null)
+	public static void DebugGetEnemy(Action<bool> callback = null, Action<string> error = null)
 	{
 		ConvertHelper1.ExchangeData(Mono,ExchangeMethod.DebugGetEnemy, 0, callback, error);
 	}
@@ -806,7 +806,7 @@ public static class Cmds1 { //web api 方法类
 	/// <summary>
 	/// 限时开启的开关
 	/// </summary>
-	public static void SetLimitOpen(LimitIdEum limitId, Action<bool> callback, Action<string> error = null)
+	public static void SetLimitOpen(LimitIdEum limitId, Action<bool> callback = null, Action<string> error = null)
 	{
 		ConvertHelper1.ExchangeData(Mono,ExchangeMethod.SetLimitOpen, limitId, callback, error);
 	}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Utils.Data;
 using PureMVC.Patterns;
 
 //创建公会界面

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections;
 using System.Linq;
 using UnityEngine;
-using Common.Rgb1;
 
 /// <summary>
 /// Loads configuration tables. Each reader uses its cached file unless refresh is set or the file

@@ -168,5 +168,6 @@ public class DebrisSelectMediator : BaseMediator
     public enum Type
     {
         SkillUpgrade,
+        Debris,
     }
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
+using PureMVC.Patterns;
 using System;
 using System.Collections.Generic;
-using Starfall.Model;
 
 
 

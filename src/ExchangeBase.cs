@@ -285,7 +285,7 @@ public class ExchangeHelper<T, TU> : ExchangeBase
             Log.Fenmetro("Server Error T_T !!!");
             // Non-200 replies are decoded as an envelope. If it is not marked Error, state stays
             // Wait and CheckExchange returns without advancing.
-            ExchangeData resultExchangeData = ConvertHelper.DeserializeFromBase64String<ExchangeData>(response.Text);
+            ExchangeData resultExchangeData = ConvertHelper1.DeserializeFromBase64String<ExchangeData>(response.Text);
             if (resultExchangeData.header.method == ExchangeMethod.Error)
             {
                 state = ExchangeResult.Error;

@@ -114,7 +114,7 @@ public class FightResultAnim : MonoBehaviour {
 		void GetCardsColletion()
 		{
 				CardsCollection.Clear();
-				Cmds.GetCardCollection((CardCollectionConfig list) =>
+				Cmds1.GetCardCollection((CardCollectionConfig list) =>
 				                       {
 						foreach(CardItemConfig item in list.Cards)
 						{

@@ -13,7 +13,7 @@ public class FriendMediator : BaseMediator
     public FriendMediator()
         : base(MEDIATOR_NAME)
     {
-        mNotify = NotifyConst.OPEN_FRIEND;
+        mNotify = NotifyDef.OPEN_FRIEND;
 
         _uiLayer = UIManager.Layer.First;
     }
@@ -35,10 +35,10 @@ public class FriendMediator : BaseMediator
     public override System.Collections.Generic.IList<string> ListNotificationInterests()
     {
         IList<string> notifys = new List<string>();
-        notifys.Add(NotifyConst.OPEN_FRIEND);
-        notifys.Add(NotifyConst.FRIEND_ADD_AID);
-        notifys.Add(NotifyConst.UPDATE_FRIEND);
-        notifys.Add(NotifyConst.UPDATE_ROLE_INFO);
+        notifys.Add(NotifyDef.OPEN_FRIEND);
+        notifys.Add(NotifyDef.FRIEND_ADD_REQUEST);
+        notifys.Add(NotifyDef.UPDATE_FRIEND);
+        notifys.Add(NotifyDef.UPDATE_ROLE_INFO);
         return notifys;
     }
 
@@ -46,12 +46,12 @@ public class FriendMediator : BaseMediator
     {
         switch (notification.Name)
         {
-            case NotifyConst.OPEN_FRIEND:
+            case NotifyDef.OPEN_FRIEND:
                 OpenView();
                 break;
             // A request from outside this screen can arrive before the friend list has ever
             // loaded, so the list is fetched first and the request is sent from its callback.
-            case NotifyConst.FRIEND_ADD_AID:
+            case NotifyDef.FRIEND_ADD_REQUEST:
                 if (UIDataManager.Instance.friendBag == null)
                 {
                     this.GetFriendList(AddFriendRequest, notification.Body);
@@ -61,7 +61,7 @@ public class FriendMediator : BaseMediator
                     AddFriendRequest(notification.Body);
                 }
                 break;
-            case NotifyConst.UPDATE_FRIEND:
+            case NotifyDef.UPDATE_FRIEND:
                 // This reads friendBag without a null check, so UPDATE_FRIEND is expected only
                 // after a friend bag has been stored.
                 currCount = UIDataManager.Instance.friendBag.Friends.Count;
@@ -72,7 +72,7 @@ public class FriendMediator : BaseMediator
                     view.friendReqTab.clipView.ResetAllItem(UIDataManager.Instance.friendBag.Invites);
                 }
                 break;
-            case NotifyConst.UPDATE_ROLE_INFO:
+            case NotifyDef.UPDATE_ROLE_INFO:
                 // countMax is kept even while the view is closed, so the limit checks hold before
                 // the screen is first opened.
                 countMax = UIDataManager.Instance.role.RoleInfo.MaxFriend;

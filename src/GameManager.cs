@@ -828,7 +828,7 @@ public class GameManager : MonoBehaviour
 
             AddFriendShip();
 
-            UIDataManager.Instance.AddRewardData(data, recive: false);
+            UIDataManager.Instance.AddRewardData(data, replaceCard: false);
 
             int i = data.roleInfo.Leadership;
             // A level-up is flagged only when the level before the call is known (above 0) and the
@@ -1008,7 +1008,7 @@ public class GameManager : MonoBehaviour
 
             AddFriendShip();
 
-            UIDataManager.Instance.AddRewardData(data, recive: false);
+            UIDataManager.Instance.AddRewardData(data, replaceCard: false);
             int i = data.roleInfo.Leadership;
 
             HasGetServerMs = true;
@@ -1329,7 +1329,7 @@ public class GameManager : MonoBehaviour
         var sendData = new WinInfo {Chapter = 30, Count = 1, Stage = Wave + 1};
         Cmds1.Win(sendData, reward =>
         {
-            UIDataManager.Instance.AddRewardData(reward, recive: false);
+            UIDataManager.Instance.AddRewardData(reward, replaceCard: false);
         });
         
         PlayerPlaySpineAni_Win();
@@ -1992,7 +1992,7 @@ public class GameManager : MonoBehaviour
             {
                 HasGetServerMs = true;
                 FightResultManager.FightResultBossWin.heros = callback.RewardCards;
-                UIDataManager.Instance.AddRewardData(callback, recive: false);
+                UIDataManager.Instance.AddRewardData(callback, replaceCard: false);
 
                 BossFightAni_Win();
                 // Clearing the config after a win makes any later send for this boss do nothing.
@@ -2014,7 +2014,7 @@ public class GameManager : MonoBehaviour
             {
                 HasGetServerMs = true;
                 FightResultManager.FightResultBossWin.heros = callback.RewardCards;
-                UIDataManager.Instance.AddRewardData(callback, recive: false);
+                UIDataManager.Instance.AddRewardData(callback, replaceCard: false);
 
                 BossFightAni_Win();
             }, error =>
@@ -2837,7 +2837,7 @@ public class GameManager : MonoBehaviour
         GAMEMODE = GameMODE.BOSS;
         // The integer Random.Range excludes its maximum, so the scene index is 1 to 17.
         var index = Random.Range(1, 18);
-        SceneControl.Instance.LoadFightLevel(index);
+        SceneControl.Instance.LoadFightLevel(index, 1);
     }
 
 

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Scripts.Ui.Jinjie;
-using DataTable;
 using UnityEngine;
 using Holoville.HOTween;
 using System;

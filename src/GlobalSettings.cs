@@ -1,3 +1,4 @@
+global using RequestType = HTTP.RequestType;
 using System;
 using UnityEngine;
 
@@ -300,11 +301,11 @@ public enum Gender
     FEMALE = 2,
 }
 
-public enum RequestType
+namespace HTTP { public enum RequestType
 {
     GET = 0,
     POST = 1,
-}
+} }
 
 public delegate void FloatDelegate(float param);
 
@@ -504,6 +505,7 @@ public enum HeroCardSortType
     Attack=5,
     Level=6,
     Leader=7,
+    QualityLevel=8,
 }
 /// <summary>
 /// The names match HeroCardSortType but the numbers differ, with Career 2 here and 3 there. Convert

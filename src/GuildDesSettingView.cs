@@ -52,7 +52,7 @@ public class GuildDesSettingView : BaseView
                     UITool.ShowLoading(false);
                     Show(false);
                     // The guild screen is reopened on MyGuild so it shows the updated description.
-                    PureMVC.Patterns.Facade.Instance.SendNotification(NotifyConst.OPEN_GUID, GuildView.Tab.MyGuild);
+                    PureMVC.Patterns.Facade.Instance.SendNotification(NotifyDef.OPEN_GUILD, GuildView.Tab.MyGuild);
                 }, null);
                 break;
 

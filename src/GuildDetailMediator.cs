@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Gardarix.CsLib;
 using UnityEngine;
 using PureMVC.Interfaces;
 
@@ -33,7 +32,7 @@ public class GuildDetailMediator : BaseMediator
 
     GuildDetailView.Tab currTab;
 
-    GuildData data;
+    SociatyConfig data;
 
     public override void HandleNotification(INotification notification)
     {

@@ -105,7 +105,7 @@ public class GuildIconSettingMediator : BaseMediator
                         UITool.ShowLoading(true, true);
                         // Name and description come from the earlier create step; the second
                         // argument is always empty.
-                        Cmds.CreateSociaty(CearGuildVO.Instance.creatGuildName, string.Empty, CearGuildVO.Instance.creatGuilDes, CearGuildVO.Instance.creatGuilDIcon, delegate(KeyValuePair<SociatyConfig, RewardConfig> data)
+                        Cmds1.CreateSociaty(CearGuildVO.Instance.creatGuildName, string.Empty, CearGuildVO.Instance.creatGuilDes, CearGuildVO.Instance.creatGuilDIcon, delegate(KeyValuePair<SociatyConfig, RewardConfig> data)
                         {
                             Debug.Log("返回创建公会");
                             UITool.ShowLoading(false, true);
@@ -125,7 +125,7 @@ public class GuildIconSettingMediator : BaseMediator
 
                         UITool.ShowLoading(true, true);
                         // Only the emblem changes; the current description is sent back unchanged.
-                        Cmds.ModifySociatyInfo(string.Empty, UIDataManager.Instance.sociatyConfig.Desc, moto, delegate(SociatyConfig data)
+                        Cmds1.ModifySociatyInfo(string.Empty, UIDataManager.Instance.sociatyConfig.Desc, moto, delegate(SociatyConfig data)
                         {
                             UIDataManager.Instance.sociatyConfig = data;
                             UITool.ShowLoading(false, true);

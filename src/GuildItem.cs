@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using Gardarix;
 
 /// <summary>
 /// List entry for one guild, tagged as applied or as the player's own guild.

@@ -119,7 +119,7 @@ public class GuildListView : BaseView {
         {
             if (curTab == GuildListView.Tab.Join)
             {
-                Cmds.AddSociatyByScId((clipView.focusItem.itemVO as SociatyConfig)._id, delegate(List<string> data)
+                Cmds1.AddSociatyByScId((clipView.focusItem.itemVO as SociatyConfig)._id, delegate(List<string> data)
                 {
                     UIDataManager.Instance.role.RoleInfo.ApplySociatyList = data;
                     Debug.Log("申请加入公会返回");
@@ -129,7 +129,7 @@ public class GuildListView : BaseView {
             }
             else
             {
-                Cmds.CancelAddSociaty((clipView.focusItem.itemVO as SociatyConfig)._id, delegate(List<string> data)
+                Cmds1.CancelAddSociaty((clipView.focusItem.itemVO as SociatyConfig)._id, delegate(List<string> data)
                 {
                     Debug.Log("取消申请加入公会返回");
                     UIDataManager.Instance.role.RoleInfo.ApplySociatyList = data;
@@ -166,7 +166,7 @@ public class GuildListView : BaseView {
             }
             else
             {
-                Cmds.GetSociatyList(delegate(List<SociatyConfig> data)
+                Cmds1.GetSociatyList(delegate(List<SociatyConfig> data)
                 {
                     Debug.Log("返回公会列表..........................:" + data.Count);
                     // Only a different list instance is re-sorted and redrawn; the scroll still

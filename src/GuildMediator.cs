@@ -15,18 +15,18 @@ public class GuildMediator : BaseMediator
         : base(MEDIATOR_NAME)
     {
         _uiLayer = UIManager.Layer.First;
-        mNotify = NotifyConst.OPEN_GUID;
+        mNotify = NotifyDef.OPEN_GUILD;
     }
 
     GuildView view;
     GuildView.Tab currTab;
 
-    GuildData data;
+    SociatyConfig data;
 
     public override System.Collections.Generic.IList<string> ListNotificationInterests()
     {
         IList<string> notifys = new List<string>();
-        notifys.Add(NotifyConst.OPEN_GUID);
+        notifys.Add(NotifyDef.OPEN_GUILD);
         return notifys;
     }
 
@@ -34,7 +34,7 @@ public class GuildMediator : BaseMediator
     {
         switch (notification.Name)
         {
-            case NotifyConst.OPEN_GUID:
+            case NotifyDef.OPEN_GUILD:
                 // An open view is closed first, so the open below runs again with the new tab.
                 if (view != null)
                 {
@@ -123,7 +123,7 @@ public class GuildMediator : BaseMediator
                 {
                     UIDataManager.Instance.sociatyConfig = null;
                     Log.Cly("我没有公会.........................."+data, "");
-                    PureMVC.Patterns.Facade.Instance.SendNotification(NotifyConst.OPEN_GUILD_DETAIL, GuildDetailView.Tab.GuildList);
+                    PureMVC.Patterns.Facade.Instance.SendNotification(NotifyDef.OPEN_GUILD_DETAIL, GuildDetailView.Tab.GuildList);
                 }
                 else
                 {

@@ -147,7 +147,7 @@ public class GuildMemberView : BaseView {
         {
            
             UITool.ShowLoading(true, true);
-            Cmds.SendInvite(curSociatyMemberConfig._id, delegate(FriendBag data)
+            Cmds1.SendInvite(curSociatyMemberConfig._id, delegate(FriendBag data)
             {
                 UITool.ShowLoading(false, true);
                 UITool.ShowFloatMsg("请求已经发送");
@@ -164,7 +164,7 @@ public class GuildMemberView : BaseView {
         {
            
             UITool.ShowLoading(true, true);
-            Cmds.RemoveSociatyMember(curSociatyMemberConfig._id, delegate(SociatyConfig data)
+            Cmds1.RemoveSociatyMember(curSociatyMemberConfig._id, delegate(SociatyConfig data)
             {
                 UITool.ShowLoading(false, true);
                 UIDataManager.Instance.sociatyConfig = data;
@@ -188,7 +188,7 @@ public class GuildMemberView : BaseView {
         {
             
             UITool.ShowLoading(true, true);
-            Cmds.EnhanceSociatyMember(curSociatyMemberConfig._id, delegate(SociatyConfig data)
+            Cmds1.EnhanceSociatyMember(curSociatyMemberConfig._id, delegate(SociatyConfig data)
             {
                 Debug.Log("cout......." + data.Members.Count);
                 UITool.ShowLoading(false, true);

@@ -346,7 +346,7 @@ public class HeroCardDetailView : BaseView
         this.skillTexinglabel.text = skillDetailLabel0.text.Trim();
         if (vo.SkillCaptain != null)
         {
-            List<SkillLevelRelationConfig> levelData = vo.SkillCaptain.LevelData;
+            List<SkillData> levelData = vo.SkillCaptain.LevelData;
             int level = vo.SkillCaptain.Level;
             // Range-checks the level before indexing, so a bad level gives an empty value list
             // instead of an exception.
@@ -372,7 +372,7 @@ public class HeroCardDetailView : BaseView
         }
         if (vo.SkillVice != null)
         {
-            List<SkillLevelRelationConfig> levelData = vo.SkillVice.LevelData;
+            List<SkillData> levelData = vo.SkillVice.LevelData;
             int level = vo.SkillVice.Level;
             skillData = levelData != null && level >= 0 && level < levelData.Count ? levelData[level].Values : null;
             if (skillData == null)

@@ -15,14 +15,14 @@ public class LingquBtn : MonoBehaviour {
 		/// </summary>
 		void OnEnable()
 		{
-				foreach(GameObject go in DropCardsManager.Cards){
+				foreach(DropCardItem go in DropCardsManager.Cards){
 						go.GetComponent<BoxCollider>().enabled = false;
 				}
 		}
 	
 		void OnDisable()
 		{
-				foreach(GameObject go in DropCardsManager.Cards){
+				foreach(DropCardItem go in DropCardsManager.Cards){
 						go.GetComponent<BoxCollider>().enabled = true;
 				}
 		}

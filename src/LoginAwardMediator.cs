@@ -15,7 +15,7 @@ public class LoginAwardMediator:BaseMediator
 	public LoginAwardMediator() : base(MEDIATOR_NAME)
 	{
 		_uiLayer = UIManager.Layer.First;
-		mNotify = NotiConst.OPEN_LOGINAWARD;
+		mNotify = NotifyDef.OPEN_LOGINAWARD;
 	}
 	
 	public static readonly LoginAwardMediator Instance = new LoginAwardMediator();
@@ -23,7 +23,7 @@ public class LoginAwardMediator:BaseMediator
 	public override IList<string> ListNotificationInterests()
 	{
 		List<string> notis = new List<string>();
-		notis.Add(NotiConst.OPEN_LOGINAWARD);
+		notis.Add(NotifyDef.OPEN_LOGINAWARD);
 		return notis;
 	}
 	
@@ -34,7 +34,7 @@ public class LoginAwardMediator:BaseMediator
 		lastNotify = notification.Type;
 		switch (notification.Name)
 		{
-			case NotiConst.OPEN_LOGINAWARD:
+			case NotifyDef.OPEN_LOGINAWARD:
 				// Opening the calendar clears the main menu's news badge at index 17.
 				MainSceneManager.SetHasNews(17, false);
 				OpenView();

@@ -92,7 +92,7 @@ public class LoginAwardSignInItem : BaseItem
                 // again.
                 dailyLoginRewardsConfig.IsGetReward = 2;
 
-                (Facade.Instance as Facade).SendNotification(NotiConst.UPDATE_ROLE_INFO);
+                (Facade.Instance as Facade).SendNotification(NotifyDef.UPDATE_ROLE_INFO);
             });
             
         }

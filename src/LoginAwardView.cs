@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using DbMaster;
 using System.Linq;
 
 public class LoginAwardView : BasePanel

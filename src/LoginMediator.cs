@@ -2,9 +2,7 @@ using PureMVC.Patterns;
 using System.Collections.Generic;
 using PureMVC.Interfaces;
 using System;
-using Role = HttpCmd.Role;
 using UnityEngine;
-using User = HttpCmd.User;
 using System.Collections;
 
 public class LoginMediator : BaseMediator
@@ -47,7 +45,7 @@ public class LoginMediator : BaseMediator
     public override IList<string> ListNotificationInterests()
     {
         List<string> lst = new List<string>();
-        lst.Add(NotiConst.OPEN_LOGIN);
+        lst.Add(NotifyDef.OPEN_LOGIN);
         return lst;
     }
 
@@ -55,7 +53,7 @@ public class LoginMediator : BaseMediator
     {
         switch (notification.Name)
         {
-            case NotiConst.OPEN_LOGIN:
+            case NotifyDef.OPEN_LOGIN:
                 currTab = notification.Body == null ? LoginView.Tab.LoginStart : (LoginView.Tab)notification.Body;
                 if (view != null)
                 {

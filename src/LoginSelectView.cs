@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Role = HttpCmd.Role;
 
 public class LoginSelectView : BaseView
 {

@@ -15,7 +15,7 @@ public class MailMediator : BaseMediator
 
     public MailMediator() : base(MEDIATOR_NAME)
     {
-        mNotify = NotiConst.OPEN_MAIL;
+        mNotify = NotifyDef.OPEN_MAIL;
         _uiLayer = UIManager.Layer.First;
     }
 
@@ -24,7 +24,7 @@ public class MailMediator : BaseMediator
     public override IList<string> ListNotificationInterests()
     {
         List<string> notis = new List<string>();
-        notis.Add(NotiConst.OPEN_MAIL);
+        notis.Add(NotifyDef.OPEN_MAIL);
         return notis;
     }
 
@@ -32,7 +32,7 @@ public class MailMediator : BaseMediator
     {
         switch (notification.Name)
         {
-            case NotiConst.OPEN_MAIL:
+            case NotifyDef.OPEN_MAIL:
                 OpenView();
                 break;
         }
@@ -59,7 +59,7 @@ public class MailMediator : BaseMediator
         // The row's VO is passed on as the notification body, so the detail mediator receives a
         // NoticeConfig (null if the VO has another type).
         NoticeConfig vo = source.itemVO as NoticeConfig;
-        SendNotification(NotiConst.OPEN_MAIL_DETAIL,vo);
+        SendNotification(NotifyDef.OPEN_MAIL_DETAIL,vo);
     }
 
     /// <summary>

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DbMaster;
 using UnityEngine;
 
 /// <summary>
@@ -73,7 +72,7 @@ public class MailView : BasePanel
 				clipView.ResetAllItem(UIDataManager.Instance.NoticeConfigList);
             }
             
-            clipView.Show(true, null);
+            clipView.Show(true);
             // Reset to the top after showing so reopening never lands mid-list.
             clipView.ScrollValue = 0f;
         }

@@ -15,7 +15,7 @@ public class MainMenuMediator : BaseMediator
     public LimitIdEum LimitIdEum;
     public MainMenuMediator() : base(MEDIATOR_NAME)
     {
-        mNotify = NotiConst.OPEN_MAIN_MENU;
+        mNotify = NotifyDef.OPEN_MAIN_MENU;
         _uiLayer = UIManager.Layer.MainUI;
         UIManager.Instance.RegisterMainUI(this);
     }
@@ -36,9 +36,9 @@ public class MainMenuMediator : BaseMediator
 	public override IList<string> ListNotificationInterests()
 	{
 		List<string> notis = new List<string>();
-		notis.Add(NotiConst.OPEN_MAIN_MENU);
-		notis.Add(NotiConst.CLOSE_MAIN_MENU);
-		notis.Add(NotiConst.UPDATE_ROLE_INFO);
+		notis.Add(NotifyDef.OPEN_MAIN_MENU);
+		notis.Add(NotifyDef.CLOSE_MAIN_MENU);
+		notis.Add(NotifyDef.UPDATE_ROLE_INFO);
 		return notis;
 	}
     
@@ -46,13 +46,13 @@ public class MainMenuMediator : BaseMediator
 	{
 		switch (notification.Name)
 		{
-			case NotiConst.OPEN_MAIN_MENU:
+			case NotifyDef.OPEN_MAIN_MENU:
 				OpenView();
 				break;
-			case NotiConst.CLOSE_MAIN_MENU:
+			case NotifyDef.CLOSE_MAIN_MENU:
 				CloseView();
 				break;
-            case NotiConst.UPDATE_ROLE_INFO:
+            case NotifyDef.UPDATE_ROLE_INFO:
                 UpdateData();
 			    break;
 		}
@@ -103,7 +103,7 @@ public class MainMenuMediator : BaseMediator
                 // The server's RoleInfo replaces the local one, including the optimistically set
                 // HeadCard.
                 UIDataManager.Instance.role.RoleInfo = roleInfo;
-                SendNotification(NotiConst.UPDATE_BAG);
+                SendNotification(NotifyDef.UPDATE_BAG);
             });
 	    }
 	}
@@ -117,7 +117,7 @@ public class MainMenuMediator : BaseMediator
         }
         else
         {
-			SendNotification(NotiConst.OPEN_BAG_MENU, source);
+			SendNotification(NotifyDef.OPEN_HERO_MENU, source);
         }
     }
 
@@ -134,7 +134,7 @@ public class MainMenuMediator : BaseMediator
                     {
                         view.guide.SetActive(false);
 
-                        (Facade.Instance as Facade).SendNotification(NotiConst.OPEN_CHARACTAR);
+                        (Facade.Instance as Facade).SendNotification(NotifyDef.OPEN_CHARACTAR);
                     }
                     else
                     {
@@ -143,7 +143,7 @@ public class MainMenuMediator : BaseMediator
                 }
                 else
                 {
-                    (Facade.Instance as Facade).SendNotification(NotiConst.OPEN_CHARACTAR);
+                    (Facade.Instance as Facade).SendNotification(NotifyDef.OPEN_CHARACTAR);
                 }
 		        break;
             case "Item1":
@@ -159,7 +159,7 @@ public class MainMenuMediator : BaseMediator
                     {
                         view.guide2.SetActive(false);
                     }
-				SendNotification(NotiConst.OPEN_TASK);
+				SendNotification(NotifyDef.OPEN_TASK);
 
                 }
                 break;
@@ -170,7 +170,7 @@ public class MainMenuMediator : BaseMediator
                 }
                 else
                 {
-                    SendNotification(NotiConst.OPEN_ACTIVITY);
+                    SendNotification(NotifyDef.OPEN_ACTIVITY);
 
                 }
                 break;
@@ -192,7 +192,7 @@ public class MainMenuMediator : BaseMediator
                         {
                             Cmds1.SetLimitOpen(LimitIdEum.Helper, null);
                         }
-                        (Facade.Instance as Facade).SendNotification(NotiConst.OPEN_FRIEND);
+                        (Facade.Instance as Facade).SendNotification(NotifyDef.OPEN_FRIEND);
                     }else
                     {
                         //未开启
@@ -202,7 +202,7 @@ public class MainMenuMediator : BaseMediator
 
                 }else
                 {
-                    (Facade.Instance as Facade).SendNotification(NotiConst.OPEN_FRIEND);
+                    (Facade.Instance as Facade).SendNotification(NotifyDef.OPEN_FRIEND);
 
                 }
                 break;
@@ -213,7 +213,7 @@ public class MainMenuMediator : BaseMediator
                 }
                 else
                 {
-                    SendNotification(NotiConst.OPEN_SYSTEM);
+                    SendNotification(NotifyDef.OPEN_SYSTEM);
 
                 }
                 break;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using PureMVC.Interfaces;
-using PureMVC.Patterns.Mediator;
+using PureMVC.Patterns;
 using UnityEngine;
 
 public class MapMessageMediator : BaseMediator

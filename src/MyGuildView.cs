@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Gardarix.CsLib;
-using Utils.Data;
 using PureMVC.Patterns;
 
 /// <summary>

@@ -186,7 +186,7 @@ public class PopBoxMediator : BaseMediator
     private void OneGetNewCard()
     {
         // Any unit other than Point is checked against Diamond, the ingot balance.
-        if (view.cardBuy.priceInfo.Unit == Unit.Point)
+        if (view.cardBuy.priceInfo.Unit == UnitType.FriendPoint)
         {
             if (UIDataManager.Instance.role.RoleInfo.Point < view.cardBuy.priceInfo.Price)
             {
@@ -250,7 +250,7 @@ public class PopBoxMediator : BaseMediator
 
     private void TenGetNewCard()
     {
-        if (view.cardBuy.tenPriceInfo.Unit == Unit.Point)
+        if (view.cardBuy.tenPriceInfo.Unit == UnitType.FriendPoint)
         {
             if (UIDataManager.Instance.role.RoleInfo.Point < view.cardBuy.tenPriceInfo.Price)
             {

@@ -4,7 +4,7 @@ using System;
 public class RequestHelper {
     public static HTTP.Request NewRequest(RequestType rt, string host,string path)
     {
-        String method = rt == RequestType.Get ? "GET" : "POST";
+        String method = rt == RequestType.GET ? "GET" : "POST";
         string url = string.Format("{0}/"+path, host);
         return new HTTP.Request(method, url);
     }
@@ -14,10 +14,4 @@ public class RequestHelper {
         string url = string.Format("{0}/" + path, host);
         return new HTTP.Request("POST", url, data); ;
     }
-}
-
-public enum RequestType
-{
-    Get,
-    Post,
 }

@@ -45,7 +45,7 @@ public class SearchGuildView : BaseView {
                     return;
                 }
                 UITool.ShowLoading(true, true);
-                Cmds.GetSociatysByName(inputLabel.text, delegate(List<SociatyConfig> data)
+                Cmds1.GetSociatysByName(inputLabel.text, delegate(List<SociatyConfig> data)
                 {
                     UITool.ShowLoading(false, true);
                     // The popup closes on every reply, even an empty one, so the float message

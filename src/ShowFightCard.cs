@@ -1,5 +1,5 @@
 using UnityEngine;
-using DataSource;
+using static DataSource;
 
 /// <summary>
 /// Shows a dropped card with a fade; IsAction makes sure a click only fades out a card that has

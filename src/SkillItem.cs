@@ -1,14 +1,11 @@
 using System.Collections.Generic;
 using System;
 using Holoville.HOTween;
-using Shmgame;
 using System.Xml.Serialization;
 using System.Xml.Schema;
 using System.Collections.Generic;
 
 using System;
-using Assets.Scripts;
-using DataFramework;
 using ProtoBuf;
 using UnityEngine;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Holoville.HOTween;
-using Cfg.MiscConfig;
 
 /// <summary>
 /// 抽卡的

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Cfg.MiscConfig;
 using System.Collections.Generic;
 
 /// <summary>

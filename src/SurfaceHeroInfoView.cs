@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Game.Net;
 
 public class SurfaceHeroInfoView : BaseView
 {

@@ -28,7 +28,7 @@ public class SystemHandbookView : BaseView
 
     protected override void InitStatic()
     {
-        clipView = new ClipView(mTrans.Find("ClipView").gameObject, false);
+        clipView = new ClipView(mTrans.Find("ClipView").gameObject);
 		clipView.createItem = CreateItem;
         clipView.Padding = new Vector2(15f, 20f);
         // Items are laid out three per line, spaced by the padding above.

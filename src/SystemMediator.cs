@@ -3,25 +3,10 @@ using System.Collections;
 using System.Collections.Generic;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
-using com.water.message;
-using com.game.vo;
-using com.game;
-using com.elroren.data;
-using com.evbebex;
-using com.net;
-using com.game.module.test;
-using com.game.manager;
-using com.u3d.bases.display.character;
-using com.evbebex.test;
-using com.u3d.bases.display;
-using com.net.interfaces;
-using com.game.start;
-using com.game.module.core;
 using yIRC;
-using com.twilight.h1;
 
 /// <summary>
-/// Mediator for the settings panel; it opens on UIModule.OPEN_SYSTEM and writes the slider values
+/// Mediator for the settings panel; it opens on NotifyDef.OPEN_SYSTEM and writes the slider values
 /// straight into AudioTool.
 /// </summary>
 public class SystemMediator : BaseMediator
@@ -39,7 +24,7 @@ public class SystemMediator : BaseMediator
         : base(MEDIATOR_NAME)
     {
         _uiLayer = UIManager.Layer.First;
-        mNotify = UIModule.OPEN_SYSTEM;
+        mNotify = NotifyDef.OPEN_SYSTEM;
     }
 
     /// <summary>
@@ -53,7 +38,7 @@ public class SystemMediator : BaseMediator
     public override IList<string> ListNotificationInterests()
     {
         List<string> list = new List<string>();
-        list.Add(UIModule.OPEN_SYSTEM);
+        list.Add(NotifyDef.OPEN_SYSTEM);
         return list;
     }
 
@@ -62,7 +47,7 @@ public class SystemMediator : BaseMediator
     {
         switch (notification.Name)
         {
-            case UIModule.OPEN_SYSTEM:
+            case NotifyDef.OPEN_SYSTEM:
                 OpenView();
                 break;
         }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Cfg.MiscConfig;
 
 /// <summary>
 /// 系统设置界面

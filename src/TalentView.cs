@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using smo;
 /// <summary>
 /// Detail panel for the four talent lines. Each line has a main talent button plus four sub-talent
 /// icons, and the panel shows the SP and talent beads the next step costs.

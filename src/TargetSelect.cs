@@ -421,7 +421,7 @@ public class TargetSelect : MonoBehaviour
         target.Add(hero2);
         return target;
     }
-    public List<HeroManager> RandomTwo(int targetType)
+    public List<HeroManager> RandomTwo(int targetType = 0)
     {
         List<HeroManager> heros;
 

@@ -1,7 +1,3 @@
-using com.game;
-using com.game.data;
-using com.game.manager;
-using com.game.vo;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using System.Collections.Generic;
@@ -25,6 +21,7 @@ public class TaskItem : BaseItem
     /// </summary>
     public PermitType MyPermitType;
     private GameObject MyMsgBox;
+    void SendNotification(string name, object body = null) { Facade.Instance.SendNotification(name, body); }
     public TaskItem(GameObject go, object itemVO)
         : base(go, itemVO)
     {
@@ -86,10 +83,10 @@ public class TaskItem : BaseItem
                 OpenEvolve_Level();
                 break;
             case PermitType.Evolve:
-                SendNotification(UIModule.OPEN_CHARACTAR);
+                SendNotification(NotifyDef.OPEN_CHARACTAR);
                 break;
             case PermitType.AllEvolve:
-                SendNotification(UIModule.OPEN_CHARACTAR);
+                SendNotification(NotifyDef.OPEN_CHARACTAR);
                 break;
             case PermitType.Win:
                 {
@@ -100,20 +97,20 @@ public class TaskItem : BaseItem
                     // or int.Parse throws.
                     string str = vo.Premisest.Substring(4, 1);
                     UIDataManager.Instance.TaskChapter = int.Parse(str);
-                    SendNotification(UIModule.OPEN_BATTLE);
+                    SendNotification(NotifyDef.OPEN_BATTLE);
                 }
                 break;
             case PermitType.AllWin:
-                SendNotification(UIModule.OPEN_BATTLE);
+                SendNotification(NotifyDef.OPEN_BATTLE);
                 break;
             case PermitType.GetNewCard:
-                SendNotification(UIModule.OPEN_STORE, StoreView.Tab.GetCard);
+                SendNotification(NotifyDef.OPEN_STORE, StoreView.Tab.GetCard);
                 break;
             case PermitType.Charge:
-                SendNotification(UIModule.OPEN_STORE, StoreView.Tab.Recharge);
+                SendNotification(NotifyDef.OPEN_STORE, StoreView.Tab.Recharge);
                 break;
             case PermitType.OneCharge:
-                SendNotification(UIModule.OPEN_STORE, StoreView.Tab.Recharge);
+                SendNotification(NotifyDef.OPEN_STORE, StoreView.Tab.Recharge);
                 break;
             case PermitType.Fatigue:
                 MsgBox.Instance.Show(BuyTili, string.Empty, "确定购买体力吗", "确定", "取消", true);
@@ -135,7 +132,7 @@ public class TaskItem : BaseItem
                             // the tower floor, 0 for the arena.
                             MainSceneManager.Instance.newGuideList[2].SetActive(false);
                         }
-                        SendNotification(UIModule.OPEN_DUP, DupView.Tab.TimeLimitDup);
+                        SendNotification(NotifyDef.OPEN_DUP, DupView.Tab.TimeLimitDup);
                         MainSceneManager.Instance.RemoveNewsTips(index);
                     }
                     else
@@ -156,7 +153,7 @@ public class TaskItem : BaseItem
                             Cmds1.SetLimitOpen(LimitIdEum.LimitStage, null, null);
                             MainSceneManager.Instance.newGuideList[2].SetActive(false);
                         }
-                        SendNotification(UIModule.OPEN_DUP, DupView.Tab.TimeLimitDup);
+                        SendNotification(NotifyDef.OPEN_DUP, DupView.Tab.TimeLimitDup);
                         MainSceneManager.Instance.RemoveNewsTips(index);
                     }
                     else
@@ -166,7 +163,7 @@ public class TaskItem : BaseItem
                 }
                 break;
             case PermitType.WinEnemy:
-                SendNotification(UIModule.Open_Boss);
+                SendNotification(NotifyDef.Open_Boss);
                 break;
             case PermitType.WinToFloor:
                 if (UIDataManager.Instance.role.LimitDic.ContainsKey(LimitIdEum.Floor))
@@ -179,7 +176,7 @@ public class TaskItem : BaseItem
                             Cmds1.SetLimitOpen(LimitIdEum.Floor, null, null);
                             MainSceneManager.Instance.newGuideList[1].SetActive(false);
                         }
-                        SendNotification(UIModule.OPEN_DUP, DupView.Tab.PataDup);
+                        SendNotification(NotifyDef.OPEN_DUP, DupView.Tab.PataDup);
                         MainSceneManager.Instance.RemoveNewsTips(index);
                     }
                     else
@@ -192,7 +189,7 @@ public class TaskItem : BaseItem
                 OpenEvolve_Skill();
                 break;
             case PermitType.Combin://碎片
-                SendNotification(UIModule.OPEN_DEBRIS_BAG);
+                SendNotification(NotifyDef.OPEN_DEBRIS_BAG);
                 break;
             case PermitType.Jjc:
                 if (UIDataManager.Instance.role.LimitDic.ContainsKey(LimitIdEum.Jjc))
@@ -205,7 +202,7 @@ public class TaskItem : BaseItem
                             Cmds1.SetLimitOpen(LimitIdEum.Jjc, null, null);
                             MainSceneManager.Instance.newGuideList[0].SetActive(false);
                         }
-                        SendNotification(UIModule.OPEN_CHALLENGE);
+                        SendNotification(NotifyDef.OPEN_CHALLENGE);
                         MainSceneManager.Instance.RemoveNewsTips(index);
                     }
                     else
@@ -232,12 +229,12 @@ public class TaskItem : BaseItem
                 if (vo.SkillKill.Level < vo.Level)
                 {//技能没满
                     //跳转到技能界面
-                    SendNotification(UIModule.OPEN_CARD_DETAIL, vo);
+                    SendNotification(NotifyDef.OPEN_CARD_DETAIL, vo);
                     return;
                 }
             }
         }
-        SendNotification(UIModule.OPEN_CHARACTAR, CharactarView.Tab.Bag);
+        SendNotification(NotifyDef.OPEN_CHARACTAR, CharactarView.Tab.Bag);
     }
 
     /// <summary>
@@ -255,12 +252,12 @@ public class TaskItem : BaseItem
                 if (vo.Level < vo.lvData[vo.CurrQualityIndex].MaxLv)
                 {//卡牌没满级
                     //跳转到升级界面
-                    SendNotification(UIModule.OPEN_CARD_DETAIL, vo);
+                    SendNotification(NotifyDef.OPEN_CARD_DETAIL, vo);
                     return;
                 }
             }
         }
-        SendNotification(UIModule.OPEN_CHARACTAR, CharactarView.Tab.Bag);
+        SendNotification(NotifyDef.OPEN_CHARACTAR, CharactarView.Tab.Bag);
     }
 
     /// <summary>

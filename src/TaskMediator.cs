@@ -1,6 +1,3 @@
-using com.game.data;
-using com.game.manager;
-using com.game.vo;
 using LitJson;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
@@ -9,7 +6,7 @@ using UnityEngine;
 
 /// <summary>
 /// Mediator for the task panel, with a menu tab and daily and main task tabs; it refreshes the list
-/// on UIModule.UPDATE_TASK.
+/// on NotifyDef.UPDATE_TASK.
 /// </summary>
 public class TaskMediator : BaseMediator
 {
@@ -22,7 +19,7 @@ public class TaskMediator : BaseMediator
     public TaskMediator()
         : base(MEDIATOR_NAME)
     {
-        mNotify = UIModule.OPEN_TASK;
+        mNotify = NotifyDef.OPEN_TASK;
         _uiLayer = UIManager.Layer.First;
     }
 
@@ -37,8 +34,8 @@ public class TaskMediator : BaseMediator
     public override IList<string> ListNotificationInterests()
     {
         List<string> list = new List<string>();
-        list.Add(UIModule.OPEN_TASK);
-        list.Add(UIModule.UPDATE_TASK);
+        list.Add(NotifyDef.OPEN_TASK);
+        list.Add(NotifyDef.UPDATE_TASK);
         return list;
     }
 
@@ -47,12 +44,12 @@ public class TaskMediator : BaseMediator
     {
         switch (notification.Name)
         {
-            case UIModule.OPEN_TASK:
+            case NotifyDef.OPEN_TASK:
                 // Every open starts on the menu tab, whichever tab was shown last.
                 currTab = TaskView.Tab.Menu;
                 OpenView();
                 break;
-            case UIModule.UPDATE_TASK:
+            case NotifyDef.UPDATE_TASK:
                 UpdateView();
                 break;
         }
@@ -174,52 +171,52 @@ public class TaskMediator : BaseMediator
         switch (vo.PermitType)
         {
             case PermitType.UpgradeCard:
-                SendNotification(UIModule.OPEN_CHARACTAR);
+                SendNotification(NotifyDef.OPEN_CHARACTAR);
                 break;
             case PermitType.AllUpgradeCard:
-                SendNotification(UIModule.OPEN_CHARACTAR);
+                SendNotification(NotifyDef.OPEN_CHARACTAR);
                 break;
             case PermitType.Evolve:
-                SendNotification(UIModule.OPEN_CHARACTAR);
+                SendNotification(NotifyDef.OPEN_CHARACTAR);
                 break;
             case PermitType.AllEvolve:
-                SendNotification(UIModule.OPEN_CHARACTAR);
+                SendNotification(NotifyDef.OPEN_CHARACTAR);
                 break;
             case PermitType.Win:
-                SendNotification(UIModule.OPEN_BATTLE);
+                SendNotification(NotifyDef.OPEN_BATTLE);
                 break;
             case PermitType.AllWin:
-                SendNotification(UIModule.OPEN_BATTLE);
+                SendNotification(NotifyDef.OPEN_BATTLE);
                 break;
             case PermitType.GetNewCard:
-                SendNotification(UIModule.OPEN_STORE, StoreView.Tab.GetCard);
+                SendNotification(NotifyDef.OPEN_STORE, StoreView.Tab.GetCard);
                 break;
             case PermitType.Charge:
-                SendNotification(UIModule.OPEN_STORE, StoreView.Tab.Recharge);
+                SendNotification(NotifyDef.OPEN_STORE, StoreView.Tab.Recharge);
                 break;
             case PermitType.OneCharge:
-                SendNotification(UIModule.OPEN_STORE, StoreView.Tab.Recharge);
+                SendNotification(NotifyDef.OPEN_STORE, StoreView.Tab.Recharge);
                 break;
             case PermitType.Fatigue:
-                SendNotification(UIModule.OPEN_STORE, StoreView.Tab.Prop);
+                SendNotification(NotifyDef.OPEN_STORE, StoreView.Tab.Prop);
                 break;
             case PermitType.WinCycle:
-                SendNotification(UIModule.OPEN_DUP, DupView.Tab.TimeLimitDup);
+                SendNotification(NotifyDef.OPEN_DUP, DupView.Tab.TimeLimitDup);
                 break;
             case PermitType.WinWeekCycle:
-                SendNotification(UIModule.OPEN_DUP, DupView.Tab.TimeLimitDup);
+                SendNotification(NotifyDef.OPEN_DUP, DupView.Tab.TimeLimitDup);
                 break;
             case PermitType.WinEnemy:
-                SendNotification(UIModule.Open_Boss);
+                SendNotification(NotifyDef.Open_Boss);
                 break;
             case PermitType.WinToFloor:
-                SendNotification(UIModule.OPEN_DUP, DupView.Tab.PataDup);
+                SendNotification(NotifyDef.OPEN_DUP, DupView.Tab.PataDup);
                 break;
             case PermitType.SkillUpdate:
-                SendNotification(UIModule.OPEN_CHARACTAR);
+                SendNotification(NotifyDef.OPEN_CHARACTAR);
                 break;
             case PermitType.Combin:
-                SendNotification(UIModule.OPEN_DEBRIS_BAG);
+                SendNotification(NotifyDef.OPEN_DEBRIS_BAG);
                 break;
         }
     }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using PureMVC.Patterns;
 
 /// <summary>
 /// Full-bag prompt: the first button opens the bag, the second buys more bag space. Both hide the
@@ -16,7 +17,7 @@ public class Task_MyMsgBox : MonoBehaviour {
 
 	void OnClickClear(){
 		MyMsgBox.SetActive (false);
-		Facade.Instance.SendNotification (CmdConstant.OPEN_CHARACTAR, CharactarView.Tab.Bag);
+		Facade.Instance.SendNotification (NotifyDef.OPEN_CHARACTAR, CharactarView.Tab.Bag);
 	}
 
 	void OnClickBuy(){

@@ -32,7 +32,7 @@ public class TestScript : MonoBehaviour
 
     private void GetListRole()
     {
-        Cmds.RandomHelpRoles(ListRole, null);
+        Cmds1.RandomHelpRoles(ListRole, null);
     }
 
     private void ListRole(List<Role> roles)

@@ -1,4 +1,3 @@
-using DragonBones;
 using PureMVC.Core;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using PureMVC.Patterns;
-using Wonderful.UI;
-using Wonderful.DataManager;
 
 
 public class UIDataManager
@@ -93,9 +91,9 @@ public class UIDataManager
                 // The global current role is updated before the notifications go out, so listeners
                 // see the new role.
                 Global.CurrentRole = value;
-                Facade.Instance.SendNotification(PanelNotification.UPDATE_ROLE_INFO);
-                Facade.Instance.SendNotification(BagNotification.UPDATE_BAG);
-                Facade.Instance.SendNotification(BagNotification.UPDATE_DEBRIS_BAG);
+                Facade.Instance.SendNotification(NotifyDef.UPDATE_ROLE_INFO);
+                Facade.Instance.SendNotification(NotifyDef.UPDATE_BAG);
+                Facade.Instance.SendNotification(NotifyDef.UPDATE_DEBRIS_BAG);
             }
         }
     }
@@ -107,7 +105,7 @@ public class UIDataManager
         set
         {
             mFriendBag = value;
-            Facade.Instance.SendNotification(FriendNotification.UPDATE_FRIEND);
+            Facade.Instance.SendNotification(NotifyDef.UPDATE_FRIEND);
         }
     }
 
@@ -366,7 +364,7 @@ public class UIDataManager
             }
 
 
-            Facade.Instance.SendNotification(BagNotification.UPDATE_BAG);
+            Facade.Instance.SendNotification(NotifyDef.UPDATE_BAG);
         }
 
         if (null != param.RewardFragments)
@@ -387,7 +385,7 @@ public class UIDataManager
                 }
 
             }
-            Facade.Instance.SendNotification(BagNotification.UPDATE_DEBRIS_BAG);
+            Facade.Instance.SendNotification(NotifyDef.UPDATE_DEBRIS_BAG);
         }
         if (param.roleInfo != null)
         {
@@ -401,12 +399,12 @@ public class UIDataManager
             }
 
             role.RoleInfo = param.roleInfo;
-            Facade.Instance.SendNotification(PanelNotification.UPDATE_ROLE_INFO);
+            Facade.Instance.SendNotification(NotifyDef.UPDATE_ROLE_INFO);
         }
         if (param.CurrTasks != null)
         {
             role.CurrTasks = param.CurrTasks;
-            Facade.Instance.SendNotification(TaskNotification.UPDATE_TASK);
+            Facade.Instance.SendNotification(NotifyDef.UPDATE_TASK);
         }
         if (param.LimitDic != null)
         {

@@ -81,7 +81,7 @@ public class ValentBibleGridItem : BaseItem
                         {
                             UIDataManager.Instance.role.RoleInfo = list.roleInfo;
                             UIDataManager.Instance.role.KillBooks = list.RewardKillBooks;
-                            facade.SendNotification(MsgList.UPDATE_ROLE_INFO);
+                            PureMVC.Patterns.Facade.Instance.SendNotification(NotifyDef.UPDATE_ROLE_INFO);
                             UITool.ShowFloatMsg("兑换成功");
                         }
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using UnityEngine;
-using smo;
 using System.Collections;
 public class ValentMediator : BaseMediator
 {
@@ -12,7 +11,7 @@ public class ValentMediator : BaseMediator
         : base(MEDIATOR_NAME)
     {
         _uiLayer = UIManager.Layer.Second;
-        mNotify = NotiConst.OPEN_VALENT;
+        mNotify = NotifyDef.OPEN_VALENT;
     }
     private ValentView view;
     private List<TalentConfig> _Talents;
@@ -20,8 +19,8 @@ public class ValentMediator : BaseMediator
     public override IList<string> ListNotificationInterests()
     {
         IList<string> retList = new List<string>();
-        retList.Add(NotiConst.OPEN_VALENT);
-        retList.Add(NotiConst.UPDATE_ROLE_INFO);
+        retList.Add(NotifyDef.OPEN_VALENT);
+        retList.Add(NotifyDef.UPDATE_ROLE_INFO);
         return retList;
     }
 
@@ -30,7 +29,7 @@ public class ValentMediator : BaseMediator
         string name = notification.Name;
         switch (name)
         {
-            case NotiConst.OPEN_VALENT:
+            case NotifyDef.OPEN_VALENT:
 
                 OpenView();
                 // The talent view is rebuilt only when the role's Talents list reference has
@@ -41,7 +40,7 @@ public class ValentMediator : BaseMediator
                     view.talentView.initView();
                 }
                 break;
-            case NotiConst.UPDATE_ROLE_INFO:
+            case NotifyDef.UPDATE_ROLE_INFO:
                 if (view != null)
                 {
                     view.getDataLab();
@@ -113,7 +112,7 @@ public class ValentMediator : BaseMediator
                     UIDataManager.Instance.role.Talents =  talents.Talents;
                     UIDataManager.Instance.role.RoleInfo = talents.roleInfo;
                     UIDataManager.Instance.role.KillBooks = talents.RewardKillBooks;
-                    Facade.Instance.SendNotification(NotiConst.UPDATE_ROLE_INFO);
+                    Facade.Instance.SendNotification(NotifyDef.UPDATE_ROLE_INFO);
                     view.talentView.SetTalentLevel();
                     view.talentView.SetTalentInfo();
                     view.talentView.BtnPaye(view.talentView.Num);                  

@@ -24,7 +24,7 @@ public class test : MonoBehaviour {
     {
         Debug.Log("打开新商店界面");
 
-        UITool.ShowLoading();
+        UITool.ShowLoading(true);
 
         // The callback can arrive with null; the loading indicator is only hidden on success.
         Cmds1.GetShopItemList((p) =>
@@ -38,7 +38,7 @@ public class test : MonoBehaviour {
 
                 UITool.ShowLoading(false);
 
-                Facade.Instance.SendNotification(NotificationName.OPEN_NEWSHOP);
+                Facade.Instance.SendNotification(NotifyDef.OPEN_NEWSHOP);
             }
 
             else

@@ -1,0 +1,130 @@
+// The start: the host's part of the engine and no more. It makes the start scene's objects that the
+// code looks up (UI_Root, the object holding GameStart with its scene-set fields), sets the data
+// folders, then drives frames and reads typed commands between them.
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using UnityEngine;
+
+static class Program
+{
+    const float Frame = 1f / 30f;
+
+    static void Main(string[] args)
+    {
+        string root = args.Length > 0 ? args[0] : Directory.GetCurrentDirectory();
+        Application.dataPath = Path.Combine(root, "Data");
+        Application.persistentDataPath = Path.Combine(root, "data");
+        Directory.CreateDirectory(Application.persistentDataPath);
+
+        // The chat object's scene-set fields point at this machine's IRC server.
+        var chat = Resources.Load<ChatRom>("Prefabs/UI/Chat");
+        chat.serverName = Environment.GetEnvironmentVariable("CHAT_HOST") ?? "127.0.0.1";
+        chat.port = int.Parse(Environment.GetEnvironmentVariable("CHAT_PORT") ?? "6667");
+        chat.channels.AddRange(new[] { "#world", "#guild" });
+        chat.channelNames.AddRange(new[] { "world", "guild" });
+
+        var uiRoot = new GameObject("UI_Root");
+        uiRoot.AddComponent<UIRoot>();
+        uiRoot.AddComponent<AudioSource>();
+        var start = new GameObject("GameStart");
+        start.SetActive(false);
+        start.AddComponent<AudioSource>();
+        var game = start.AddComponent<GameStart>();
+        game.loginPrefab = Resources.Load("Prefabs/UI/Login") as GameObject;
+        game.autoUpdate = false;
+        game.debug = false;
+        start.SetActive(true);
+
+        var input = new BlockingCollection<string>();
+        new Thread(() => { string l; while ((l = Console.ReadLine()) != null) input.Add(l); input.CompleteAdding(); }) { IsBackground = true }.Start();
+        Console.WriteLine("commands: show | click <path> | type <path> <text> | wait <seconds> | quit");
+        while (!Engine.QuitRequested)
+        {
+            string line;
+            if (input.TryTake(out line, 0)) { if (!Run(line.Trim(), uiRoot)) break; }
+            else if (input.IsCompleted) break;
+            else { Engine.Step(Frame); Thread.Sleep((int)(Frame * 1000)); }
+        }
+        foreach (var b in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>()) b.SendMessage("OnApplicationQuit", SendMessageOptions.DontRequireReceiver);
+    }
+
+    static bool Run(string line, GameObject uiRoot)
+    {
+        var parts = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+        if (parts.Length == 0) return true;
+        GameObject target = parts.Length > 1 ? Locate(uiRoot.transform, parts[1]) : null;
+        switch (parts[0])
+        {
+            case "show": foreach (var l in Lines(uiRoot.transform, 0)) Console.WriteLine(l); break;
+            case "click":
+                if (target == null) Console.WriteLine("no active object " + (parts.Length > 1 ? parts[1] : ""));
+                else target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+                break;
+            case "type":
+                var field = target == null ? null : target.GetComponent<UIInput>();
+                if (field == null) Console.WriteLine("no input " + (parts.Length > 1 ? parts[1] : ""));
+                else field.value = parts.Length > 2 ? parts[2] : "";
+                break;
+            case "wait":
+                float seconds = parts.Length > 1 ? float.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture) : 1f;
+                for (float t = 0; t < seconds; t += Frame) { Engine.Step(Frame); Thread.Sleep((int)(Frame * 1000)); }
+                break;
+            case "quit": return false;
+            default: Console.WriteLine("unknown command " + parts[0]); break;
+        }
+        return true;
+    }
+
+    // The active object whose path under UI_Root ends with the given path (names joined by '/').
+    static GameObject Locate(Transform root, string path)
+    {
+        return Walk(root, "").Where(p => p.Item1.gameObject.activeInHierarchy && ("/" + p.Item2).EndsWith("/" + path))
+            .Select(p => p.Item1.gameObject).FirstOrDefault();
+    }
+
+    static System.Collections.Generic.IEnumerable<Tuple<Transform, string>> Walk(Transform t, string path)
+    {
+        for (int i = 0; i < t.childCount; i++)
+        {
+            var c = t.GetChild(i);
+            string p = path.Length == 0 ? c.name : path + "/" + c.name;
+            yield return Tuple.Create(c, p);
+            foreach (var d in Walk(c, p)) yield return d;
+        }
+    }
+
+    // The active objects with their label texts, input values and toggles; plain containers are folded.
+    static System.Collections.Generic.List<string> Lines(Transform t, int depth)
+    {
+        var lines = new System.Collections.Generic.List<string>();
+        for (int i = 0; i < t.childCount; i++)
+        {
+            var c = t.GetChild(i);
+            if (!c.gameObject.activeSelf) continue;
+            string info = Describe(c.gameObject);
+            var below = Lines(c, depth + 1);
+            if (info.Length == 0 && below.Count == 0) continue;
+            lines.Add(new string(' ', depth * 2) + c.name + info);
+            lines.AddRange(below);
+        }
+        return lines;
+    }
+
+    static string Describe(GameObject go)
+    {
+        string s = "";
+        // GetComponents adds nothing, where GetComponent on a placeholder would.
+        var all = go.GetComponents<Component>();
+        var input = all.OfType<UIInput>().FirstOrDefault();
+        var label = all.OfType<UILabel>().FirstOrDefault();
+        var toggle = all.OfType<UIToggle>().FirstOrDefault();
+        if (input != null) s += " [input \"" + input.value + "\"]";
+        else if (label != null && !string.IsNullOrEmpty(label.text)) s += " \"" + label.text.Replace("\n", "\\n") + "\"";
+        if (toggle != null) s += toggle.value ? " [on]" : " [off]";
+        if (all.Any(c => c is UIButton || c is Collider || c is UIEventListener)) s += " (button)";
+        return s;
+    }
+}
