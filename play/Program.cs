@@ -14,9 +14,10 @@ static class Program
 
     static void Main(string[] args)
     {
+        // The game reads its shipped data from dataPath/../ResControl (src/ResControl); what it keeps goes to play/data.
         string root = args.Length > 0 ? args[0] : Directory.GetCurrentDirectory();
-        Application.dataPath = Path.Combine(root, "Data");
-        Application.persistentDataPath = Path.Combine(root, "data");
+        Application.dataPath = Path.Combine(root, "src", "Data");
+        Application.persistentDataPath = Path.Combine(root, "play", "data");
         Directory.CreateDirectory(Application.persistentDataPath);
 
         // The chat object's scene-set fields point at this machine's IRC server.
@@ -26,9 +27,8 @@ static class Program
         chat.channels.AddRange(new[] { "#world", "#guild" });
         chat.channelNames.AddRange(new[] { "world", "guild" });
 
-        var uiRoot = new GameObject("UI_Root");
-        uiRoot.AddComponent<UIRoot>();
-        uiRoot.AddComponent<AudioSource>();
+        // UI_Root is a scene object whose children and components the code finds by name: a placeholder.
+        var uiRoot = GameObject.Find("UI_Root");
         var start = new GameObject("GameStart");
         start.SetActive(false);
         start.AddComponent<AudioSource>();

@@ -69,7 +69,7 @@ public class FightResultAnim : MonoBehaviour {
 						nIndex = 5;
 				yield return new WaitForSeconds(0.4f);
 				if(FightResultNormalWin != null){
-						FightResultNormalWin.DropCardsManager.Cards[nIndex].SetActive(true);
+						FightResultNormalWin.DropCardsManager.Cards[nIndex].gameObject.SetActive(true);
 				}
 				yield return new WaitForSeconds(1f);
 		}

@@ -55,11 +55,13 @@ public class HeroManager : MonoBehaviour {
     void Awake() {
         GameObject = gameObject;
         Transform = transform;
+        // A hero prefab brings all its parts; a bare object gets them here, each after the parts
+        // its Awake looks up.
         RoleData = Need<RoleData>(GameObject);
         AttackEffectCreator = Need<AttackEffectCreator>(GameObject);
         TargetSelect = Need<TargetSelect>(GameObject);
-        _skillManager = Need<SkillManager>(GameObject);
         DataManager = Need<DataManager>(GameObject);
+        _skillManager = Need<SkillManager>(GameObject);
         HeroAiManager = Need<HeroAiManager>(GameObject);
         _buffManager = Need<BuffManager>(GameObject);
 
