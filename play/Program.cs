@@ -8,14 +8,30 @@ using System.Linq;
 using System.Threading;
 using UnityEngine;
 
-static class Program
+public static class Program
 {
     const float Frame = 1f / 30f;
 
     static void Main(string[] args)
     {
+        var uiRoot = Boot(args.Length > 0 ? args[0] : Directory.GetCurrentDirectory());
+        var input = new BlockingCollection<string>();
+        new Thread(() => { string l; while ((l = Console.ReadLine()) != null) input.Add(l); input.CompleteAdding(); }) { IsBackground = true }.Start();
+        Console.WriteLine("commands: show | click <path> | type <path> <text> | wait <seconds> | quit");
+        while (!Engine.QuitRequested)
+        {
+            string line;
+            if (input.TryTake(out line, 0)) { if (!Run(line.Trim(), uiRoot)) break; }
+            else if (input.IsCompleted) break;
+            else { Engine.Step(Frame); Thread.Sleep((int)(Frame * 1000)); }
+        }
+        foreach (var b in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>()) b.SendMessage("OnApplicationQuit", SendMessageOptions.DontRequireReceiver);
+    }
+
+    /// <summary>Makes the start scene's objects and lets GameStart wake; returns UI_Root.</summary>
+    public static GameObject Boot(string root)
+    {
         // The game reads its shipped data from dataPath/../ResControl (src/ResControl); what it keeps goes to play/data.
-        string root = args.Length > 0 ? args[0] : Directory.GetCurrentDirectory();
         Application.dataPath = Path.Combine(root, "src", "Data");
         Application.persistentDataPath = Path.Combine(root, "play", "data");
         Directory.CreateDirectory(Application.persistentDataPath);
@@ -37,21 +53,10 @@ static class Program
         game.autoUpdate = false;
         game.debug = false;
         start.SetActive(true);
-
-        var input = new BlockingCollection<string>();
-        new Thread(() => { string l; while ((l = Console.ReadLine()) != null) input.Add(l); input.CompleteAdding(); }) { IsBackground = true }.Start();
-        Console.WriteLine("commands: show | click <path> | type <path> <text> | wait <seconds> | quit");
-        while (!Engine.QuitRequested)
-        {
-            string line;
-            if (input.TryTake(out line, 0)) { if (!Run(line.Trim(), uiRoot)) break; }
-            else if (input.IsCompleted) break;
-            else { Engine.Step(Frame); Thread.Sleep((int)(Frame * 1000)); }
-        }
-        foreach (var b in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>()) b.SendMessage("OnApplicationQuit", SendMessageOptions.DontRequireReceiver);
+        return uiRoot;
     }
 
-    static bool Run(string line, GameObject uiRoot)
+    public static bool Run(string line, GameObject uiRoot)
     {
         var parts = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
         if (parts.Length == 0) return true;
@@ -79,7 +84,7 @@ static class Program
     }
 
     // The active object whose path under UI_Root ends with the given path (names joined by '/').
-    static GameObject Locate(Transform root, string path)
+    public static GameObject Locate(Transform root, string path)
     {
         return Walk(root, "").Where(p => p.Item1.gameObject.activeInHierarchy && ("/" + p.Item2).EndsWith("/" + path))
             .Select(p => p.Item1.gameObject).FirstOrDefault();
@@ -97,7 +102,7 @@ static class Program
     }
 
     // The active objects with their label texts, input values and toggles; plain containers are folded.
-    static System.Collections.Generic.List<string> Lines(Transform t, int depth)
+    public static System.Collections.Generic.List<string> Lines(Transform t, int depth)
     {
         var lines = new System.Collections.Generic.List<string>();
         for (int i = 0; i < t.childCount; i++)
@@ -124,7 +129,8 @@ static class Program
         if (input != null) s += " [input \"" + input.value + "\"]";
         else if (label != null && !string.IsNullOrEmpty(label.text)) s += " \"" + label.text.Replace("\n", "\\n") + "\"";
         if (toggle != null) s += toggle.value ? " [on]" : " [off]";
-        if (all.Any(c => c is UIButton || c is Collider || c is UIEventListener)) s += " (button)";
+        // Clickable: a component that takes NGUI's OnClick message.
+        if (all.Any(c => c.GetType().GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic) != null)) s += " (button)";
         return s;
     }
 }
