@@ -36,15 +36,24 @@ public static class Program
         Application.persistentDataPath = Path.Combine(root, "play", "data");
         Directory.CreateDirectory(Application.persistentDataPath);
 
-        // The chat object's scene-set fields point at this machine's IRC server.
-        var chat = Resources.Load<ChatRom>("Prefabs/UI/Chat");
-        chat.serverName = Environment.GetEnvironmentVariable("CHAT_HOST") ?? "127.0.0.1";
-        chat.port = int.Parse(Environment.GetEnvironmentVariable("CHAT_PORT") ?? "6667");
-        chat.channels.AddRange(new[] { "#world", "#guild" });
-        chat.channelNames.AddRange(new[] { "world", "guild" });
-
         // UI_Root is a scene object whose children and components the code finds by name: a placeholder.
         var uiRoot = GameObject.Find("UI_Root");
+
+        // The chat panel is a scene object under the left anchor (ChatMediator finds "chat" there), hidden
+        // until the main UI shows it. Its scene-set fields point at this machine's IRC server (CHAT_HOST,
+        // CHAT_PORT), name the world and guild tabs' channels, and link its input and content labels.
+        var chatPanel = uiRoot.transform.Find("Camera/LeftAnchor/chat");
+        chatPanel.gameObject.SetActive(false);
+        var chat = chatPanel.gameObject.AddComponent<ChatRom>();
+        chat.serverName = Environment.GetEnvironmentVariable("CHAT_HOST") ?? "127.0.0.1";
+        chat.port = int.Parse(Environment.GetEnvironmentVariable("CHAT_PORT") ?? "6667");
+        chat.worldN = "#world";
+        chat.guildN = "#guild";
+        chat.channels.AddRange(new[] { chat.worldN, chat.guildN });
+        chat.channelNames.AddRange(new[] { "world", "guild" });
+        var chatInput = chatPanel.Find("Sprite_Bg/Input").GetComponent<UIInput>();
+        chat.inputTxt = chatInput.label = chatPanel.Find("Sprite_Bg/Input/Label").GetComponent<UILabel>();
+        chat.ouPuttxt = chatPanel.Find("Sprite_Bg/Panel/ItemRoot/Label_Content").GetComponent<UILabel>();
         var start = new GameObject("GameStart");
         start.SetActive(false);
         start.AddComponent<AudioSource>();

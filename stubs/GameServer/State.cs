@@ -137,13 +137,14 @@ namespace GameServer
             for (int i = 0; i < enemies.Count; i++)
             {
                 var hero = NewCard((string)enemies[i], quality, 1 + 2 * quality);
+                hero._id = "0" + hero._id; // a stage enemy's id starts with its size digit (GameSetup.SetBoss): 0, normal size
                 wave.Heros[(i + 1).ToString()] = new HeroDropConfig { Hero = hero, Drop = i == 0 && S(s, "drop") != string.Empty ? DropType.Card : DropType.None };
             }
             return new ZhenConfig
             {
                 _id = (chapter * 100 + stage).ToString(), Chapter = chapter, Stage = stage, Name = (string)s["name"], Exp = (int)s["exp"], Coin = (int)s["coin"],
                 Fatigue = (int)s["fatigue"], LevelLimit = (int)s["levelLimit"], QualityIndex = quality, NPCid = S(s, "npc"), Describest = (string)s["name"],
-                Cyclest = s.Keys.Contains("cycle") ? (string)s["cycle"] : "0", LastNum = I(s, "lastNum", 10), AllNum = enemies.Count, LastTime = 1,
+                Cyclest = s.Keys.Contains("cycle") ? (string)s["cycle"] : "0", LastNum = I(s, "lastNum", 10), AllNum = enemies.Count, LastTime = 120, // the fight's time limit in seconds (GameManager.StartTimeCount)
                 Waves = new List<HeroWaveConfig> { wave }, Drop = new DropConfig { _id = "drop" + chapter * 100 + stage, UniqueCardsStr = S(s, "drop"), FragmentDropStr = string.Empty },
             };
         }

@@ -16,11 +16,9 @@ public static class GameHost
     public static readonly string Server = StartServer();
     public static GameObject uiRoot;
 
-    static string FindRepo()
+    static string FindRepo([System.Runtime.CompilerServices.CallerFilePath] string source = "")
     {
-        var d = new DirectoryInfo(AppContext.BaseDirectory);
-        while (!File.Exists(Path.Combine(d.FullName, "stubs", "GameServer", "data.json"))) d = d.Parent;
-        return d.FullName;
+        return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(source), "..", ".."));
     }
 
     static string StartServer()
@@ -29,7 +27,13 @@ public static class GameHost
         l.Start();
         int port = ((IPEndPoint)l.LocalEndpoint).Port;
         l.Stop();
-        new Thread(() => GameServer.Program.Main(new[] { port.ToString(), Path.Combine(Repo, "stubs", "GameServer", "data.json") })) { IsBackground = true }.Start();
+        // Read on this thread: the server thread would block on GameHost's static initialiser until it ends.
+        string data = Path.Combine(Repo, "stubs", "GameServer", "data.json");
+        new Thread(() =>
+        {
+            try { GameServer.Program.Main(new[] { port.ToString(), data }); }
+            catch (Exception e) { File.WriteAllText("/tmp/gserr.txt", e.ToString()); }
+        }) { IsBackground = true }.Start();
         string url = "http://127.0.0.1:" + port;
         using (var c = new System.Net.Http.HttpClient())
             for (int i = 0; i < 100; i++)
@@ -51,6 +55,20 @@ public static class GameHost
         Run(0.5f);
         Global.ServerSource = Server;
         return uiRoot;
+    }
+
+    /// <summary>Boots and takes a new account through the login screen and the nick, as a player types them.</summary>
+    public static void Login(string account, string nick)
+    {
+        Boot();
+        Click("GameEnter");
+        Assert.True(Until(() => Find("Account/Input") != null), Screen());
+        Type("Account/Input", account);
+        Click("AccountLogin/Btn/Login");
+        Assert.True(Until(() => Find("RegisterName/Btn/Login") != null));
+        Type("Name/Input", nick);
+        Click("RegisterName/Btn/Login");
+        Assert.True(Until(() => UIDataManager.Instance.role != null && UIDataManager.Instance.role.Nick == nick));
     }
 
     /// <summary>Frames until the condition holds (waiting in real time only while a request is out).</summary>
