@@ -77,9 +77,10 @@ public class FriendMediator : BaseMediator
                 // the screen is first opened.
                 countMax = UIDataManager.Instance.role.RoleInfo.MaxFriend;
 
+                // currCount already follows the friend bag; after an account change the bag is
+                // gone until the screen fetches it again.
                 if (view != null)
                 {
-                    currCount = UIDataManager.Instance.friendBag.Friends.Count;
                     view.SetCount(currCount, countMax);
                 }
                 break;

@@ -158,9 +158,9 @@ public class MainUIMediator : BaseMediator
                 break;
 
             case "Coin":
-                // A count of 0 is treated as no purchases allowed, and the VIP limit message is
-                // shown.
-                if (BoughtTimes_Coin != 0)
+                // Buys while the times bought today are below the VIP limit, else the limit message
+                // is shown.
+                if (BoughtTimes_Coin < Coin_Max)
                 {
 
                     UIDataManager.Instance.BuyShopItem(BuyShopItemType.Coin);
@@ -173,7 +173,7 @@ public class MainUIMediator : BaseMediator
                 return;
 
             case "Strength":
-                if (BoughtTimes_Fatigue != 0)
+                if (BoughtTimes_Fatigue < Fatigue_Max)
                 {
                     // Buys only when fatigue is below max, so buying at full fatigue is blocked.
                     if (FatigueTimer.GetCurrFatigue() < UIDataManager.Instance.role.RoleInfo.MaxFatigue)

@@ -124,10 +124,13 @@ namespace GameServer
                     {
                         HeroConfig main; List<HeroConfig> mats;
                         UseCardsOf(out main, out mats);
-                        Pay(100 * mats.Count, 0);
-                        int max = main.lvData[main.CurrQualityIndex].MaxLv;
-                        main.Exp += mats.Sum(m => m.GetMaterialCardScar());
-                        while (main.Level < max && main.Exp >= 100 * main.Level) { main.Exp -= 100 * main.Level; main.Level++; }
+                        // The modes as CardUpgradeView shows them: coins equal to the exp, double coins, or 20 diamonds for 1.5x exp.
+                        int mode = v2 ? Req<UseCards1>().Type : 0, exp = mats.Sum(m => m.GetMaterialCardScar());
+                        Pay(mode == 0 ? exp : mode == 1 ? 2 * exp : 0, mode == 2 ? 20 : 0);
+                        if (mode == 2) exp = exp * 3 / 2;
+                        int max = main.lvData[main.CurrQualityIndex].MaxLv, quality = main.lvData[main.CurrQualityIndex].Quality;
+                        main.Exp += exp;
+                        while (main.Level < max && main.Exp >= LevelUpExp(main.Level, quality)) { main.Exp -= LevelUpExp(main.Level, quality); main.Level++; }
                         foreach (var m in mats) R.Bag.Remove(m);
                         Me.Count(PermitType.UpgradeCard);
                         return v2 ? (object)Rc(main) : R;
@@ -288,8 +291,8 @@ namespace GameServer
                 case ExchangeMethod.GetHelperList:
                     return new Dictionary<int, List<Role>>
                     {
-                        { 0, Me.Friends.Select(id => st.ByRole[id].Role).ToList() },
-                        { 1, st.ByRole.Values.Where(a => a != me && !Me.Friends.Contains(a.Role._id) && a.Role.Bag.Count > 0).Take(5).Select(a => a.Role).ToList() },
+                        { 1, Me.Friends.Select(id => st.ByRole[id].Role).ToList() },
+                        { 0, st.ByRole.Values.Where(a => a != me && !Me.Friends.Contains(a.Role._id) && a.Role.Bag.Count > 0).Take(5).Select(a => a.Role).ToList() },
                     };
                 case ExchangeMethod.IncreasePoint:
                     {
@@ -309,7 +312,7 @@ namespace GameServer
                             if (eff == null) throw new Refuse("天赋已满");
                             PaySP(eff.SP); eff.SP = -eff.SP;
                         }
-                        return v2 ? (object)new RewardConfig { roleInfo = Info, Talents = R.Talents } : R.Talents;
+                        return v2 ? (object)new RewardConfig { roleInfo = Info, Talents = R.Talents, RewardKillBooks = R.KillBooks } : R.Talents;
                     }
                 case ExchangeMethod.ExchangeKillBook:
                     {
@@ -324,11 +327,13 @@ namespace GameServer
                     }
                 case ExchangeMethod.ExchangeKBookToSp:
                     {
-                        string id = Req<string>();
-                        var kb = R.KillBooks.FirstOrDefault(k => k._id == id);
-                        if (kb == null || kb.Count <= 0) throw new Refuse("没有这本天书");
-                        if (--kb.Count == 0) R.KillBooks.Remove(kb);
-                        Info.SP += kb.ToTalent;
+                        // The talent bible (ValentBibleGridItem) trades the book's GetTalent talent points for one bead of it.
+                        var def = T.KillBooks.FirstOrDefault(k => k._id == Req<string>());
+                        if (def == null) throw new Refuse("没有这本天书");
+                        PaySP(def.GetTalent);
+                        var kb = R.KillBooks.FirstOrDefault(k => k._id == def._id);
+                        if (kb == null) { kb = Serializer.DeepClone(def); kb.Count = 0; R.KillBooks.Add(kb); }
+                        kb.Count++;
                         return new RewardConfig { roleInfo = Info, RewardKillBooks = R.KillBooks };
                     }
 
@@ -694,6 +699,13 @@ namespace GameServer
         {
             if (Info.SP < sp) throw new Refuse("天赋点不足");
             Info.SP -= sp;
+        }
+
+        // The level table as UIDataManager.GetLevelUpExp reads it: row by level, column by quality, both clamped.
+        int LevelUpExp(int level, int quality)
+        {
+            var row = T.LevelData[Math.Max(0, Math.Min(level - 1, T.LevelData.Count - 1))].LevelUpExp;
+            return row[Math.Max(0, Math.Min(quality - 1, row.Count - 1))];
         }
 
         void CheckBag(int n) { if (R.Bag.Count + n > Info.MaxBag) throw new Refuse("武将数量已达上限，请先整理"); }

@@ -132,20 +132,27 @@ namespace GameServer
         ZhenConfig MakeStage(JsonData s)
         {
             int chapter = (int)s["chapter"], stage = (int)s["stage"], quality = I(s, "quality");
-            var wave = new HeroWaveConfig { Heros = new Dictionary<string, HeroDropConfig>() };
+            // A stage is fought as three fights (GameManager: fights 1 to 3), one wave each, the stage's enemies in every
+            // wave; the last wave's first enemy carries the drop.
+            var waves = new List<HeroWaveConfig>();
             var enemies = s["enemies"];
-            for (int i = 0; i < enemies.Count; i++)
+            for (int w = 0; w < 3; w++)
             {
-                var hero = NewCard((string)enemies[i], quality, 1 + 2 * quality);
-                hero._id = "0" + hero._id; // a stage enemy's id starts with its size digit (GameSetup.SetBoss): 0, normal size
-                wave.Heros[(i + 1).ToString()] = new HeroDropConfig { Hero = hero, Drop = i == 0 && S(s, "drop") != string.Empty ? DropType.Card : DropType.None };
+                var wave = new HeroWaveConfig { Heros = new Dictionary<string, HeroDropConfig>() };
+                for (int i = 0; i < enemies.Count; i++)
+                {
+                    var hero = NewCard((string)enemies[i], quality, 1 + 2 * quality);
+                    hero._id = "0" + hero._id; // a stage enemy's id starts with its size digit (GameSetup.SetBoss): 0, normal size
+                    wave.Heros[(i + 1).ToString()] = new HeroDropConfig { Hero = hero, Drop = w == 2 && i == 0 && S(s, "drop") != string.Empty ? DropType.Card : DropType.None };
+                }
+                waves.Add(wave);
             }
             return new ZhenConfig
             {
                 _id = (chapter * 100 + stage).ToString(), Chapter = chapter, Stage = stage, Name = (string)s["name"], Exp = (int)s["exp"], Coin = (int)s["coin"],
                 Fatigue = (int)s["fatigue"], LevelLimit = (int)s["levelLimit"], QualityIndex = quality, NPCid = S(s, "npc"), Describest = (string)s["name"],
                 Cyclest = s.Keys.Contains("cycle") ? (string)s["cycle"] : "0", LastNum = I(s, "lastNum", 10), AllNum = enemies.Count, LastTime = 120, // the fight's time limit in seconds (GameManager.StartTimeCount)
-                Waves = new List<HeroWaveConfig> { wave }, Drop = new DropConfig { _id = "drop" + chapter * 100 + stage, UniqueCardsStr = S(s, "drop"), FragmentDropStr = string.Empty },
+                Waves = waves, Drop = new DropConfig { _id = "drop" + chapter * 100 + stage, UniqueCardsStr = S(s, "drop"), FragmentDropStr = string.Empty },
             };
         }
 
@@ -212,6 +219,7 @@ namespace GameServer
                 a.IsNpc = true;
                 a.Role.Nick = (string)p["nick"];
                 a.Role.RoleInfo.Level = (int)p["level"];
+                a.Role.RoleInfo.TutorialStep = 7; // seeded players are past the tutorial, so their accounts log straight in
                 a.Role.RoleInfo.jjcScore = 1000 + 100 * (int)p["level"];
                 for (int h = 0; h < p["heroes"].Count; h++) a.Role.Bag.Add(t.NewCard((string)p["heroes"][h], (int)p["quality"], (int)p["level"]));
                 a.Role.RoleInfo.HeadCard = a.Role.Bag[0];
@@ -263,6 +271,7 @@ namespace GameServer
             }
             RefreshTasks(a);
             ByName[name] = a; ByRole[a.Role._id] = a; ByUser[a.User._id] = a;
+            RankPvP(); // a new role takes its arena rank at once (the arena shows RoleInfo.jjcRank from the login)
             return a;
         }
 

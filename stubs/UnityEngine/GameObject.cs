@@ -88,12 +88,12 @@ namespace UnityEngine
             foreach (var c in components) if (!c.destroyed && type.IsInstanceOfType(c)) return c;
             return null;
         }
-        // On a placeholder a missing concrete component is added.
+        // On a placeholder a missing concrete component is added (a collider there is a box, as NGUI's are).
         internal Component FindOrAdd(Type type)
         {
             var c = FindComponent(type);
             if (c == null && IsPlaceholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface)
-                c = AddComponent(type);
+                c = AddComponent(type == typeof(Collider) ? typeof(BoxCollider) : type);
             return c;
         }
         public T GetComponent<T>() { return (T)(object)FindOrAdd(typeof(T)); }

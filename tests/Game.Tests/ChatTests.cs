@@ -6,7 +6,6 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
-using PureMVC.Patterns;
 using UnityEngine;
 using Xunit;
 
@@ -116,7 +115,10 @@ public class ChatTests : IDisposable
         {
             GameHost.Login("chatter", "李四");
             string nick = UIDataManager.Instance.role.Nick;
-            Facade.Instance.SendNotification("OPEN_CHAT");
+            // The show fight's box closes onto the main UI, which opens the chat panel; its show button slides it in.
+            Assert.True(GameHost.Until(() => GameHost.Find("MsgBox/Btn_Confirm") != null));
+            GameHost.Click("MsgBox/Btn_Confirm");
+            Assert.True(GameHost.Until(() => GameHost.Find("chat/Sprite/Button_Show") != null), GameHost.Screen());
             GameHost.Click("chat/Sprite/Button_Show");
 
             // The panel connects and joins both tabs' channels.

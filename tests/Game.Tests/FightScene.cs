@@ -22,7 +22,9 @@ public class FightScene
     readonly List<GameObject> roots = new List<GameObject>();
 
     // Fields the game fills at run time (heroes, their data, the current targets) are not scene links.
-    static readonly Type[] runtime = { typeof(HeroManager), typeof(RoleData), typeof(DataManager), typeof(TeamManager), typeof(RunDialogBox), typeof(SkeletonAnimation) };
+    static readonly Type[] runtime = { typeof(HeroManager), typeof(RoleData), typeof(DataManager), typeof(TeamManager), typeof(RunDialogBox) };
+    // Panels the scene keeps hidden until the fight shows them (Recover starts its countdown when shown).
+    static readonly Type[] hidden = { typeof(Recover), typeof(FightResultNormalWin), typeof(FightResultLimitWin), typeof(FightResultBossWin), typeof(FightResultBossFail), typeof(ShengJI) };
 
     GameObject Root(string name)
     {
@@ -75,10 +77,18 @@ public class FightScene
         s.Game.IsTest = true;
 
         foreach (var c in s.shared.Values.ToList()) s.Wire(c, 0);
-        foreach (var seat in s.Ui.Seats) s.Wire(seat, 0);
+        // The portraits stay hidden until GameSetup gives each to a hero.
+        foreach (var seat in s.Ui.Seats) { s.Wire(seat, 0); seat.gameObject.SetActive(false); }
         foreach (var team in t4) s.Wire(team, 0);
         foreach (var r in s.roots) r.SetActive(true);
         return s;
+    }
+
+    /// <summary>Frames until the heroes are loaded and GameSetup has handed over to GameManager.StartGame.</summary>
+    public FightScene Started()
+    {
+        if (!RunUntil(() => Game.FinishSetup, 10)) throw new Exception("the fight did not start: players " + Setup.LoadCountPlayers + "/" + Setup.ResCountPlayers + " enemies " + Setup.LoadCountEnemys + "/" + Setup.ResCountEnemys + " " + Application.loadedLevelName + " " + (Game == null));
+        return this;
     }
 
     void Wire(Component c, int depth)
@@ -87,6 +97,8 @@ public class FightScene
             foreach (var f in type.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
             {
                 var t = f.FieldType;
+                // Unity gives a serialized list an empty value.
+                if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) && f.GetValue(c) == null) { f.SetValue(c, Activator.CreateInstance(t)); continue; }
                 if (!typeof(UnityEngine.Object).IsAssignableFrom(t) || (f.GetValue(c) as UnityEngine.Object) != null) continue;
                 if (runtime.Any(r => r.IsAssignableFrom(t))) continue;
                 Component one;
@@ -96,6 +108,7 @@ public class FightScene
                 if (!typeof(Component).IsAssignableFrom(t) || t.IsAbstract) continue;
                 var made = c.transform.Find(f.Name).GetComponent(t);
                 f.SetValue(c, made);
+                if (hidden.Contains(t)) made.gameObject.SetActive(false);
                 if (depth < 2) Wire(made, depth + 1);
             }
     }
@@ -125,7 +138,7 @@ public class FightScene
     {
         return new ZhenConfig
         {
-            _id = (chapter * 100 + stage).ToString(), Chapter = chapter, Stage = stage, Name = "stage",
+            _id = (chapter * 100 + stage).ToString(), Chapter = chapter, Stage = stage, Name = "stage", LastTime = 120,
             Waves = waves.Select(w => new HeroWaveConfig { Heros = w.Select((h, i) => new { h, i }).ToDictionary(x => (x.i + 1).ToString(), x => new HeroDropConfig { Hero = x.h }) }).ToList(),
         };
     }

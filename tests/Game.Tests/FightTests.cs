@@ -1,28 +1,138 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
+/// <summary>Whole fights through the game's fight code, in the Fight level's objects (FightScene).</summary>
 public class FightTests
 {
-    readonly ITestOutputHelper output;
-    public FightTests(ITestOutputHelper o) { output = o; }
+    static HeroConfig H(string n, int atk, int hp) { return FightScene.Hero(n, atk, hp); }
+    static HeroConfig[] Wave(string n, int atk, int hp) { return new[] { H(n, atk, hp) }; }
 
-    [Fact]
-    public void Explore()
+    /// <summary>Logged in, with the first-login level load settled, in the given mode.</summary>
+    static void Start(string account, GameManager.GameMODE mode)
     {
-        GameHost.Login("fight1", "斗者一");
+        GameHost.Login(account, "斗者" + account.Length + (char)('甲' + account[account.Length - 1] % 10));
         GameHost.Until(() => Application.loadedLevelName == "Load");
-        GameHost.Run(2);
-        GameManager.GAMEMODE = GameManager.GameMODE.NORMAL;
-        var strong = FightScene.Hero("P1", 500, 5000);
-        DataSource.CurrentPlyaerTeam = FightScene.Team(strong);
-        DataSource.CurrentEnemyZhen = FightScene.Stage(1, 1, new[] { FightScene.Hero("E1", 10, 300) }, new[] { FightScene.Hero("E2", 10, 300) }, new[] { FightScene.Hero("E3", 10, 300) });
-        Application.RegisterLogCallback((c, st, t) => { if (t == LogType.Exception) output.WriteLine(c + "\n" + st); });
-        var s = FightScene.Build();
-        bool done = s.RunUntil(() => s.Game.GameWin || s.Game.GameOver, 120);
-        output.WriteLine($"done={done} win={s.Game.GameWin} over={s.Game.GameOver} state={s.Game.NormalGameState} fight={s.Game.FightNum} t={Time.time}");
-        foreach (var h in HeroManager.PlayerHeros.Concat(HeroManager.Enemy1Heros).Concat(HeroManager.Enemy2Heros).Concat(HeroManager.Enemy3Heros))
-            output.WriteLine($"{h.RoleData.Name} hp={h.RoleData.Hp} state={h.State} x={h.Transform.position.x}");
+        GameHost.Run(1);
+        GameManager.GAMEMODE = mode;
+    }
+
+    static bool Shown(FightScene s, string signal)
+    {
+        return s.Plot.FightSignal.gameObject.activeSelf && s.Plot.FightSignal.transform.Find(signal).gameObject.activeSelf;
+    }
+
+    // The battle screen's chain: stage 1-1 as the game fetches it, the role's own cards as the team, the level
+    // load through Load to Fight, then the Fight scene's objects; three fights won give the stars, shown and sent
+    // through Cmds1.Win, and the server keeps them for the stage.
+    [Fact]
+    public void StageChosenOnBattleScreenIsWonAndItsStarsReachTheServer()
+    {
+        Start("fightwin", GameManager.GameMODE.NORMAL);
+        ZhenConfig stage = null;
+        UIDataManager.Instance.GetStageInfo(1, 1, z => stage = z);
+        Assert.True(GameHost.Until(() => stage != null));
+        Assert.Equal(3, stage.Waves.Count);
+        UIDataManager.Instance.chapterSelected = 1;
+        UIDataManager.Instance.sectionSelected = 1;
+        DataSource.CurrentEnemyZhen = stage;
+        // The stage's own heroes, trained, as the player's cards (a new role's bag is empty).
+        var cards = stage.Waves[0].Heros.Values.Select(d => ProtoBuf.Serializer.DeepClone(d.Hero)).ToArray();
+        foreach (var h in cards) h.Level = 40;
+        DataSource.CurrentPlyaerTeam = FightScene.Team(cards);
+        SceneControl.Instance.battleType = SceneControl.BattleType.Level;
+        SceneControl.Instance.LoadFightLevel(1, 1);
+        Assert.True(GameHost.Until(() => Application.loadedLevelName == "Fight"), "the level load stopped at " + Application.loadedLevelName);
+
+        var s = FightScene.Build().Started();
+        Assert.True(s.RunUntil(() => s.Game.HasGetServerMs || s.Game.GameOver), "no result");
+        Assert.True(s.Game.GameWin);
+        Assert.Equal(3, s.Game.FightNum);
+        Assert.Equal(3, DataSource.Win_star);
+        Assert.True(Shown(s, "Win"));
+        Assert.True(s.RunUntil(() => s.Result.FightResultNormalWin.gameObject.activeSelf, 10));
+        StageClearRecordConfig record = null;
+        Cmds1.GetMapStarList(r => record = r, null);
+        Assert.True(GameHost.Until(() => record != null));
+        Assert.Equal(3, record.GetStarByCS(1, 1));
+    }
+
+    // A weaker team loses the first fight: the game ends as lost, the fail sign and panel show, no win is sent.
+    [Fact]
+    public void WeakerTeamLosesTheStage()
+    {
+        Start("fightlose", GameManager.GameMODE.NORMAL);
+        DataSource.CurrentPlyaerTeam = FightScene.Team(H("P1", 20, 300));
+        DataSource.CurrentEnemyZhen = FightScene.Stage(1, 2, Wave("E1", 200, 3000), Wave("E2", 200, 3000), Wave("E3", 200, 3000));
+        DataSource.Win_star = 0;
+        var s = FightScene.Build().Started();
+        Assert.True(s.RunUntil(() => s.Game.GameOver, 60));
+        s.RunUntil(() => false, 3);
+        Assert.False(s.Game.GameWin);
+        Assert.Equal(1, s.Game.FightNum);
+        Assert.True(Shown(s, "Fail"));
+        Assert.False(s.Game.HasGetServerMs);
+        Assert.Equal(0, DataSource.Win_star);
+    }
+
+    // A hit deals (ATK - DF) less the target's defence percentage; the hero brought to 0 dies and leaves its team,
+    // and a survivor short of the team gives fewer stars.
+    [Fact]
+    public void HitDamageFollowsTheFormulaAndTheDeadLeaveTheirTeam()
+    {
+        Start("fighthit", GameManager.GameMODE.NORMAL);
+        var target = H("E1", 1, 100000);
+        var other = H("E1b", 30, 100000);
+        target.DF = other.DF = 50;
+        target.Defense = other.Defense = 20;
+        DataSource.CurrentPlyaerTeam = FightScene.Team(H("P1", 300, 100000), H("P2", 1, 10));
+        DataSource.CurrentEnemyZhen = FightScene.Stage(1, 3, new[] { target, other }, Wave("E2", 1, 10), Wave("E3", 1, 10));
+        var s = FightScene.Build().Started();
+        HeroManager enemy = null;
+        s.RunUntil(() => false, 10);
+        Assert.True(false, string.Join(";", HeroManager.PlayerHeros.Concat(HeroManager.Enemy1Heros).Select(h => h.RoleData.Name + " hp" + h.RoleData.Hp + "/" + h.RoleData.HpMax + " " + h.State + " x" + h.Transform.position.x + " atk" + h.RoleData.ATK + " t" + (h.RoleData.Target == null ? "-" : h.RoleData.Target.RoleData.Name))));
+        Assert.True(s.RunUntil(() => (enemy = HeroManager.Enemy1Heros.FirstOrDefault(h => h.RoleData.Hp < h.RoleData.HpMax)) != null, 30));
+        Assert.Equal((300 - 50) * 80 / 100, enemy.RoleData.HpMax - enemy.RoleData.Hp);
+
+        var weak = s.Setup.AllPlayerHeros.First(h => h.RoleData.Name == "P2");
+        Assert.True(s.RunUntil(() => weak.State == HeroManager.MyState.Die, 60));
+        Assert.DoesNotContain(weak, s.Teams.PlayerTeamManager.MyHeros);
+        Assert.True(weak.RoleData.Hp <= 0);
+    }
+
+    // Arena: one wave each side; the stronger side wins and the result goes through GamePvpState.
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void ArenaFightIsDecidedByStrength(bool playerStronger)
+    {
+        Start(playerStronger ? "pvpwin" : "pvplose", GameManager.GameMODE.PVP);
+        int p = playerStronger ? 400 : 20, e = playerStronger ? 20 : 400;
+        Global.ChallengeRole = new Role { _id = "arena-foe", Nick = "对手", Talents = new System.Collections.Generic.List<TalentConfig>() };
+        DataSource.CurrentPlyaerTeam = FightScene.Team(H("P1", p, 3000));
+        DataSource.CurrentEnemyZhen = FightScene.Stage(1, 1, Wave("E1", e, 3000));
+        var s = FightScene.Build().Started();
+        Assert.True(s.RunUntil(() => s.Game.GameWin || s.Game.GameOver, 90));
+        s.RunUntil(() => false, 2);
+        Assert.Equal(playerStronger ? GameManager.GamePvpstate.Win : GameManager.GamePvpstate.GameOver, s.Game.GamePvpState);
+    }
+
+    // A freeze stops the hero's animation and ends after its time, restoring it.
+    [Fact]
+    public void FreezeBuffHoldsAHeroThenExpires()
+    {
+        Start("fightice", GameManager.GameMODE.NORMAL);
+        DataSource.CurrentPlyaerTeam = FightScene.Team(H("P1", 1, 100000));
+        DataSource.CurrentEnemyZhen = FightScene.Stage(1, 4, Wave("E1", 1, 100000), Wave("E2", 1, 10), Wave("E3", 1, 10));
+        var s = FightScene.Build().Started();
+        var enemy = HeroManager.Enemy1Heros[0];
+        Assert.True(s.RunUntil(() => enemy.State == HeroManager.MyState.Attack, 30));
+        BuffSystem.AddBuff_Ice(enemy);
+        Assert.True(enemy.RoleData.HasDebuffIce);
+        Assert.Equal(0f, enemy.ModelManager.TimeScale);
+        s.RunUntil(() => false, DataSource.IceDuration - 1);
+        Assert.True(enemy.RoleData.HasDebuffIce);
+        Assert.True(s.RunUntil(() => !enemy.RoleData.HasDebuffIce, 3));
+        Assert.NotEqual(0f, enemy.ModelManager.TimeScale);
     }
 }

@@ -48,6 +48,10 @@ public static class GameHost
     public static GameObject Boot()
     {
         Engine.Reset();
+        // A request left in flight by the previous start died with its coroutine: free the game's one-at-a-time queue.
+        var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
+        typeof(ExchangeBase).GetField("currExchange", flags).SetValue(null, null);
+        ((System.Collections.IEnumerable)typeof(ExchangeBase).GetField("exchangeQueue", flags).GetValue(null)).GetType().GetMethod("Clear").Invoke(typeof(ExchangeBase).GetField("exchangeQueue", flags).GetValue(null), null);
         uiRoot = Program.Boot(Repo);
         string prefs = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(prefs);

@@ -15,11 +15,11 @@ public class LoginTests
     [Fact]
     public void NewAccountTakesNickFirstCardAndReachesMainUI()
     {
-        GameHost.Login("login-chain", "李四");
+        GameHost.Login("login-chain", "启程");
         Assert.True(GameHost.Until(() => GameHost.Screen().Contains("敌人都回家吃饭了")));
         GameHost.Click("MsgBox/Btn_Confirm");
         Assert.True(GameHost.Until(() => GameHost.Find("MainMenu") != null));
-        Assert.Contains("Nick \"李四\"", GameHost.Screen());
+        Assert.Contains("Nick \"启程\"", GameHost.Screen());
 
         int step = 0;
         Cmds1.SetTutorialStep(1, s => step = s);
@@ -36,7 +36,7 @@ public class LoginTests
         var role = UIDataManager.Instance.role;
         Assert.Single(role.Bag);
         Assert.Equal(3, role.RoleInfo.TutorialStep);
-        Assert.Contains("Nick \"李四\"", GameHost.Screen());
+        Assert.Contains("Nick \"启程\"", GameHost.Screen());
         Assert.Contains("Level \"Lv" + role.RoleInfo.Level + "\"", GameHost.Screen());
         Assert.Equal(role.RoleInfo.Diamond.ToString(), GameHost.Find("MainUI/Data/Gold/Label").GetComponent<UILabel>().text);
     }

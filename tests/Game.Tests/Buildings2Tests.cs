@@ -1,0 +1,92 @@
+using System;
+using System.Linq;
+using PureMVC.Patterns;
+using Xunit;
+using Xunit.Abstractions;
+
+/// <summary>The main scene's buildings (MainSceneManager.OnClickBtn): arena, talent, dungeons, guild; atlas and national war.</summary>
+public class Buildings2Tests
+{
+    readonly ITestOutputHelper output;
+    public Buildings2Tests(ITestOutputHelper o) { output = o; }
+
+    static void Enter(string account, string nick)
+    {
+        GameHost.Login(account, nick);
+        Assert.True(GameHost.Until(() => GameHost.Screen().Contains("敌人都回家吃饭了")));
+        GameHost.Click("MsgBox/Btn_Confirm");
+        Assert.True(GameHost.Until(() => GameHost.Find("MainMenu") != null));
+    }
+
+    static string Text(string path) { return GameHost.Find(path).GetComponent<UILabel>().text; }
+
+    // Arena (OnClickBtn case 3: Jjc limit open → OPEN_CHALLENGE): own rank and count, rivals by rank from the server,
+    // a rival's challenge button fetches its team and opens the formation for the PvP battle.
+    [Fact]
+    public void ArenaListsRivalsAndChallengeOpensFormation()
+    {
+        Enter("b2-arena", "擂主");
+        Facade.Instance.SendNotification("OPEN_CHALLENGE");
+        Assert.True(GameHost.Until(() => GameHost.Find("Roles/Role0/Name") != null && Text("Roles/Role0/Name") != ""), GameHost.Screen());
+        output.WriteLine(GameHost.Screen());
+        Assert.Equal("5 / 5", Text("Main/Label_ChallengeNum"));
+        Assert.Equal("擂主", Text("Main/Label_Name"));
+        Assert.StartsWith("排名: ", Text("Roles/Role1/Ranking"));
+        string rival = Text("Roles/Role0/Name");
+        GameHost.Click("Roles/Role0/Btn_Challenge");
+        Assert.True(GameHost.Until(() => EmbattleMediator.Instance.isOpen), GameHost.Screen());
+        Assert.Equal(rival, Global.ChallengeRole.Nick);
+        Assert.Equal(SceneControl.BattleType.Challenge, SceneControl.Instance.battleType);
+        Assert.NotEmpty(DataSource.CurrentEnemyZhen.Waves[0].Heros);
+    }
+
+    // Talent (OnClickBtn case 5: Talent limit open → OPEN_VALENT): learning the first line pays its talent points on the
+    // server; the bible lists the beads from the server and trades points for one, which the bag then shows; a bead
+    // dearer than the points left is refused with the game's message.
+    [Fact]
+    public void TalentLearnsLineAndBibleTradesPointsForBead()
+    {
+        Enter("b2-talent", "天赋");
+        Facade.Instance.SendNotification("OPEN_VALENT");
+        Assert.True(GameHost.Until(() => GameHost.Find("Tab/Talent/TalentDetail/ConfirmBtn") != null));
+        Assert.Equal("3", Text("Tab/PointLeft/Label"));
+        Assert.Equal("学习", Text("TalentDetail/ConfirmBtn/Label"));
+        GameHost.Click("TalentDetail/ConfirmBtn");
+        Assert.True(GameHost.Until(() => Text("Tab/PointLeft/Label") == "2"), GameHost.Screen());
+        Assert.Equal("已激活", Text("Skill0/Skill/Level"));
+        Assert.True(UIDataManager.Instance.role.Talents[0].SP < 0);
+
+        GameHost.Click("TabBtns/Bible");
+        Assert.True(GameHost.Until(() => GameHost.Find("Tab/Bible/ClipView") != null));
+        var rows = GameHost.Find("Bible/ClipView/Panel/ItemRoot").transform;
+        Assert.Equal("统帅天赋珠", rows.GetChild(0).Find("Detials/Item1/Name").GetComponent<UILabel>().text);
+        Assert.Equal("天赋点：10", rows.GetChild(1).Find("Detials/Item2/Label").GetComponent<UILabel>().text);
+        rows.GetChild(0).Find("Detials/Item3/Button").gameObject.SendMessage("OnClick");
+        Assert.True(GameHost.Until(() => Text("Tab/PointLeft/Label") == "1"), GameHost.Screen());
+        Assert.Equal("兑换成功", Text("TipsMsg/Label_tips"));
+        rows.GetChild(1).Find("Detials/Item3/Button").gameObject.SendMessage("OnClick");
+        Assert.Equal("兑换失败，天赋点不足", Text("TipsMsg/Label_tips"));
+
+        GameHost.Click("TabBtns/Bag");
+        var bead = Assert.Single(UIDataManager.Instance.role.KillBooks);
+        Assert.Equal(("统帅", 1), (bead.ForTalent, bead.Count));
+        Assert.NotNull(GameHost.Find("Tab/Bag/ClipView/Panel/ItemRoot/Item(Clone)/Icon"));
+        output.WriteLine(GameHost.Screen());
+    }
+
+    [Theory]
+    [InlineData("OPEN_CHALLENGE", null)]
+    [InlineData("OPEN_VALENT", null)]
+    [InlineData("OPEN_DUP", DupView.Tab.PataDup)]
+    [InlineData("OPEN_DUP", DupView.Tab.TimeLimitDup)]
+    [InlineData("OPEN_GUID", null)]
+    [InlineData("OPEN_ATLAS_VIEW", null)]
+    [InlineData("OPEN_NATIONAL_VIEW", null)]
+    public void Explore(string n, object body)
+    {
+        Enter("b2-explore" + n + body, "探" + n.Length + (body == null ? 0 : (int)body));
+        try { Facade.Instance.SendNotification(n, body); } catch (Exception e) { output.WriteLine(e.ToString()); }
+        GameHost.Run(3);
+        output.WriteLine(GameHost.Screen());
+    }
+}
