@@ -74,6 +74,22 @@ public class Buildings2Tests
         output.WriteLine(GameHost.Screen());
     }
 
+    // Dungeons (OnClickBtn case 6 → OPEN_DUP PataDup, case 10 → OPEN_DUP TimeLimitDup): the tower's first floor and today's
+    // timed stages from the server; joining opens the stage box for that run; a stage above the role's level is refused.
+    [Fact]
+    public void DungeonsListTowerAndTimedStagesAndJoinOpensStageBox()
+    {
+        Enter("b2-dup", "副本");
+        Facade.Instance.SendNotification("OPEN_DUP", DupView.Tab.PataDup);
+        Assert.True(GameHost.Until(() => GameHost.Find("PataDup/ClipView/Panel/ItemRoot/Item(Clone)/Label/Name") != null), GameHost.Screen());
+        Assert.Equal("爬塔副本", Text("PataDup/ClipView/Panel/ItemRoot/Item(Clone)/Label/Name"));
+        Assert.Equal("3/2", Text("PataDup/ClipView/Panel/ItemRoot/Item(Clone)/Label/Times"));
+        GameHost.Click("PataDup/ClipView/Panel/ItemRoot/Item(Clone)/Btn_Join");
+        Assert.True(GameHost.Until(() => MapMessageMediator.Instance.isOpen), GameHost.Screen());
+        Assert.Equal(SceneControl.BattleType.PaTaDup, SceneControl.Instance.battleType);
+        output.WriteLine(GameHost.Screen());
+    }
+
     [Theory]
     [InlineData("OPEN_CHALLENGE", null)]
     [InlineData("OPEN_VALENT", null)]

@@ -38,33 +38,29 @@ public class BuildingsTests
     }
 
     /// <summary>
-    /// A prefab's script as the art would hold it: loaded (a placeholder asset), the script added and its
-    /// scene links set to the children named after the fields, so the game's own Instantiate clones it wired.
+    /// A script of the art at this path (under a placeholder the object is made), added while the object is
+    /// inactive and its scene links set to the children named after the fields, so it wakes as the prefab's would.
     /// </summary>
-    static Component Prefab(string path, string child, System.Type type)
+    static T Art<T>(Transform parent, string path) where T : Component
     {
-        var asset = (GameObject)Resources.Load(path);
-        var go = child == null ? asset : asset.transform.Find(child).gameObject;
-        var c = go.GetComponent(type);
-        Wire(c);
+        var go = parent.Find(path).gameObject;
+        bool was = go.activeSelf;
+        go.SetActive(false);
+        var c = go.GetComponent<T>();
+        const System.Reflection.BindingFlags pub = System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly;
+        foreach (var f in typeof(T).GetFields(pub))
+        {
+            var t = f.FieldType;
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>) && f.GetValue(c) == null) f.SetValue(c, System.Activator.CreateInstance(t));
+            else if (t == typeof(GameObject)) f.SetValue(c, c.transform.Find(f.Name).gameObject);
+            else if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && !typeof(MonoBehaviour).IsAssignableFrom(t) || t.Namespace == null && typeof(UIWidget).IsAssignableFrom(t))
+                f.SetValue(c, c.transform.Find(f.Name).GetComponent(t));
+        }
+        go.SetActive(was);
         return c;
     }
 
-    static void Wire(Component c)
-    {
-        const System.Reflection.BindingFlags pub = System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly;
-        for (var type = c.GetType(); type != null && type.Assembly.GetName().Name == "Game"; type = type.BaseType)
-            foreach (var f in type.GetFields(pub))
-            {
-                var t = f.FieldType;
-                if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>) && f.GetValue(c) == null) { f.SetValue(c, System.Activator.CreateInstance(t)); continue; }
-                if (!typeof(Object).IsAssignableFrom(t) || (f.GetValue(c) as Object) != null) continue;
-                if (t == typeof(GameObject)) { f.SetValue(c, c.transform.Find(f.Name).gameObject); continue; }
-                if (t == typeof(Transform)) { f.SetValue(c, c.transform.Find(f.Name)); continue; }
-                if (!typeof(Component).IsAssignableFrom(t) || t.IsAbstract) continue;
-                f.SetValue(c, c.transform.Find(f.Name).GetComponent(t));
-            }
-    }
+    static Transform Center { get { return GameHost.uiRoot.transform.Find("Camera/CenterAnchor"); } }
 
     [Fact]
     public void Explore()
@@ -72,13 +68,10 @@ public class BuildingsTests
         var w = new System.IO.StreamWriter("/tmp/bld/log.txt") { AutoFlush = true };
         System.Console.SetOut(w);
         Player("bld-explore3");
-        Facade.Instance.SendNotification(NotifyDef.OPEN_MAIL);
-        GameHost.Run(1f);
-        Dump("mail");
-        Facade.Instance.SendNotification("OPEN_MAIL", null);
-        Prefab("UIEffect/Chouka", null, typeof(Chouka));
-        Prefab("UIEffect/Chouka", "PreCardMsLoad", typeof(CardMsLoad));
-        ((Chouka)Prefab("UIEffect/Chouka", null, typeof(Chouka))).InsCardMsLoad = null;
+        var main = GameObject.Find("Main").transform;
+        Art<CardMsLoad>(main, "Chouka/PreCardMsLoad");
+        var ch = Art<Chouka>(main, "Chouka");
+        ch.InsCardMsLoad = null;
         Facade.Instance.SendNotification("OPEN_STORE", StoreView.Tab.GetCard);
         GameHost.Run(1f);
         System.Console.WriteLine("=====CLICK Tab1");
@@ -86,13 +79,11 @@ public class BuildingsTests
         GameHost.Until(() => false, 3f);
         Dump("draw1");
         System.Console.WriteLine("=====NEWSHOP");
+        Art<GoodManager>(Center, "NewShop/Shopmanager/Tab/MainShop");
         for (int i = 0; i < 16; i++)
-            Prefab("UI/NewShop", "Shopmanager/Tab/MainShop/Main_main/" + (i < 8 ? "" : i < 12 ? "Vip5/" : "Vip8/") + "Good" + i, typeof(GoodItem));
-        var gm = (GoodManager)Prefab("UI/NewShop", "Shopmanager/Tab/MainShop", typeof(GoodManager));
+            Art<GoodItem>(Center, "NewShop/Shopmanager/Tab/MainShop/Main_main/" + (i < 8 ? "" : i < 12 ? "Vip5/" : "Vip8/") + "Good" + i);
         Facade.Instance.SendNotification("OPEN_NEWSHOP");
         GameHost.Until(() => false, 3f);
         Dump("newshop");
-        var g0 = GameHost.Find("NewShop/Shopmanager/Tab/MainShop/Main_main/Good0");
-        System.Console.WriteLine("G0 " + (g0 == null) + " " + (g0 != null ? (g0.GetComponent<GoodItem>().GoodFrameSprite == null).ToString() : ""));
     }
 }
