@@ -10,12 +10,25 @@ public class Buildings2Tests
     readonly ITestOutputHelper output;
     public Buildings2Tests(ITestOutputHelper o) { output = o; }
 
+    // A new player as far as the main scene: nick, the show fight's box, then (tutorial step 1, as its dialog saves) the
+    // next login's first card, whose choice loads the tables, the stage record and the main UI.
     static void Enter(string account, string nick)
     {
         GameHost.Login(account, nick);
         Assert.True(GameHost.Until(() => GameHost.Screen().Contains("敌人都回家吃饭了")));
         GameHost.Click("MsgBox/Btn_Confirm");
-        Assert.True(GameHost.Until(() => GameHost.Find("MainMenu") != null));
+        int step = 0;
+        Cmds1.SetTutorialStep(1, s => step = s);
+        Assert.True(GameHost.Until(() => step == 1));
+        GameHost.Boot();
+        GameHost.Click("GameEnter");
+        Assert.True(GameHost.Until(() => GameHost.Find("Account/Input") != null));
+        GameHost.Type("Account/Input", account);
+        GameHost.Click("AccountLogin/Btn/Login");
+        Assert.True(GameHost.Until(() => GameHost.Find("Select/Item/Item0") != null));
+        GameHost.Click("Select/Item/Item0");
+        GameHost.Click("Select/Detial/Enter");
+        Assert.True(GameHost.Until(() => GameHost.Find("MainUI/Data/Gold") != null, 20f));
     }
 
     static string Text(string path) { return GameHost.Find(path).GetComponent<UILabel>().text; }

@@ -41,7 +41,7 @@ public class BuildingsTests
     /// A script of the art at this path (under a placeholder the object is made), added while the object is
     /// inactive and its scene links set to the children named after the fields, so it wakes as the prefab's would.
     /// </summary>
-    static T Art<T>(Transform parent, string path) where T : Component
+    static T Art<T>(Transform parent, string path, params string[] runtime) where T : Component
     {
         var go = parent.Find(path).gameObject;
         bool was = go.activeSelf;
@@ -51,9 +51,10 @@ public class BuildingsTests
         foreach (var f in typeof(T).GetFields(pub))
         {
             var t = f.FieldType;
+            if (System.Array.IndexOf(runtime, f.Name) >= 0) continue;
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>) && f.GetValue(c) == null) f.SetValue(c, System.Activator.CreateInstance(t));
             else if (t == typeof(GameObject)) f.SetValue(c, c.transform.Find(f.Name).gameObject);
-            else if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && !typeof(MonoBehaviour).IsAssignableFrom(t) || t.Namespace == null && typeof(UIWidget).IsAssignableFrom(t))
+            else if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract)
                 f.SetValue(c, c.transform.Find(f.Name).GetComponent(t));
         }
         go.SetActive(was);
@@ -70,8 +71,7 @@ public class BuildingsTests
         Player("bld-explore3");
         var main = GameObject.Find("Main").transform;
         Art<CardMsLoad>(main, "Chouka/PreCardMsLoad");
-        var ch = Art<Chouka>(main, "Chouka");
-        ch.InsCardMsLoad = null;
+        Art<Chouka>(main, "Chouka", "InsCardMsLoad", "CardMsLoad");
         Facade.Instance.SendNotification("OPEN_STORE", StoreView.Tab.GetCard);
         GameHost.Run(1f);
         System.Console.WriteLine("=====CLICK Tab1");
@@ -81,7 +81,7 @@ public class BuildingsTests
         System.Console.WriteLine("=====NEWSHOP");
         Art<GoodManager>(Center, "NewShop/Shopmanager/Tab/MainShop");
         for (int i = 0; i < 16; i++)
-            Art<GoodItem>(Center, "NewShop/Shopmanager/Tab/MainShop/Main_main/" + (i < 8 ? "" : i < 12 ? "Vip5/" : "Vip8/") + "Good" + i);
+            Art<GoodItem>(Center, "NewShop/Shopmanager/Tab/MainShop/Main_main/" + (i < 8 ? "" : i < 12 ? "Vip5/" : "Vip8/") + "Good" + i, "GoodManager");
         Facade.Instance.SendNotification("OPEN_NEWSHOP");
         GameHost.Until(() => false, 3f);
         Dump("newshop");

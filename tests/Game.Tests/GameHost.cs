@@ -52,6 +52,14 @@ public static class GameHost
         var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
         typeof(ExchangeBase).GetField("currExchange", flags).SetValue(null, null);
         ((System.Collections.IEnumerable)typeof(ExchangeBase).GetField("exchangeQueue", flags).GetValue(null)).GetType().GetMethod("Clear").Invoke(typeof(ExchangeBase).GetField("exchangeQueue", flags).GetValue(null), null);
+        // The mediators are the game's process-wide singletons: forget the views built on the objects Reset destroyed.
+        var all = System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+        foreach (var t in typeof(BaseMediator).Assembly.GetTypes().Where(t => typeof(BaseMediator).IsAssignableFrom(t)))
+            foreach (var m in t.GetFields(all | System.Reflection.BindingFlags.Static).Where(f => f.FieldType == t).Select(f => f.GetValue(null)).Where(m => m != null))
+                for (var c = t; c != typeof(object); c = c.BaseType)
+                    foreach (var f in c.GetFields(all | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly))
+                        if (typeof(BaseView).IsAssignableFrom(f.FieldType) || f.FieldType == typeof(GameObject)) f.SetValue(m, null);
+                        else if (f.Name == "_isOpen") f.SetValue(m, false);
         uiRoot = Program.Boot(Repo);
         string prefs = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(prefs);

@@ -123,6 +123,9 @@ public class MenuTests
         GameHost.Click("Menu/Item3");
         GameHost.Click("TabBtns/FriendReq");
         Assert.True(GameHost.Until(() => Row("Tab/FriendReq", "甲方") != null), GameHost.Screen());
+        GameHost.Run(0.5f);
+        var rr = Row("Tab/FriendReq", "甲方");
+        System.IO.File.WriteAllText("/tmp/menus/dbg.txt", rr.name + " " + rr.activeInHierarchy + " " + rr.GetComponent<MouseClickEvent>() + " " + GameHost.Screen());
         Click(Row("Tab/FriendReq", "甲方"));
         GameHost.Click("FriendReq/Btn_Confirm");
         Assert.True(GameHost.Until(() => Label("Friend/Label_Count") == "1/20"), GameHost.Screen());
