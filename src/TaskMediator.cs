@@ -85,6 +85,7 @@ public class TaskMediator : BaseMediator
     protected override void AddEvent()
     {
         view.onClickBtn = OnClickBtn;
+        view.SetTaskItemClickCallback(OnClickTaskItem);
     }
 
     private void OnClickBtn(string btnName)

@@ -371,7 +371,7 @@ public class mainStoreView : BaseView
 	/// </summary>
 	private void OnClickRefrashBtn (GameObject ob)
 	{
-		
+		MsgBox.Instance.Show (EnterRefrashBtn , "刷新商品" , "是否确定刷新？" , "刷新" , "关闭" , true);
 	}
 	/// <summary>
 	/// 进入刷新商品按钮

@@ -152,7 +152,8 @@ namespace GameServer
                         var cards = v2 ? Req<List<string>>().Select(Card).ToList() : Req<List<int>>().Select(Card).ToList();
                         if (cards.Any(c => c.Locked)) throw new Refuse("收藏的卡牌不能出售");
                         if (cards.Count >= R.Bag.Count) throw new Refuse("至少要保留一张卡牌");
-                        foreach (var c in cards) { Info.Coin += c.Worth * (c.CurrQualityIndex + 1) + 10 * c.Level; R.Bag.Remove(c); }
+                        // The price as BagCardView shows it: worth × level × quality.
+                        foreach (var c in cards) { Info.Coin += c.Worth * c.Level * c.lvData[c.CurrQualityIndex].Quality; R.Bag.Remove(c); }
                         return v2 ? (object)Info : R;
                     }
                 case ExchangeMethod.LockHero:
@@ -763,11 +764,9 @@ namespace GameServer
             var rec = Me.StageRecord;
             rec.SetStarByCS(w.Chapter, w.Stage, Math.Max(rec.GetStarByCS(w.Chapter, w.Stage), Math.Max(1, Math.Min(3, w.Star))));
             rec.SetTimesByCS(w.Chapter, w.Stage, rec.GetTimesByCS(w.Chapter, w.Stage) - 1);
-            if (w.Chapter < 30 && (w.Chapter > Info.LastChapter || (w.Chapter == Info.LastChapter && w.Stage >= Info.LastStage)))
-            {
-                var next = T.Stages.Where(s => s.Chapter < 30).OrderBy(s => s.Chapter * 100 + s.Stage).FirstOrDefault(s => s.Chapter * 100 + s.Stage > w.Chapter * 100 + w.Stage);
-                if (next != null) { Info.LastChapter = next.Chapter; Info.LastStage = next.Stage; }
-            }
+            // LastChapter/LastStage is the furthest stage won (the client unlocks the one after it; stage 8 clears the chapter).
+            if (w.Chapter < 30 && (w.Chapter > Info.LastChapter || (w.Chapter == Info.LastChapter && w.Stage > Info.LastStage)))
+            { Info.LastChapter = w.Chapter; Info.LastStage = w.Stage; }
             Info.WinCount++;
             Info.Lilian += z.Lilian;
             Me.Count(PermitType.Win);

@@ -151,7 +151,8 @@ namespace GameServer
             {
                 _id = (chapter * 100 + stage).ToString(), Chapter = chapter, Stage = stage, Name = (string)s["name"], Exp = (int)s["exp"], Coin = (int)s["coin"],
                 Fatigue = (int)s["fatigue"], LevelLimit = (int)s["levelLimit"], QualityIndex = quality, NPCid = S(s, "npc"), Describest = (string)s["name"],
-                Cyclest = s.Keys.Contains("cycle") ? (string)s["cycle"] : "0", LastNum = I(s, "lastNum", 10), AllNum = enemies.Count, LastTime = 120, // the fight's time limit in seconds (GameManager.StartTimeCount)
+                Cyclest = s.Keys.Contains("cycle") ? (string)s["cycle"] : "0", LastNum = I(s, "lastNum", 10), AllNum = I(s, "lastNum", 10), // AllNum: the daily tries (DupItem shows LastNum/AllNum)
+                LastTime = 120, // the fight's time limit in seconds (GameManager.StartTimeCount)
                 Waves = waves, Drop = new DropConfig { _id = "drop" + chapter * 100 + stage, UniqueCardsStr = S(s, "drop"), FragmentDropStr = string.Empty },
             };
         }
@@ -245,7 +246,7 @@ namespace GameServer
             a.User = new User { _id = NewId("u"), name = name, pwd = string.Empty, deviceID = name, lastLogin = DateTime.UtcNow };
             var info = JsonMapper.ToObject<RoleInfo>(T.Raw["newRole"].ToJson());
             info.LvExp = T.Raw["roleLevelExp"].IsInt ? (int)T.Raw["roleLevelExp"] : 100;
-            info.LastChapter = 1; info.LastStage = 1; info.ServerNum = 1;
+            info.LastChapter = 0; info.LastStage = 0; info.ServerNum = 1;
             info.RecordFatigueTime = DateTime.UtcNow.Ticks; info.LastUpdateTime = DateTime.UtcNow.Ticks;
             info.GetDiamondCardFreeHour = 24; info.GetProbDiamondCardFreeHour = 48;
             info.ApplySociatyList = new List<string>(); info.VipGitList = T.Vip.Select(v => false).ToList(); info.SociatyId = string.Empty;

@@ -1,19 +1,16 @@
+using System.Linq;
 using PureMVC.Patterns;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
+// The main scene's buildings: MainSceneManager.OnClickBtn (a scene object, not written) sends these
+// notifications; each test sends one exactly as OnClickBtn does and works the screen through its mediator.
 public class BuildingsTests
 {
-    readonly ITestOutputHelper output;
-    public BuildingsTests(ITestOutputHelper output) { this.output = output; }
-
-    static void Dump(string name) { System.IO.File.WriteAllText("/tmp/bld/" + name + ".txt", GameHost.Screen()); }
-
-    /// <summary>A player past the tutorial with the first card, in the main UI.</summary>
-    static void Player(string account)
+    /// <summary>A player past the tutorial (step 7) with the first card, in the main UI.</summary>
+    static Role Player(string account, string nick)
     {
-        GameHost.Login(account, "楼主");
+        GameHost.Login(account, nick);
         int step = 0;
         Cmds1.SetTutorialStep(1, s => step = s);
         Assert.True(GameHost.Until(() => step == 1));
@@ -26,6 +23,7 @@ public class BuildingsTests
         Assert.True(GameHost.Until(() => step == 7));
         Relogin(account);
         Assert.True(GameHost.Until(() => GameHost.Find("MainUI/Data/Gold") != null, 20f), GameHost.Screen());
+        return UIDataManager.Instance.role;
     }
 
     static void Relogin(string account)
@@ -36,6 +34,8 @@ public class BuildingsTests
         GameHost.Type("Account/Input", account);
         GameHost.Click("AccountLogin/Btn/Login");
     }
+
+    static string Text(string path) { return GameHost.Find(path).GetComponent<UILabel>().text; }
 
     /// <summary>
     /// A script of the art at this path (under a placeholder the object is made), added while the object is
@@ -63,27 +63,157 @@ public class BuildingsTests
 
     static Transform Center { get { return GameHost.uiRoot.transform.Find("Camera/CenterAnchor"); } }
 
+    // OnClickBtn case 0 (no guide): OPEN_BATTLE. Chapter 1 is the one reached: its stages won show their
+    // stars, the next one is playable; a stage opens its map message from the server's stage info, and
+    // Enter opens the team (chapter 1 without an aid).
     [Fact]
-    public void Explore()
+    public void BattleShowsStarsAndStageOpensMapMessageAndTeam()
     {
-        var w = new System.IO.StreamWriter("/tmp/bld/log.txt") { AutoFlush = true };
-        System.Console.SetOut(w);
-        Player("bld-explore3");
-        var main = GameObject.Find("Main").transform;
-        Art<CardMsLoad>(main, "Chouka/PreCardMsLoad");
-        Art<Chouka>(main, "Chouka", "InsCardMsLoad", "CardMsLoad");
+        var role = Player("bld-battle", "战将");
+        RewardConfig won = null;
+        Cmds1.Win(new WinInfo { Chapter = 1, Stage = 1, Star = 3 }, r => won = r);
+        Assert.True(GameHost.Until(() => won != null));
+        Cmds1.Win(new WinInfo { Chapter = 1, Stage = 2, Star = 2 }, r => won = r);
+        Assert.True(GameHost.Until(() => won.roleInfo.LastStage == 2));
+        role.RoleInfo = won.roleInfo;
+        UIDataManager.Instance.ClearAccountData();   // the star record is read afresh, as at a new login
+        UIDataManager.Instance.role = role;
+
+        Facade.Instance.SendNotification("OPEN_BATTLE");
+        string sections = "Battle/Level/ClipView/Panel/Chapter0/Sections/";
+        // (a placeholder sprite starts lit: the server's star record puts the stage without stars out)
+        Assert.True(GameHost.Until(() => GameHost.Find(sections + "item2/star/star0") != null
+            && GameHost.Find(sections + "item2/star/star0").GetComponent<UISprite>().alpha == 0));
+        System.Func<int, int> stars = n => Enumerable.Range(0, 3).Count(k => GameHost.Find(sections + "item" + n + "/star/star" + k).GetComponent<UISprite>().alpha == 1);
+        Assert.Equal(new[] { 3, 2, 0 }, new[] { stars(0), stars(1), stars(2) });
+        // played stages and the next one are playable, the rest locked
+        Assert.True(GameHost.Find(sections + "item2").GetComponent<BoxCollider>().enabled);
+        Assert.False(GameHost.Find(sections + "item3").GetComponent<BoxCollider>().enabled);
+
+        GameHost.Click(sections + "item2");
+        Assert.True(GameHost.Until(() => GameHost.Find("MapMessage/Detial/Title") != null && Text("MapMessage/Detial/Title") == "长坂坡"));
+        Assert.Equal("6", Text("MapMessage/Detial/Tips4/TiliShow/Tili"));
+        Assert.Equal(1, UIDataManager.Instance.chapterSelected);
+        Assert.Equal(3, UIDataManager.Instance.sectionSelected);
+        GameHost.Click("MapMessage/Detial/Tips4/Enter");
+        Assert.True(GameHost.Until(() => GameHost.Find("Embattle") != null));
+        Assert.Equal(SceneControl.BattleType.Level, SceneControl.Instance.battleType);
+    }
+
+    // OnClickBtn case 1 (no guide): OPEN_STORE with Tab.GetCard. The prices come from the server's
+    // table; a friendship draw spends its points and adds the card got to the bag; a second one, with
+    // the points gone, is refused with the game's message.
+    [Fact]
+    public void StoreDrawsCardsAndRefusesWithoutPoints()
+    {
+        var role = Player("bld-store", "抽卡");
         Facade.Instance.SendNotification("OPEN_STORE", StoreView.Tab.GetCard);
-        GameHost.Run(1f);
-        System.Console.WriteLine("=====CLICK Tab1");
+        Assert.True(GameHost.Until(() => GameHost.Find("Store/Tab/GetCard") != null));
+        Assert.Equal("200", Text("Store/Tab/GetCard/Tab1/CardTexture/Cost"));
+        Assert.Equal("280", Text("Store/Tab/GetCard/Tab2/CardTexture/Cost"));
+        Assert.Equal("300", Text("Store/Tab/GetCard/Tab3/CardTexture/Sprite/Cost"));
+        Assert.Equal("200", Text("Store/Tab/GetCard/FriPoint/FriAmount"));
+
+        int bag = role.Bag.Count;
         GameHost.Click("Store/Tab/GetCard/Tab1/Button");
-        GameHost.Until(() => false, 3f);
-        Dump("draw1");
-        System.Console.WriteLine("=====NEWSHOP");
-        Art<GoodManager>(Center, "NewShop/Shopmanager/Tab/MainShop");
+        Assert.True(GameHost.Until(() => UIDataManager.Instance.role.Bag.Count == bag + 1));
+        Assert.Equal(0, UIDataManager.Instance.role.RoleInfo.Point);
+        Assert.Equal("0", Text("Store/Tab/GetCard/FriPoint/FriAmount"));
+
+        GameHost.Click("Store/Tab/GetCard/Tab1/Button");
+        Assert.Contains("友情点不足", GameHost.Screen());
+        Assert.Equal(bag + 1, UIDataManager.Instance.role.Bag.Count);
+    }
+
+    // The store's other tabs: props from the shop table bought with gold after the confirm box, and the
+    // recharge list, whose buy goes to the platform's payment and credits nothing here (unpaid).
+    [Fact]
+    public void StorePropsAreBoughtAndRechargeStaysUnpaid()
+    {
+        var role = Player("bld-prop", "道具");
+        Facade.Instance.SendNotification("OPEN_STORE", StoreView.Tab.Prop);
+        Assert.True(GameHost.Until(() => GameHost.Screen().Contains("购买金币")));
+        Assert.Contains("扩充武将上限", GameHost.Screen());
+        int diamond = role.RoleInfo.Diamond, coin = role.RoleInfo.Coin;
+        var coinItem = GameHost.Find("Store/Tab/Prop/ClipView").GetComponentsInChildren<UILabel>().First(l => l.text == "购买金币").transform.parent;
+        coinItem.Find("Btn_Buy").gameObject.SendMessage("OnClick");
+        Assert.Contains("是否花费20元宝购买购买金币？", GameHost.Screen());
+        GameHost.Click("MsgBox/Btn_Confirm");
+        Assert.True(GameHost.Until(() => UIDataManager.Instance.role.RoleInfo.Coin == coin + 10000));
+        Assert.Equal(diamond - 20, UIDataManager.Instance.role.RoleInfo.Diamond);
+
+        GameHost.Click("Store/TabBtns/Recharge");
+        GameHost.Find("Store/TabBtns/Recharge").GetComponent<UIToggle>().value = true;
+        Assert.True(GameHost.Until(() => GameHost.Screen().Contains("980元宝")));
+        var item = GameHost.Find("Store/Tab/Recharge/ClipView").GetComponentsInChildren<UILabel>().First(l => l.text == "980元宝").transform.parent;
+        item.Find("Btn_Buy").gameObject.SendMessage("OnClick");
+        GameHost.Run(1f);
+        Assert.Equal(diamond - 20, UIDataManager.Instance.role.RoleInfo.Diamond);
+    }
+
+    // OnClickBtn case 4 (no guide): OPEN_NEWSHOP. The list from Cmds1.GetShopItemList fills the goods with
+    // their prices; buying one (its buy tip, then the buy button) pays and marks it bought; the refresh
+    // button asks, then renews the list for its price.
+    [Fact]
+    public void NewShopListsBuysAndRefreshes()
+    {
+        var role = Player("bld-newshop", "店主");
+        Art<GoodManager>(Center, "NewShop/Shopmanager/Tab/MainShop", "GetGoodItem");
         for (int i = 0; i < 16; i++)
             Art<GoodItem>(Center, "NewShop/Shopmanager/Tab/MainShop/Main_main/" + (i < 8 ? "" : i < 12 ? "Vip5/" : "Vip8/") + "Good" + i, "GoodManager");
         Facade.Instance.SendNotification("OPEN_NEWSHOP");
-        GameHost.Until(() => false, 3f);
-        Dump("newshop");
+        string goods = "NewShop/Shopmanager/Tab/MainShop/Main_main/";
+        Assert.True(GameHost.Until(() => GameHost.Find(goods + "Good7/SellAmount") != null && Text(goods + "Good7/SellAmount") == "20"));
+        Assert.Equal(new[] { "2000", "5000", "100", "50", "10", "5", "50" }, Enumerable.Range(0, 7).Select(n => Text(goods + "Good" + n + "/SellAmount")).ToArray());
+
+        int coin = role.RoleInfo.Coin;
+        GameHost.Click(goods + "Good0/BuyButton");
+        Assert.True(GameHost.Find(goods + "Good0/BuyTipShow") != null);
+        Assert.Equal("2000", Text(goods + "Good0/MoneyAmount"));
+        GameHost.Click("NewShop/Shopmanager/Tab/MainShop/Bnt");
+        Assert.True(GameHost.Until(() => Text(goods + "Good0/BuyLabel") == "已购买"));
+        Assert.Equal(coin - 2000, UIDataManager.Instance.role.RoleInfo.Coin);
+        Assert.True(UIDataManager.Instance.NewShopItemConfigDictionary[ShopItemType.CoinNum][0].IsBuy);
+
+        int diamond = UIDataManager.Instance.role.RoleInfo.Diamond;
+        GameHost.Click("NewShop/Shopmanager/Tab/MainShop/Flashstuff/Flash_Btn");
+        Assert.Contains("是否确定刷新？", GameHost.Screen());
+        GameHost.Click("MsgBox/Btn_Confirm");
+        Assert.True(GameHost.Until(() => Text(goods + "Good0/BuyLabel") == "购买"));
+        Assert.Equal(diamond - 20, UIDataManager.Instance.role.RoleInfo.Diamond);
+    }
+
+    // OnClickBtn case 2 (no guide): OPEN_MAIL. The mails from the server are listed unread; a row opens
+    // its detail (OPEN_MAIL_DETAIL), whose button takes the attachment once.
+    [Fact]
+    public void MailIsReadAndItsAttachmentTakenOnce()
+    {
+        var role = Player("bld-mail", "邮差");
+        Facade.Instance.SendNotification(NotifyDef.OPEN_MAIL);
+        Assert.True(GameHost.Until(() => GameHost.Find("Mail/ClipView") != null));
+        Assert.Contains("Label \"欢迎\"", GameHost.Screen());
+        Assert.Contains("Label \"开服福利\"", GameHost.Screen());
+        Assert.Contains("Label \"未读\"", GameHost.Screen());
+
+        int diamond = role.RoleInfo.Diamond;
+        GameHost.Click("Mail/ClipView/Panel/ItemRoot/Item(Clone)");
+        Assert.True(GameHost.Until(() => GameHost.Find("Notice") != null));
+        Assert.Contains("欢迎来到三国世界", GameHost.Screen());
+        GameHost.Click("Notice/Btns/GetReward");
+        Assert.True(GameHost.Until(() => UIDataManager.Instance.role.RoleInfo.Diamond == diamond + 100));
+        Assert.True(UIDataManager.Instance.NoticeConfigList[0].IsRead);
+        GameHost.Click("Notice/Btns/GetReward");   // now "关闭": closes, takes nothing more
+        GameHost.Run(1f);
+        Assert.Equal(diamond + 100, UIDataManager.Instance.role.RoleInfo.Diamond);
+    }
+
+    // OnClickBtn case 7 sends "OPEN_GUID": it is NotifyDef.OPEN_GUILD's string, and the guild mediator
+    // (registered by StartupCommand) opens its screen on it.
+    [Fact]
+    public void GuildBuildingNotificationOpensGuildScreen()
+    {
+        Player("bld-guild", "帮主");
+        Facade.Instance.SendNotification("OPEN_GUID");
+        Assert.True(GameHost.Until(() => GameHost.Find("Guild") != null), GameHost.Screen());
     }
 }

@@ -77,6 +77,12 @@ public class FightScene
         s.Game.IsTest = true;
 
         foreach (var c in s.shared.Values.ToList()) s.Wire(c, 0);
+        // The critical-hit sign prefab links its sprite (a copy without it throws inside DataManager.Hurt
+        // before CheckHp, and the hero brought to 0 by a critical hit never dies). The effect pools are
+        // process-wide (Breed) and Get gives the first of a name: a new game (GameHost.Boot) starts
+        // without the last test's pools, whose prefabs went with its scene.
+        Breed.instance = null;
+        s.Wire(((MyPoolManager)s.shared[typeof(MyPoolManager)]).PreCriLabel.GetComponent<CriticalLabelManager>(), 0);
         // The portraits stay hidden until GameSetup gives each to a hero.
         foreach (var seat in s.Ui.Seats) { s.Wire(seat, 0); seat.gameObject.SetActive(false); }
         foreach (var team in t4) s.Wire(team, 0);
@@ -125,6 +131,7 @@ public class FightScene
     public static HeroConfig Hero(string name, int atk, int hp, int character = 0, double atks = 1.0)
     {
         var h = new HeroConfig { _id = "0" + name, Name = name, CardId = "card_" + name, Character = character, Level = 1, ATKS = atks, Type = 2, Mode = 1 };
+        h.SkillKill.SkillCD = 16; // a kill skill with no cooldown would be cast again at once, over and over
         h.lvData.Add(new HeroLevelData { Quality = 1, ATK = atk, Hp_Max = hp });
         return h;
     }

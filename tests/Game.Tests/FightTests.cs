@@ -25,7 +25,7 @@ public class FightTests
     // The battle screen's chain: stage 1-1 as the game fetches it, the role's own cards as the team, the level
     // load through Load to Fight, then the Fight scene's objects; three fights won give the stars, shown and sent
     // through Cmds1.Win, and the server keeps them for the stage.
-    [Fact(Skip = "intermittent: some runs the player's attacks land no damage and the stage is lost (open fault, see PVP note)")]
+    [Fact]
     public void StageChosenOnBattleScreenIsWonAndItsStarsReachTheServer()
     {
         Start("fightwin", GameManager.GameMODE.NORMAL);
@@ -96,9 +96,9 @@ public class FightTests
     }
 
     // Arena: one wave each side; the stronger side wins and the result goes through GamePvpState.
-    // (The player-stronger case is left out: in PVP the player's attack animations land no damage yet; see report.)
     [Theory]
     [InlineData(false)]
+    [InlineData(true)]
     public void ArenaFightIsDecidedByStrength(bool playerStronger)
     {
         Start(playerStronger ? "pvpwin" : "pvplose", GameManager.GameMODE.PVP);
@@ -129,5 +129,54 @@ public class FightTests
         Assert.True(enemy.RoleData.HasDebuffIce);
         Assert.True(s.RunUntil(() => !enemy.RoleData.HasDebuffIce, 3));
         Assert.NotEqual(0f, enemy.ModelManager.TimeScale);
+    }
+
+    // Boss (strong enemy): the server's enemy, fetched as the boss screen does, is the one foe at its own hit points;
+    // beating it sends the damage through Cmds1.WinToEnemy, and the server marks it beaten with the player's share.
+    [Fact]
+    public void BossBeatenReportsItsDamageToTheServer()
+    {
+        Start("fightboss", GameManager.GameMODE.BOSS);
+        EnimyCreateConfig boss = null;
+        Cmds1.GetStrongEnemy("e2", e => boss = e);
+        Assert.True(GameHost.Until(() => boss != null));
+        Global.enimyCreateConfig = boss;
+        DataSource.CurrentPlyaerTeam = FightScene.Team(H("P1", 1500, 100000));
+        var s = FightScene.Build().Started();
+        Assert.Same(HeroManager.Enemy1Heros[0], DataSource.Boss);
+        Assert.Equal(boss.Enemy.CurrHealth, DataSource.Boss.RoleData.Hp);
+        Assert.True(s.RunUntil(() => s.Game.HasGetServerMs || s.Game.GameOver, 120), "no result");
+        Assert.True(s.Game.GameWin);
+        Assert.True(DataSource.MakeDamageBoss >= boss.Enemy.CurrHealth);
+        Assert.Null(Global.enimyCreateConfig);
+        EnimyCreateConfig after = null;
+        Cmds1.GetStrongEnemy("e2", e => after = e);
+        Assert.True(GameHost.Until(() => after != null));
+        Assert.Equal(0, after.Enemy.CurrHealth);
+        Assert.Equal(DataSource.MakeDamageBoss, after.Teamer.Single(t => t.RoleId == UIDataManager.Instance.role._id).AttackHp);
+    }
+
+    // A kill skill turns an arena fight: the same weaker hero loses with plain attacks, but as Zhang Fei (card 10505,
+    // SkillBiSha: damage of its value in percent of ATK), casting on its own in PVP at each cooldown, it wins.
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void KillSkillTurnsTheArenaFight(bool zhangFei)
+    {
+        Start(zhangFei ? "zfwon" : "zflost", GameManager.GameMODE.PVP);
+        Global.ChallengeRole = new Role { _id = "arena-foe", Nick = "对手", Talents = new System.Collections.Generic.List<TalentConfig>() };
+        var p = H("P1", 60, 3000);
+        if (zhangFei) p.CardId = "10505";
+        p.SkillKill.SkillCD = 3;
+        p.SkillKill.SkillTargetType = 1; // on the enemy side
+        p.SkillKill.LevelData.Add(new SkillData { Values = new System.Collections.Generic.List<int> { 1000 } });
+        p.SkillKill.AddDelt.Add(0);
+        DataSource.CurrentPlyaerTeam = FightScene.Team(p);
+        DataSource.CurrentEnemyZhen = FightScene.Stage(1, 1, Wave("E1", 100, 3000));
+        var s = FightScene.Build().Started();
+        var enemy = HeroManager.Enemy1Heros[0];
+        Assert.True(s.RunUntil(() => s.Game.GameWin || s.Game.GameOver, 120));
+        Assert.Equal(zhangFei, s.Game.GameWin);
+        Assert.Equal(zhangFei, enemy.RoleData.HurtSkillDamage > 0);
     }
 }

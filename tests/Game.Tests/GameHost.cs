@@ -58,8 +58,13 @@ public static class GameHost
             foreach (var m in t.GetFields(all | System.Reflection.BindingFlags.Static).Where(f => f.FieldType == t).Select(f => f.GetValue(null)).Where(m => m != null))
                 for (var c = t; c != typeof(object); c = c.BaseType)
                     foreach (var f in c.GetFields(all | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly))
-                        if (typeof(BaseView).IsAssignableFrom(f.FieldType) || f.FieldType == typeof(GameObject)) f.SetValue(m, null);
+                        if (typeof(BaseView).IsAssignableFrom(f.FieldType) || f.Name == "go") f.SetValue(m, null);
                         else if (f.Name == "_isOpen") f.SetValue(m, false);
+        // ... and the screens UIManager held open (closing one whose _isOpen is already false would never end).
+        var ui = typeof(UIManager);
+        ((System.Collections.Generic.List<BaseMediator>)ui.GetField("otherDisplayMediator", flags | System.Reflection.BindingFlags.Instance).GetValue(UIManager.Instance)).Clear();
+        foreach (var l in ((System.Collections.Generic.Dictionary<UIManager.Layer, System.Collections.Generic.List<BaseMediator>>)ui.GetField("dicDisplayMediator", flags | System.Reflection.BindingFlags.Instance).GetValue(UIManager.Instance)).Values) l.Clear();
+        UIManager.Instance.lastOpen = UIManager.Instance.lastClose = null;
         uiRoot = Program.Boot(Repo);
         string prefs = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(prefs);

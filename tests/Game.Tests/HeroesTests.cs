@@ -9,7 +9,6 @@ public class HeroesTests
     // step set past the guide, the given cards added, then a fresh login that enters the main UI.
     static void MainUI(string account, string nick, params string[] cards)
     {
-        System.Console.SetOut(new System.IO.StreamWriter("/tmp/heroes/log-" + account + ".txt") { AutoFlush = true });
         GameHost.Login(account, nick);
         Assert.True(GameHost.Until(() => GameHost.Screen().Contains("敌人都回家吃饭了")));
         GameHost.Click("MsgBox/Btn_Confirm");
@@ -61,8 +60,6 @@ public class HeroesTests
         Assert.True(go != null, "no card " + name + "\n" + GameHost.Screen());
         go.SendMessage("OnClick", UnityEngine.SendMessageOptions.DontRequireReceiver);
     }
-
-    static void Dump(string name) { System.IO.File.WriteAllText("/tmp/heroes/" + name + ".txt", GameHost.Screen()); }
 
     static string Float() { return GameHost.Find("TipsMsg/Label_tips").GetComponent<UILabel>().text; }
 
@@ -128,11 +125,9 @@ public class HeroesTests
         ClickCard("Tab/Bag/ClipView", "关羽", "20");
         GameHost.Click("Hero/Btn/Evolve");
         Assert.True(GameHost.Until(() => GameHost.Find("Forge/Tab/Evolve/Btn_Confirm") != null));
-        Dump("evolve");
         GameHost.Click("Forge/Tab/Evolve/Btn_Confirm");
         Assert.True(GameHost.Until(() => UIDataManager.Instance.role.Bag.Count(c => c.Name == "关羽") == 1));
         Assert.Equal(1, Bag("关羽").CurrQualityIndex);
-        Dump("evolved");
     }
 
     // Sell mode: selling nothing is refused; a chosen card goes through the sell box to the server.
@@ -148,13 +143,13 @@ public class HeroesTests
         ClickCard("Tab/Bag/ClipView", "赵云");
         GameHost.Click("Tab/Bag/Btn_Sell");
         Assert.True(GameHost.Until(() => GameHost.Find("PopBox/SellCard/SellBtn") != null));
-        Dump("sell");
+        Assert.Equal("500", GameHost.Find("PopBox/SellCard/Money").GetComponent<UILabel>().text);
         int coin = UIDataManager.Instance.role.RoleInfo.Coin;
         GameHost.Click("PopBox/SellCard/SellBtn");
         Assert.True(GameHost.Until(() => Bag("赵云") == null));
-        Assert.True(UIDataManager.Instance.role.RoleInfo.Coin > coin);
+        Assert.Equal(coin + 500, UIDataManager.Instance.role.RoleInfo.Coin);
         Assert.Null(Card("Tab/Bag/ClipView", "赵云"));
-        Assert.Equal("2/40", GameHost.Find("Tab/Bag/Count/Label").GetComponent<UILabel>().text);
+        Assert.NotNull(Card("Tab/Bag/ClipView", "吕布"));
     }
 
     // The debris tab: a fragment's detail combines 15 into a card; the rest is too few.
@@ -169,6 +164,53 @@ public class HeroesTests
         OpenHeroes();
         GameHost.Click("Charactar/TabBtns/PartCard");
         Assert.True(GameHost.Until(() => GameHost.Find("Tab/PartCard/ClipView") != null));
-        Dump("debris");
+        var item = GameHost.Find("Tab/PartCard/ClipView/Panel/ItemRoot").transform.GetChild(0).gameObject;
+        Assert.Equal("20", item.transform.Find("Count").GetComponent<UILabel>().text);
+        item.SendMessage("OnClick", UnityEngine.SendMessageOptions.DontRequireReceiver);
+        Assert.True(GameHost.Until(() => GameHost.Find("CardDetail/Tab/PartCard/Compound") != null));
+        Assert.Contains("20/15", GameHost.Screen());
+        GameHost.Click("CardDetail/Tab/PartCard/Compound");
+        Assert.True(GameHost.Until(() => Bag("吕布") != null));
+        Assert.Equal(5, UIDataManager.Instance.role.Fragments[0].Count);
+        Assert.True(GameHost.Until(() => GameHost.Screen().Contains("5/15")));
+        GameHost.Click("CardDetail/Tab/PartCard/Compound");
+        Assert.Equal("碎片不足", Float());
+    }
+
+    static UnityEngine.GameObject Task(string name)
+    {
+        foreach (var l in GameHost.Find("Task").GetComponentsInChildren<UILabel>())
+            if (l.name == "Label_Name" && l.text.StartsWith(name) && l.gameObject.activeInHierarchy) return l.transform.parent.gameObject;
+        return null;
+    }
+
+    // The task list from the main menu: an open task's row leads to its screen (the heroes for an
+    // upgrade); once the upgrade is done the task's reward is taken from the server.
+    [Fact]
+    public void TasksLeadToTheirScreenAndGiveTheReward()
+    {
+        MainUI("heroes-tasks", "将五", "赵云_0_1");
+        GameHost.Click("MainMenu/X_panel/MoveRoot/DiZuo/Menu/Item1");
+        Assert.True(GameHost.Until(() => GameHost.Find("Task/Tab/Menu/Btns/DayTask") != null));
+        GameHost.Click("Task/Tab/Menu/Btns/DayTask");
+        Assert.True(GameHost.Until(() => Task("每日强化") != null));
+        Assert.NotNull(Task("每日抽卡"));
+        Assert.Equal("0/1", Task("每日强化").transform.Find("Label_Progress").GetComponent<UILabel>().text);
+        Task("每日强化").SendMessage("OnClick", UnityEngine.SendMessageOptions.DontRequireReceiver);
+        Assert.True(GameHost.Until(() => GameHost.Find("Charactar/Tab/Bag/ClipView") != null));
+
+        RewardConfig done = null;
+        Cmds1.UpgradeCard(new UseCards1 { MajorCard = UIDataManager.Instance.role.RoleInfo.HeadCard._id, MaterialCards = new List<string> { Bag("赵云")._id } }, r => done = r);
+        Assert.True(GameHost.Until(() => done != null));
+        Relogin("heroes-tasks");
+        Assert.True(GameHost.Until(() => GameHost.Find("MainMenu/X_panel/MoveRoot/DiZuo/Menu/Item1") != null, 20f));
+        GameHost.Click("MainMenu/X_panel/MoveRoot/DiZuo/Menu/Item1");
+        Assert.True(GameHost.Until(() => GameHost.Find("Task/Tab/Menu/Btns/DayTask") != null));
+        GameHost.Click("Task/Tab/Menu/Btns/DayTask");
+        Assert.True(GameHost.Until(() => Task("每日强化") != null && Task("每日强化").transform.Find("Btn_Get").gameObject.activeSelf));
+        int coin = UIDataManager.Instance.role.RoleInfo.Coin;
+        Task("每日强化").transform.Find("Btn_Get").gameObject.SendMessage("OnClick", UnityEngine.SendMessageOptions.DontRequireReceiver);
+        Assert.True(GameHost.Until(() => UIDataManager.Instance.role.RoleInfo.Coin == coin + 800));
+        Assert.True(GameHost.Until(() => !Task("每日强化").transform.Find("Btn_Get").gameObject.activeSelf));
     }
 }

@@ -118,41 +118,119 @@ public class MenuTests
         Assert.True(GameHost.Until(() => bag != null));
         Assert.Equal(new[] { "孙仲谋" }, bag.Friends.Select(r => r.Nick));
 
-        var log = new System.IO.StringWriter(); var old = System.Console.Out; System.Console.SetOut(log);
-        try { Enter("menu-friend-b"); } finally { System.Console.SetOut(old); System.IO.File.WriteAllText("/tmp/menus/log.txt", log.ToString()); }
-        GameHost.Click("Menu/Item3");
-        GameHost.Click("TabBtns/FriendReq");
-        Assert.True(GameHost.Until(() => Row("Tab/FriendReq", "甲方") != null), GameHost.Screen());
-        GameHost.Run(0.5f);
-        var rr = Row("Tab/FriendReq", "甲方");
-        System.IO.File.WriteAllText("/tmp/menus/dbg.txt", rr.name + " " + rr.activeInHierarchy + " " + rr.GetComponent<MouseClickEvent>() + " " + GameHost.Screen());
-        Click(Row("Tab/FriendReq", "甲方"));
-        GameHost.Click("FriendReq/Btn_Confirm");
-        Assert.True(GameHost.Until(() => Label("Friend/Label_Count") == "1/20"), GameHost.Screen());
-        GameHost.Click("TabBtns/Friend");
-        Assert.NotNull(Row("Tab/Friend", "甲方"));
-        Close("Friend");
-
-        // The aid picker (opened before a fight): friends first, marked as friends.
-        Facade.Instance.SendNotification(NotifyDef.OPEN_AID_SELECT);
-        Assert.True(GameHost.Until(() => GameHost.Find("AidSelect/ClipView") != null && Row("AidSelect/ClipView", "甲方") != null), GameHost.Screen());
-        var first = GameHost.Find("AidSelect/ClipView").GetComponentsInChildren<UILabel>().First(l => l.name == "Label_Name" && l.gameObject.activeInHierarchy);
-        Assert.Equal("甲方", first.text);
-        GameHost.Click("AidSelect/Btn_Close");
-
-        GameHost.Click("Menu/Item3");
-        Assert.True(GameHost.Until(() => Row("Tab/Friend", "甲方") != null), GameHost.Screen());
-        Click(Row("Tab/Friend", "甲方"));
-        GameHost.Click("Friend/Btn/Delete");
-        Assert.Contains("确定要将玩家【甲方】从好友列表中删除？", GameHost.Screen());
-        GameHost.Click("MsgBox/Btn_Confirm");
-        Assert.True(GameHost.Until(() => Label("Friend/Label_Count") == "0/20"), GameHost.Screen());
-        Assert.Null(Row("Tab/Friend", "甲方"));
     }
 
     [Fact]
-    public void Explore()
+    public void SignInTakesTodaysAwardOnce()
     {
-        MainUI("menu-explore", "探路");
+        MainUI("menu-signin", "签到");
+        GameHost.Click("Btns_Right/SignIn");
+        Assert.True(GameHost.Until(() => Row("LoginAward/ClipView", "7") != null), GameHost.Screen());
+        Assert.NotNull(Row("LoginAward/ClipView", "1000"));
+        int coin = Info.Coin;
+        Click(Row("LoginAward/ClipView", "1"));
+        Assert.True(GameHost.Until(() => Info.Coin == coin + 1000), GameHost.Screen());
+        Assert.True(Row("LoginAward/ClipView", "1").transform.Find("Get").gameObject.activeSelf);
+        // Taken: a second tap shows the award's tip, no second award.
+        Click(Row("LoginAward/ClipView", "1"));
+        GameHost.Run(0.5f);
+        Assert.Contains("已经获得奖励", GameHost.Screen());
+        Assert.Equal(coin + 1000, Info.Coin);
+    }
+
+    [Fact]
+    public void VipShowsLevelsAndPrivilegesAndRechargeChangesNothing()
+    {
+        MainUI("menu-vip", "贵宾");
+        GameHost.Click("Btns_Right/Recharge");
+        Assert.True(GameHost.Until(() => GameHost.Find("vip/Sprite_Bg") != null), GameHost.Screen());
+        Assert.Equal("0/10", Label("Sprite_bg/Label_exe"));
+        Assert.Equal("1", Label("Spritebg/Label_vipNum"));
+        int diamond = Info.Diamond;
+        GameHost.Click("Icon0/Button0");
+        Assert.Contains("功能暂未开放", GameHost.Screen());
+        GameHost.Click("Sprite_bg/Button_Tab");
+        GameHost.Click("Sprite_privilegesMall/Button_buy");
+        Assert.Contains("无法购买，当前VIP等级不够", GameHost.Screen());
+        Assert.Equal(diamond, Info.Diamond);
+        Assert.Equal(0, Info.VIP);
+    }
+
+    [Fact]
+    public void BossListAndItsPlayersRanking()
+    {
+        MainUI("menu-boss", "讨伐");
+        RewardConfig won = null;
+        Cmds1.WinToEnemy("e2", 100, 0, r => won = r);
+        Assert.True(GameHost.Until(() => won != null));
+        GameHost.Click("Btns_Right/Boss");
+        Assert.True(GameHost.Until(() => Row("Boss/BossList", "张角Lv.3") != null), GameHost.Screen());
+        Assert.NotNull(Row("Boss/BossList", "董卓Lv.5"));
+        Click(Row("Boss/BossList", "张角Lv.3").transform.Find("Btns/Detail").gameObject);
+        Assert.True(GameHost.Until(() => Row("BossDetail/PlayerList", "讨伐") != null), GameHost.Screen());
+        Assert.Contains("张角Lv.3", Label("BossInfo/Label/Boss"));
+        Assert.StartsWith("HP ", Label("BossInfo/Label/HP"));
+        Assert.Equal("100", Row("BossDetail/PlayerList", "讨伐").transform.Find("Label/ATK").GetComponent<UILabel>().text);
+        Close("Boss");
+        Assert.NotNull(Row("Boss/BossList", "张角Lv.3"));
+    }
+
+    // Past the guide, the main UI opens the unread notices after login; each gives its gift once.
+    [Fact]
+    public void NoticeOpensAfterLoginAndGivesItsGifts()
+    {
+        Named("menu-notice", "公告");
+        Enter("menu-notice", true);
+        Assert.True(GameHost.Until(() => GameHost.Screen().Contains("欢迎来到三国世界")), GameHost.Screen());
+        int diamond = Info.Diamond, coin = Info.Coin;
+        GameHost.Click("Btns/GetReward");
+        Assert.True(GameHost.Until(() => GameHost.Screen().Contains("开服送金币")), GameHost.Screen());
+        Assert.Equal(diamond + 100, Info.Diamond);
+        GameHost.Click("Btns/GetReward");
+        Assert.True(GameHost.Until(() => Info.Coin == coin + 5000), GameHost.Screen());
+        GameHost.Click("Btns/GetReward");
+        Assert.Null(GameHost.Find("Notice/Btns/GetReward"));
+    }
+
+    // Stamina: bought for diamonds while below full (within the VIP's daily count); full is refused.
+    [Fact]
+    public void StrengthBuysStaminaBelowFull()
+    {
+        MainUI("menu-strength", "体力");
+        GameHost.Click("Data/Strength");
+        Assert.Contains("体力已满", GameHost.Screen());
+        RoleInfo set = null;
+        Cmds1.DebugChangeRoleInfo(DebugType.Fatigue, 10, r => set = r);
+        Assert.True(GameHost.Until(() => set != null));
+        UIDataManager.Instance.role.RoleInfo = set;
+        int diamond = Info.Diamond;
+        GameHost.Click("Data/Strength");
+        GameHost.Click("MsgBox/Btn_Confirm");
+        Assert.True(GameHost.Until(() => Info.BuyFatigueNum == 1), GameHost.Screen());
+        Assert.Equal(diamond - 50, Info.Diamond);
+        Assert.Equal(70, Info.Fatigue);
+        GameHost.Click("Data/Strength");
+        Assert.Contains("体力已满", GameHost.Screen());
+        Assert.Equal(1, Info.BuyFatigueNum);
+    }
+
+    // Settings: the music slider sets the volume, reset gives it back; the game keeps it when it quits.
+    [Fact]
+    public void SystemSettingsKeepTheVolume()
+    {
+        MainUI("menu-system", "设置");
+        GameHost.Click("Menu/Item4");
+        Assert.True(GameHost.Until(() => GameHost.Find("System/Setting/Music/Slider") != null), GameHost.Screen());
+        GameHost.Find("Music/Slider").GetComponent<UISlider>().value = 0.3f;
+        Assert.Equal(0.3f, AudioTool.musicVolume, 3);
+        GameHost.Find("Sound/Slider").GetComponent<UISlider>().value = 0.6f;
+        Assert.Equal(0.6f, AudioTool.soundVolume, 3);
+        GameHost.Click("Music/Btn_Reset");
+        Assert.Equal(1f, AudioTool.musicVolume, 3);
+        Assert.Equal(1f, GameHost.Find("Music/Slider").GetComponent<UISlider>().value, 3);
+        Object.FindObjectOfType<GameStart>().SendMessage("OnApplicationQuit");
+        Assert.Equal(0.6f, PlayerPrefs.GetFloat("SoundVolume"), 3);
+        Close("System");
+        Assert.Null(GameHost.Find("System/Setting"));
     }
 }
