@@ -54,7 +54,9 @@ public static class Program
         var chatInput = chatPanel.Find("Sprite_Bg/Input").GetComponent<UIInput>();
         chat.inputTxt = chatInput.label = chatPanel.Find("Sprite_Bg/Input/Label").GetComponent<UILabel>();
         chat.ouPuttxt = chatPanel.Find("Sprite_Bg/Panel/ItemRoot/Label_Content").GetComponent<UILabel>();
-        var start = new GameObject("GameStart");
+        // The object holding GameStart is "Main" (its own log lines call it Main.cs): UITool finds it by
+        // that name and keeps the UI effects under it, since GameStart keeps it across levels.
+        var start = new GameObject("Main");
         start.SetActive(false);
         start.AddComponent<AudioSource>();
         var game = start.AddComponent<GameStart>();

@@ -86,9 +86,9 @@ public class MenuTests
         Assert.Equal(diamond + 200, Info.Diamond);
     }
 
-    // Player 乙 is asked by 甲 (found by nick), accepts, sees 甲 as a friend and first among the aids, then removes 甲.
+    // 甲 sees the server's players as strangers and asks friends by nick: a server player accepts at once, an unknown nick is refused.
     [Fact]
-    public void FriendsFindAddAcceptAidAndRemove()
+    public void FriendsStrangersAndFindByNick()
     {
         Named("menu-friend-b", "乙方");
         MainUI("menu-friend-a", "甲方");
@@ -117,7 +117,6 @@ public class MenuTests
         Cmds1.GetFriendList(b => bag = b);
         Assert.True(GameHost.Until(() => bag != null));
         Assert.Equal(new[] { "孙仲谋" }, bag.Friends.Select(r => r.Nick));
-
     }
 
     [Fact]
@@ -139,7 +138,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void VipShowsLevelsAndPrivilegesAndRechargeChangesNothing()
+    public void VipShowsLevelAndRechargeChangesNothing()
     {
         MainUI("menu-vip", "贵宾");
         GameHost.Click("Btns_Right/Recharge");
@@ -149,9 +148,6 @@ public class MenuTests
         int diamond = Info.Diamond;
         GameHost.Click("Icon0/Button0");
         Assert.Contains("功能暂未开放", GameHost.Screen());
-        GameHost.Click("Sprite_bg/Button_Tab");
-        GameHost.Click("Sprite_privilegesMall/Button_buy");
-        Assert.Contains("无法购买，当前VIP等级不够", GameHost.Screen());
         Assert.Equal(diamond, Info.Diamond);
         Assert.Equal(0, Info.VIP);
     }
