@@ -137,6 +137,16 @@ public class ChallengeView : BasePanel
             MouseClickEvent.Get(mTrans.Find("Btn_Close").gameObject).onClick = delegate(GameObject go) { Show(false); };
         }
 
+        public override void Show(bool isShow)
+        {
+            base.Show(isShow);
+            if (!isShow || UIDataManager.Instance.role == null || UIDataManager.Instance.role.jjcInfoList == null) return;
+            int i = 0;
+            foreach (var log in UIDataManager.Instance.role.jjcInfoList.Values)
+                foreach (var record in log.Values)
+                    new RecorItemView(mTrans.Find("Grid/Record" + i++).gameObject).SetRecordInfo(record);
+        }
+
         public void AgainBtnDelegate(JjcSaveConfig jjcSaveConfig)
         {
             if (searching || jjcSaveConfig == null) return;

@@ -108,7 +108,7 @@ namespace GameServer
                 case ExchangeMethod.GetNewCardPrices: return T.Prices;
                 case ExchangeMethod.GetShowCard: return T.ShowCard;
                 case ExchangeMethod.GetNpcDialogList: return T.NpcDialogs;
-                case ExchangeMethod.ShopItemList: return T.Shop;
+                case ExchangeMethod.ShopItemList: return T.Shop.Concat(T.ShopVip).ToList(); // VipView looks the VIP gifts up in this list
                 case ExchangeMethod.ShopVIPList: return T.ShopVip;
                 case ExchangeMethod.ChargeList: return T.Charges;
                 case ExchangeMethod.GetCardCollection:
@@ -271,8 +271,10 @@ namespace GameServer
                 case ExchangeMethod.WinTenTime:
                     {
                         var w = Req<WinInfo>();
-                        if (Me.StageRecord.GetStarByCS(w.Chapter, w.Stage) == 0) throw new Refuse("通关后才能扫荡");
+                        if (Me.StageRecord.GetStarByCS(w.Chapter, w.Stage) < 3) throw new Refuse("三星才能扫荡");
                         int n = Math.Max(1, w.Count);
+                        if (Info.LeftDateTime < n) throw new Refuse("一天只能扫荡" + Info.MaxLeftDateTime + "次");
+                        Info.LeftDateTime -= n; // the day's sweeps (MapMessageView shows LeftDateTime/MaxLeftDateTime)
                         var z = T.Stage(w.Chapter, w.Stage);
                         var list = new List<ShaoDanRewardConfig>();
                         RewardConfig rc = null;
@@ -364,7 +366,7 @@ namespace GameServer
                         int delta = j.winNum > 0 ? 20 : -10;
                         Info.jjcScore = Math.Max(0, Info.jjcScore + delta);
                         other.Role.RoleInfo.jjcScore = Math.Max(0, other.Role.RoleInfo.jjcScore - delta);
-                        j.mRoleID = R._id; j.Nick = R.Nick; j.BeginTime = DateTime.UtcNow; j.jjcScore = Info.jjcScore;
+                        j.mRoleID = R._id; j.thisRoleID = R._id; j.Nick = R.Nick; // kept in the rival's records: the one to take revenge on j.BeginTime = DateTime.UtcNow; j.jjcScore = Info.jjcScore;
                         Dictionary<int, JjcSaveConfig> log;
                         if (!other.Role.jjcInfoList.TryGetValue(R._id, out log)) other.Role.jjcInfoList[R._id] = log = new Dictionary<int, JjcSaveConfig>();
                         log[log.Count] = j;
@@ -447,11 +449,15 @@ namespace GameServer
                 case ExchangeMethod.ShopItemBuy:
                     {
                         string id = Req<string>();
-                        var item = T.Shop.FirstOrDefault(s => s._id == id);
+                        var item = T.Shop.Concat(T.ShopVip).FirstOrDefault(s => s._id == id);
                         if (item == null) throw new Refuse("没有这件商品");
-                        Pay(0, item.currPrice);
                         BuyShopItemType kind;
                         Enum.TryParse(id, out kind);
+                        int tier = T.ShopVip.Contains(item) ? Int(id.Replace("VipGit", "")) : -1; // VipView buys the VIP gift here
+                        if (tier >= 0 && Info.VIP < tier) throw new Refuse("无法购买，当前VIP等级不够");
+                        if (tier >= 0 && !Info.VipGitList[tier]) throw new Refuse("您已购买，不可多次购买");
+                        Pay(0, item.currPrice);
+                        if (tier >= 0) { Info.VipGitList[tier] = false; Give(item.GitSt); }
                         int v = item.effectValue;
                         switch (kind)
                         {
@@ -482,8 +488,8 @@ namespace GameServer
                         if (cfg == null) throw new Refuse("没有这个礼包");
                         if (Info.VIP < vip) throw new Refuse("VIP等级不足");
                         int i = T.Vip.IndexOf(cfg);
-                        if (Info.VipGitList[i]) throw new Refuse("礼包已领取");
-                        Info.VipGitList[i] = true;
+                        if (!Info.VipGitList[i]) throw new Refuse("礼包已领取");
+                        Info.VipGitList[i] = false;
                         return Give(cfg.Gift);
                     }
                 case ExchangeMethod.GetShopItemList: return ShopItems(false);
@@ -589,7 +595,7 @@ namespace GameServer
                         if (name.Length == 0) throw new Refuse("请输入公会名称");
                         if (st.GuildOf(Me) != null) throw new Refuse("已经加入公会");
                         if (st.Guilds.Any(g => g.Name == name)) throw new Refuse("公会名称已被使用");
-                        Pay(0, T.Raw["createGuildCost"].IsInt ? (int)T.Raw["createGuildCost"] : 0);
+                        Pay(T.Raw["createGuildCost"].IsInt ? (int)T.Raw["createGuildCost"] : 0, 0); // the create form's coins (CreatGuildView.costCoin)
                         var sc = st.NewGuild(Me, name, p.Length > 1 ? p[1] : "", p.Length > 2 ? p[2] : "", p.Length > 3 ? p[3] : "");
                         return new KeyValuePair<SociatyConfig, RewardConfig>(sc, Rc());
                     }
@@ -608,9 +614,7 @@ namespace GameServer
                         if (st.GuildOf(Me) != null) throw new Refuse("已经加入公会");
                         if (sc.HaveMember >= sc.MaxMember) throw new Refuse("公会人数已满");
                         st.JoinGuild(sc, Me, SociatyMemberJob.Members, false);
-                        var applied = Info.ApplySociatyList.ToList();
-                        if (Other(sc.CreaterId).IsNpc) st.JoinGuild(sc, Me, SociatyMemberJob.Members, true); // a guild led by a server player approves at once
-                        return applied;
+                        return Info.ApplySociatyList; // the application waits for the guild's leader (AgreeAddSociaty)
                     }
                 case ExchangeMethod.CancelAddSociaty:
                     {

@@ -220,6 +220,7 @@ namespace GameServer
                 a.IsNpc = true;
                 a.Role.Nick = (string)p["nick"];
                 a.Role.RoleInfo.Level = (int)p["level"];
+                if (p.Keys.Contains("vip")) { a.Role.RoleInfo.VIP = (int)p["vip"]; a.Role.RoleInfo.TotalCharge = t.Vip[a.Role.RoleInfo.VIP].TotalCharge; }
                 a.Role.RoleInfo.TutorialStep = 7; // seeded players are past the tutorial, so their accounts log straight in
                 a.Role.RoleInfo.jjcScore = 1000 + 100 * (int)p["level"];
                 for (int h = 0; h < p["heroes"].Count; h++) a.Role.Bag.Add(t.NewCard((string)p["heroes"][h], (int)p["quality"], (int)p["level"]));
@@ -249,7 +250,7 @@ namespace GameServer
             info.LastChapter = 0; info.LastStage = 0; info.ServerNum = 1;
             info.RecordFatigueTime = DateTime.UtcNow.Ticks; info.LastUpdateTime = DateTime.UtcNow.Ticks;
             info.GetDiamondCardFreeHour = 24; info.GetProbDiamondCardFreeHour = 48;
-            info.ApplySociatyList = new List<string>(); info.VipGitList = T.Vip.Select(v => false).ToList(); info.SociatyId = string.Empty;
+            info.ApplySociatyList = new List<string>(); info.VipGitList = T.Vip.Select(v => true).ToList(); info.SociatyId = string.Empty; // VipGitList as VipView reads it: true while the tier's gift may still be bought
             a.Role = new Role
             {
                 _id = NewId("r"), OwnerId = a.User._id, Nick = string.Empty, Bag = new List<HeroConfig>(), RoleInfo = info,

@@ -20,14 +20,20 @@ public class Buildings2Tests
         int step = 0;
         Cmds1.SetTutorialStep(1, s => step = s);
         Assert.True(GameHost.Until(() => step == 1));
+        Relogin(account);
+    }
+
+    // The next start of an existing account: login, the first card, the main UI (a new process holds no cached guild).
+    static void Relogin(string account)
+    {
+        UIDataManager.Instance.sociatyConfig = null;
         GameHost.Boot();
         GameHost.Click("GameEnter");
         Assert.True(GameHost.Until(() => GameHost.Find("Account/Input") != null));
         GameHost.Type("Account/Input", account);
         GameHost.Click("AccountLogin/Btn/Login");
-        Assert.True(GameHost.Until(() => GameHost.Find("Select/Item/Item0") != null));
-        GameHost.Click("Select/Item/Item0");
-        GameHost.Click("Select/Detial/Enter");
+        Assert.True(GameHost.Until(() => GameHost.Find("Select/Item/Item0") != null || GameHost.Find("MainUI/Data/Gold") != null), GameHost.Screen());
+        if (GameHost.Find("Select/Item/Item0") != null) { GameHost.Click("Select/Item/Item0"); GameHost.Click("Select/Detial/Enter"); }
         Assert.True(GameHost.Until(() => GameHost.Find("MainUI/Data/Gold") != null, 20f));
     }
 
@@ -51,6 +57,26 @@ public class Buildings2Tests
         Assert.Equal(rival, Global.ChallengeRole.Nick);
         Assert.Equal(SceneControl.BattleType.Challenge, SceneControl.Instance.battleType);
         Assert.NotEmpty(DataSource.CurrentEnemyZhen.Waves[0].Heros);
+    }
+
+    // Arena records (Main/Btn_Record): a rival's finished challenge is kept in my records on the server; at my next login
+    // the records panel lists it as a row (RecorItemView) with the challenger and the result.
+    [Fact]
+    public void ArenaRecordsListChallengesAgainstMe()
+    {
+        Enter("b3-defender", "守擂");
+        string me = UIDataManager.Instance.role._id;
+        Enter("b3-attacker", "攻擂");
+        Role after = null;
+        Cmds1.PvPFinish(new JjcSaveConfig { thisRoleID = me, winNum = 1 }, r => after = r);
+        Assert.True(GameHost.Until(() => after != null));
+        Relogin("b3-defender");
+        Facade.Instance.SendNotification("OPEN_CHALLENGE");
+        Assert.True(GameHost.Until(() => GameHost.Find("Main/Btn_Record") != null));
+        GameHost.Click("Main/Btn_Record");
+        string row = Text("Record/Grid/Record0/Label_Tip0");
+        Assert.True(row != null && row.StartsWith("攻擂 在 ") && row.EndsWith(" 挑战你, 你胜利了!"), GameHost.Screen());
+        Assert.Null(GameHost.Find("Record/Grid/Record1"));
     }
 
     // Talent (OnClickBtn case 5: Talent limit open → OPEN_VALENT): learning the first line pays its talent points on the
@@ -115,37 +141,137 @@ public class Buildings2Tests
         Assert.Equal("金币副本", DataSource.CurrentEnemyZhen.Name);
     }
 
-    // Guild (OnClickBtn case 7 → OPEN_GUID = NotifyDef.OPEN_GUILD): with no guild the guild list opens with the server's
-    // guilds; joining one (its leader approves at once) makes the next open show my guild and its members.
+    // Guild (OnClickBtn case 7 → OPEN_GUID = NotifyDef.OPEN_GUILD): with no guild the guild list opens. A leader creates a
+    // guild (refused while short of the form's coins), sets its description and icon; skills show '功能暂未开放'. A second
+    // player applies to a seeded guild (pending: its leader never answers) and cancels, finds the new guild by name and
+    // applies; the leader approves under EnrollCheck and the members list shows both.
     [Fact]
-    public void GuildListJoinThenMyGuildShowsMembers()
+    public void GuildCreateSettingsApplyCancelAndLeaderApproves()
     {
-        Enter("b2-guild", "会员");
+        Enter("b3-lead", "盟主");
+        Facade.Instance.SendNotification("OPEN_GUID");
+        Assert.True(GameHost.Until(() => GameHost.Find("GuildList/ClipView/Panel/ItemRoot/Item(Clone)/Name") != null), GameHost.Screen());
+        GameHost.Click("GuildList/Btn_Create");
+        Assert.Equal("当前铜币:5000", Text("CreateGuild/Label_Copper"));
+        GameHost.Click("CreateGuild/Button");
+        Assert.Equal("铜币不足", Text("TipsMsg/Label_tips"));
+        RewardConfig got = null;
+        Cmds1.UseActivationCode("GUILD", r => { got = r; UIDataManager.Instance.AddRewardData(r); });
+        Assert.True(GameHost.Until(() => got != null));
+        Label("CreateGuild/Input_Name/Label", "凌云");
+        Label("CreateGuild/Input_Description/Label", "同心协力");
+        GameHost.Click("CreateGuild/Button");
+        Assert.True(GameHost.Until(() => GuildIconSettingMediator.Instance.isOpen), GameHost.Screen());
+        foreach (var b in new[] { "Btn3", "Btn5", "Btn7" }) { GameHost.Click("IconStyle/Btn/" + b); GameHost.Click("GuildIconSetting/Btn_Confirm"); }
+        Assert.True(GameHost.Until(() => GuildMediator.Instance.isOpen), GameHost.Screen());
+        Assert.Equal("凌云 LV.1", Text("MyGuild/GuildInfo/Name"));
+        Assert.Equal("同心协力", Text("MyGuild/GuildInfo/Detail"));
+        Assert.Equal("3,5,7", UIDataManager.Instance.sociatyConfig.IcoInfo);
+        Assert.Equal(5000, UIDataManager.Instance.role.RoleInfo.Coin);
+        GameHost.Run(0.2f); // the screen's first frames (its tab toggles start) before the next tap
+
+        GameHost.Click("MyGuild/GuildInfo/Icon");
+        Assert.Contains("请你选择设置描述或者图标？", GameHost.Screen());
+        GameHost.Click("MsgBox/Btn_Confirm");
+        Assert.True(GameHost.Until(() => GameHost.Find("Tab/GuildDesSetting/Btn_Confirm") != null), GameHost.Screen());
+        Label("GuildDesSetting/Input_Description/Label", "共图大业");
+        GameHost.Click("GuildDesSetting/Btn_Confirm");
+        Assert.True(GameHost.Until(() => Text("MyGuild/GuildInfo/Detail") == "共图大业"), GameHost.Screen());
+        GameHost.Click("MyGuild/GuildInfo/Icon");
+        GameHost.Click("MsgBox/Btn_Cancel");
+        Assert.True(GameHost.Until(() => GuildIconSettingMediator.Instance.isOpen), GameHost.Screen());
+        foreach (var b in new[] { "Btn1", "Btn2", "Btn4" }) { GameHost.Click("IconStyle/Btn/" + b); GameHost.Click("GuildIconSetting/Btn_Confirm"); }
+        Assert.True(GameHost.Until(() => UIDataManager.Instance.sociatyConfig.IcoInfo == "1,2,4"), GameHost.Screen());
+        GameHost.Find("TabBtns/GuildSkill").GetComponent<UIToggle>().value = true;
+        Assert.Contains("功能暂未开放", GameHost.Screen());
+
+        Enter("b3-member", "侠客");
         Facade.Instance.SendNotification("OPEN_GUID");
         Assert.True(GameHost.Until(() => GameHost.Find("GuildList/ClipView/Panel/ItemRoot/Item(Clone)/Name") != null), GameHost.Screen());
         var rows = GameHost.Find("GuildList/ClipView/Panel/ItemRoot").transform;
-        Assert.Equal(2, rows.childCount);
-        Assert.Equal("魏武   LV.1", rows.GetChild(0).Find("Name").GetComponent<UILabel>().text);
-        Assert.Equal("江东   LV.1", rows.GetChild(1).Find("Name").GetComponent<UILabel>().text);
-        Assert.Equal("1/30", rows.GetChild(1).Find("Count/Label").GetComponent<UILabel>().text);
-        rows.GetChild(1).gameObject.SendMessage("OnClick");
-        Assert.Equal("加入", Text("GuildList/Btn_Join/Label"));
+        Assert.Equal(3, rows.childCount);
+        var wu = Enumerable.Range(0, 3).Select(i => rows.GetChild(i)).First(r => r.Find("Name").GetComponent<UILabel>().text == "江东   LV.1");
+        wu.gameObject.SendMessage("OnClick");
         GameHost.Click("GuildList/Btn_Join");
         Assert.Contains("确定要加入【江东】公会？", GameHost.Screen());
         GameHost.Click("MsgBox/Btn_Confirm");
         Assert.True(GameHost.Until(() => Text("TipsMsg/Label_tips") == "请求已发送"), GameHost.Screen());
+        Assert.Single(UIDataManager.Instance.role.RoleInfo.ApplySociatyList);
+        wu.gameObject.SendMessage("OnClick");
+        Assert.Equal("取消", Text("GuildList/Btn_Join/Label"));
+        GameHost.Click("GuildList/Btn_Join");
+        Assert.True(GameHost.Until(() => Text("GuildList/Btn_Join/Label") == "加入"), GameHost.Screen());
+        Assert.Empty(UIDataManager.Instance.role.RoleInfo.ApplySociatyList);
 
-        GameHost.Click("GuildDetail/Btn_Close");
+        GameHost.Click("GuildList/Btn_Search");
+        Label("SearchGuild/Input_Search/Label", "无此会");
+        GameHost.Click("SearchGuild/Button");
+        Assert.True(GameHost.Until(() => Text("TipsMsg/Label_tips") == "没有搜索到相关公会"), GameHost.Screen());
+        GameHost.Click("GuildList/Btn_Search");
+        Label("SearchGuild/Input_Search/Label", "凌云");
+        GameHost.Click("SearchGuild/Button");
+        Assert.True(GameHost.Until(() => GameHost.Find("GuildList/ClipView/Panel/ItemRoot").transform.childCount == 1), GameHost.Screen());
+        GameHost.Click("GuildList/ClipView/Panel/ItemRoot/Item(Clone)");
+        GameHost.Click("GuildList/Btn_Join");
+        GameHost.Click("MsgBox/Btn_Confirm");
+        Assert.True(GameHost.Until(() => UIDataManager.Instance.role.RoleInfo.ApplySociatyList.Count == 1), GameHost.Screen());
+
+        Relogin("b3-lead");
         Facade.Instance.SendNotification("OPEN_GUID");
         Assert.True(GameHost.Until(() => GuildMediator.Instance.isOpen), GameHost.Screen());
-        Assert.Equal("江东 LV.1", Text("MyGuild/GuildInfo/Name"));
-        Assert.Equal("2 /30", Text("MyGuild/GuildInfo/Count/Label"));
-        Assert.Equal("职位:" + UIDataManager.Instance.GetGuildJoName(SociatyMemberJob.Members), Text("MyGuild/MyInfo/Job"));
-        Assert.Equal("离开公会", Text("MyGuild/Btns/Leave/Label"));
+        Assert.Equal("1 /30", Text("MyGuild/GuildInfo/Count/Label"));
+        GameHost.Click("MyGuild/Btns/EnrollCheck");
+        Assert.True(GameHost.Until(() => GameHost.Find("EnrollCheck/ClipView/Panel/ItemRoot/Item(Clone)") != null), GameHost.Screen());
+        Assert.Equal("侠客", Text("EnrollCheck/ClipView/Panel/ItemRoot/Item(Clone)/Name/Label"));
+        GameHost.Click("EnrollCheck/ClipView/Panel/ItemRoot/Item(Clone)");
+        GameHost.Click("EnrollCheck/Btn_Agree");
+        Assert.Contains("确定同意【侠客】加入公会？", GameHost.Screen());
+        GameHost.Click("MsgBox/Btn_Confirm");
+        Assert.True(GameHost.Until(() => UIDataManager.Instance.sociatyConfig.HaveMember == 2), GameHost.Screen());
+        GameHost.Click("GuildDetail/Btn_Close");
         GameHost.Click("MyGuild/Btns/Member");
         Assert.True(GameHost.Until(() => GameHost.Find("Member/ClipView/Panel/ItemRoot/Item(Clone)") != null), GameHost.Screen());
-        Assert.Contains("\"孙仲谋\"", GameHost.Screen());
-        Assert.Contains("\"会员\"", GameHost.Screen());
+        Assert.Contains("\"侠客\"", GameHost.Screen());
+        Assert.Contains("\"盟主\"", GameHost.Screen());
+    }
+
+    static void Label(string path, string text) { GameHost.Find(path).GetComponent<UILabel>().text = text; }
+
+    // Sweeping (SaoDangManger, the stage box of the OPEN_BATTLE chain): a stage won with two stars is refused with the
+    // game's message; one won with three stars sweeps once through the server: stamina and a day's sweep paid, the
+    // stage's coins and exp shown and added.
+    [Fact]
+    public void SweepNeedsThreeStarsAndPaysStaminaForRewards()
+    {
+        Enter("b3-sweep", "扫荡");
+        RewardConfig won = null;
+        Cmds1.Win(new WinInfo { Chapter = 1, Stage = 1, Star = 3 }, r => won = r);
+        Assert.True(GameHost.Until(() => won != null));
+        Cmds1.Win(new WinInfo { Chapter = 1, Stage = 2, Star = 2 }, r => won = r);
+        Assert.True(GameHost.Until(() => won.roleInfo.LastStage == 2));
+        UIDataManager.Instance.role.RoleInfo = won.roleInfo;
+        UIDataManager.Instance._stageClearRecord = null;   // the fight's result screen leaves the star record to be read afresh
+        var info = UIDataManager.Instance.role.RoleInfo;
+        int fatigue = info.Fatigue, coin = info.Coin;
+        Facade.Instance.SendNotification("OPEN_BATTLE");
+        string sections = "Battle/Level/ClipView/Panel/Chapter0/Sections/";
+        Assert.True(GameHost.Until(() => GameHost.Find(sections + "item1") != null && GameHost.Find(sections + "item1").GetComponent<UnityEngine.BoxCollider>().enabled));
+        GameHost.Click(sections + "item1");
+        Assert.True(GameHost.Until(() => Text("MapMessage/Detial/Title") == "虎牢关"), GameHost.Screen());
+        GameHost.Click("MapMessage/Detial/Tips3/SaoDang");
+        Assert.True(GameHost.Until(() => GameHost.Screen().Contains("三星才能扫荡谢谢")), GameHost.Screen());
+        GameHost.Click("MsgBox/Btn_Confirm");
+        GameHost.Click("MapMessage/Btn_Close");
+        Facade.Instance.SendNotification("OPEN_BATTLE");
+        Assert.True(GameHost.Until(() => GameHost.Find(sections + "item0") != null), GameHost.Screen());
+        GameHost.Click(sections + "item0");
+        Assert.True(GameHost.Until(() => Text("MapMessage/Detial/Title") == "黄巾之乱"), GameHost.Screen());
+        GameHost.Click("MapMessage/Detial/Tips3/SaoDang");
+        Assert.True(GameHost.Until(() => Text("SaoDangOneTime/Item1/Coin") == "200"), GameHost.Screen());
+        Assert.Equal("20", Text("SaoDangOneTime/Item1/Exp"));
+        Assert.Equal("2/3", Text("Tips3/Detials/LeftTime"));
+        info = UIDataManager.Instance.role.RoleInfo;
+        Assert.Equal((fatigue - 5, coin + 200, 2), (info.Fatigue, info.Coin, info.LeftDateTime));
     }
 
     // Atlas (the hero menu's Item3 → OPEN_ATLAS_VIEW): the card collection from the server.

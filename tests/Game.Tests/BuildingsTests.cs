@@ -39,7 +39,7 @@ public class BuildingsTests
 
     /// <summary>
     /// A script of the art at this path (under a placeholder the object is made), added while the object is
-    /// inactive and its scene links set to the children named after the fields, so it wakes as the prefab's would.
+    /// inactive and its links set as the prefab's (FightScene.Link), so it wakes as the prefab's would.
     /// </summary>
     static T Art<T>(Transform parent, string path, params string[] runtime) where T : Component
     {
@@ -47,16 +47,7 @@ public class BuildingsTests
         bool was = go.activeSelf;
         go.SetActive(false);
         var c = go.GetComponent<T>();
-        const System.Reflection.BindingFlags pub = System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly;
-        foreach (var f in typeof(T).GetFields(pub))
-        {
-            var t = f.FieldType;
-            if (System.Array.IndexOf(runtime, f.Name) >= 0) continue;
-            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>) && f.GetValue(c) == null) f.SetValue(c, System.Activator.CreateInstance(t));
-            else if (t == typeof(GameObject)) f.SetValue(c, c.transform.Find(f.Name).gameObject);
-            else if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract)
-                f.SetValue(c, c.transform.Find(f.Name).GetComponent(t));
-        }
+        FightScene.Link(c, runtime);
         go.SetActive(was);
         return c;
     }
@@ -76,8 +67,7 @@ public class BuildingsTests
         Cmds1.Win(new WinInfo { Chapter = 1, Stage = 2, Star = 2 }, r => won = r);
         Assert.True(GameHost.Until(() => won.roleInfo.LastStage == 2));
         role.RoleInfo = won.roleInfo;
-        UIDataManager.Instance.ClearAccountData();   // the star record is read afresh, as at a new login
-        UIDataManager.Instance.role = role;
+        UIDataManager.Instance._stageClearRecord = null;   // the star record is read afresh, as at a new login
 
         Facade.Instance.SendNotification("OPEN_BATTLE");
         string sections = "Battle/Level/ClipView/Panel/Chapter0/Sections/";
@@ -95,9 +85,51 @@ public class BuildingsTests
         Assert.Equal("6", Text("MapMessage/Detial/Tips4/TiliShow/Tili"));
         Assert.Equal(1, UIDataManager.Instance.chapterSelected);
         Assert.Equal(3, UIDataManager.Instance.sectionSelected);
+        var team = Embattle();
+        // team 2, last chosen, is empty: the commit is refused with the screen's hint
+        PlayerPrefs.SetInt("TeamNum", 2);
         GameHost.Click("MapMessage/Detial/Tips4/Enter");
-        Assert.True(GameHost.Until(() => GameHost.Find("Embattle") != null));
+        Assert.True(GameHost.Until(() => GameHost.Find("Embattle") != null && team.IsLoadHeros && !team.NeedWait));
         Assert.Equal(SceneControl.BattleType.Level, SceneControl.Instance.battleType);
+        team.Trigger_Commit.SendMessage("OnClick");
+        Assert.Equal("没有能上场的武将", team.HintManager.Label.text);
+        Assert.True(team.HintManager.gameObject.activeSelf);
+        // back to the stage with team 1, whose stored card is laid out; committing it loads the fight level
+        GameHost.Click("Embattle/Btn_Close");
+        Assert.True(GameHost.Until(() => GameHost.Find(sections + "item2") != null));
+        PlayerPrefs.SetInt("TeamNum", 1);
+        GameHost.Click(sections + "item2");
+        Assert.True(GameHost.Until(() => GameHost.Find("MapMessage/Detial/Tips4/Enter") != null));
+        GameHost.Click("MapMessage/Detial/Tips4/Enter");
+        Assert.True(GameHost.Until(() => GameHost.Find("Embattle") != null && team.IsLoadHeros && !team.NeedWait));
+        Assert.Single(CardItem.CList);
+        Assert.NotEqual("0", team.LabelLeadshipCurrent.text);
+        team.Trigger_Commit.SendMessage("OnClick");
+        Assert.True(GameHost.Until(() => Application.loadedLevelName == SceneControl.SCENE_LOAD), GameHost.Screen());
+        System.Func<string, object> loading = f => typeof(SceneControl).GetField(f, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(SceneControl.Instance);
+        Assert.Equal(new object[] { 1, 3, SceneControl.SCENE_FIGHT }, new[] { loading("chapter"), loading("stage"), loading("loadingLevel") });
+        Assert.Equal(SceneControl.BattleType.Level, SceneControl.Instance.battleType);
+    }
+
+    /// <summary>The team screen's prefab with the links its art sets (UiEmbattle wakes with them).</summary>
+    static UiEmbattle Embattle()
+    {
+        var go = Center.Find("Embattle").gameObject;
+        go.SetActive(false);
+        var ui = go.GetComponent<UiEmbattle>();
+        FightScene.Link(ui, "CurrentCard", "AidHero", "AidHeroGameObject", "DragObj", "HitOb", "CurrentRow", "Camera3D");
+        ui.Guide_StepList = Enumerable.Range(0, 5).Select(i => go.transform.Find("Guide2/Guide_Step" + i).gameObject).ToArray();
+        ui.CardMsLoad.Stars.AddRange(Enumerable.Range(0, 5).Select(i => ui.CardMsLoad.transform.Find("Star" + i).gameObject));
+        ui.Row1.Row = 1; ui.Row2.Row = 2;
+        ui.Row1.GridOhter = ui.Row2; ui.Row2.GridOhter = ui.Row1;
+        for (int i = 0; i <= 6; i++)   // indexed by seat, 1 to 6
+        {
+            ui.AttackModeSeatList.Add(ui.transform.Find("Seats/Seat" + i).GetComponent<UISprite>());
+            ui.SeatsEffect.Add(ui.SeatsEffectAll.transform.Find("Effect" + i).gameObject);
+        }
+        FightScene.Link(ui.PreCardItem.GetComponent<CardItem>());
+        ui.PreCardItem.SetActive(false);   // the card prefab the pool copies, not a card of the team
+        return ui;
     }
 
     // OnClickBtn case 1 (no guide): OPEN_STORE with Tab.GetCard. The prices come from the server's
@@ -114,9 +146,21 @@ public class BuildingsTests
         Assert.Equal("300", Text("Store/Tab/GetCard/Tab3/CardTexture/Sprite/Cost"));
         Assert.Equal("200", Text("Store/Tab/GetCard/FriPoint/FriAmount"));
 
+        // the draw's reveal is a UI effect kept under Main; its prefab links as the art sets them
+        var chouka = UITool.FindUIEffect("Chouka").GetComponent<Chouka>();
+        Assert.Same(GameObject.Find("Main").GetComponent<GameStart>().transform, chouka.transform.parent);
+        chouka.gameObject.SetActive(false);
+        FightScene.Link(chouka, "InsCardMsLoad", "CardMsLoad");
+        var card = chouka.PreCardMsLoad.GetComponent<CardMsLoad>();
+        FightScene.Link(card);
+        card.Stars.AddRange(Enumerable.Range(0, 5).Select(i => card.transform.Find("Star" + i).gameObject));
+
         int bag = role.Bag.Count;
         GameHost.Click("Store/Tab/GetCard/Tab1/Button");
         Assert.True(GameHost.Until(() => UIDataManager.Instance.role.Bag.Count == bag + 1));
+        var got = UIDataManager.Instance.role.Bag.Last();
+        Assert.True(GameHost.Until(() => chouka.gameObject.activeSelf && chouka.CardMsLoad != null));
+        Assert.Equal(got.Name, chouka.CardMsLoad.Name.text);
         Assert.Equal(0, UIDataManager.Instance.role.RoleInfo.Point);
         Assert.Equal("0", Text("Store/Tab/GetCard/FriPoint/FriAmount"));
 
@@ -170,6 +214,10 @@ public class BuildingsTests
         GameHost.Click(goods + "Good0/BuyButton");
         Assert.True(GameHost.Find(goods + "Good0/BuyTipShow") != null);
         Assert.Equal("2000", Text(goods + "Good0/MoneyAmount"));
+        Assert.Equal("赵云", Text(goods + "Good0/Name"));   // the good's reward text (ItemDesc) names and pictures it
+        Assert.Equal("card_h7", UIDataManager.Instance.GetHeroBaseConfigByName("赵云").CardId);
+        Assert.StartsWith("Ccard_h7", GameHost.Find(goods + "Good0/GoodShowSprite").GetComponent<UISprite>().spriteName);
+        Assert.Equal("5", Text(goods + "Good1/GoodAmount"));
         GameHost.Click("NewShop/Shopmanager/Tab/MainShop/Bnt");
         Assert.True(GameHost.Until(() => Text(goods + "Good0/BuyLabel") == "已购买"));
         Assert.Equal(coin - 2000, UIDataManager.Instance.role.RoleInfo.Coin);

@@ -20,6 +20,7 @@ public class FightScene
     public FightResultManager Result;
     readonly Dictionary<Type, Component> shared = new Dictionary<Type, Component>();
     readonly List<GameObject> roots = new List<GameObject>();
+    string[] skip = new string[0];
 
     // Fields the game fills at run time (heroes, their data, the current targets) are not scene links.
     static readonly Type[] runtime = { typeof(HeroManager), typeof(RoleData), typeof(DataManager), typeof(TeamManager), typeof(RunDialogBox) };
@@ -78,14 +79,12 @@ public class FightScene
 
         foreach (var c in s.shared.Values.ToList()) s.Wire(c, 0);
         // The critical-hit sign prefab links its sprite (a copy without it throws inside DataManager.Hurt
-        // before CheckHp, and the hero brought to 0 by a critical hit never dies). The effect pools are
-        // process-wide (Breed) and Get gives the first of a name: a new game (GameHost.Boot) starts
-        // without the last test's pools, whose prefabs went with its scene.
-        Breed.instance = null;
+        // before CheckHp, and the hero brought to 0 by a critical hit never dies).
         s.Wire(((MyPoolManager)s.shared[typeof(MyPoolManager)]).PreCriLabel.GetComponent<CriticalLabelManager>(), 0);
         // The portraits stay hidden until GameSetup gives each to a hero.
         foreach (var seat in s.Ui.Seats) { s.Wire(seat, 0); seat.gameObject.SetActive(false); }
-        foreach (var team in t4) s.Wire(team, 0);
+        // Each team's talents sit on the team object itself (TalentSkillManager.Setup takes its TeamManager there).
+        foreach (var team in t4) { team.TalentSkillManager = team.GetComponent<TalentSkillManager>(); s.Wire(team, 0); }
         foreach (var r in s.roots) r.SetActive(true);
         return s;
     }
@@ -97,6 +96,12 @@ public class FightScene
         return this;
     }
 
+    /// <summary>
+    /// A prefab's object linked the same way, for screens whose art sets their links: fields named in
+    /// skip are the ones the game fills itself.
+    /// </summary>
+    public static void Link(Component c, params string[] skip) { new FightScene { skip = skip }.Wire(c, 0); }
+
     void Wire(Component c, int depth)
     {
         for (var type = c.GetType(); type != null && type.Assembly.GetName().Name == "Game"; type = type.BaseType)
@@ -106,7 +111,7 @@ public class FightScene
                 // Unity gives a serialized list an empty value.
                 if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) && f.GetValue(c) == null) { f.SetValue(c, Activator.CreateInstance(t)); continue; }
                 if (!typeof(UnityEngine.Object).IsAssignableFrom(t) || (f.GetValue(c) as UnityEngine.Object) != null) continue;
-                if (runtime.Any(r => r.IsAssignableFrom(t))) continue;
+                if (runtime.Any(r => r.IsAssignableFrom(t)) || skip.Contains(f.Name)) continue;
                 Component one;
                 if (shared.TryGetValue(t, out one)) { f.SetValue(c, one); continue; }
                 if (t == typeof(GameObject)) { f.SetValue(c, c.transform.Find(f.Name).gameObject); continue; }

@@ -179,4 +179,76 @@ public class FightTests
         Assert.Equal(zhangFei, s.Game.GameWin);
         Assert.Equal(zhangFei, enemy.RoleData.HurtSkillDamage > 0);
     }
+
+    // A combo (SkillLianXie) from the server's table: Lü Bu with Diao Chan in the team gains 10% attack, and so
+    // does she; a hero outside the pair keeps its attack.
+    [Fact]
+    public void ComboRaisesTheAttackOfThePair()
+    {
+        Start("fightlx", GameManager.GameMODE.NORMAL);
+        // The combo table as DataReader reads it when the game is entered (a new role starts in the tutorial fight).
+        Cmds1.GetLianXieSkillList(UIDataManager.Instance.InitLianXieSkillDic);
+        Assert.True(GameHost.Until(() => UIDataManager.Instance.GetLianXieSkillConfig("吕布") != null));
+        DataSource.CurrentPlyaerTeam = FightScene.Team(H("吕布", 300, 100000), H("貂蝉", 100, 100000), H("张三", 100, 100000));
+        DataSource.CurrentEnemyZhen = FightScene.Stage(1, 5, Wave("E1", 1, 1000000), Wave("E2", 1, 10), Wave("E3", 1, 10));
+        var s = FightScene.Build().Started();
+        var team = HeroManager.PlayerHeros.ToDictionary(h => h.RoleData.Name, h => h.RoleData);
+        Assert.True(s.RunUntil(() => team["吕布"].ATK == 330, 5));
+        Assert.Equal(110, team["貂蝉"].ATK);
+        Assert.Equal(100, team["张三"].ATK);
+        Assert.True(team["吕布"].LianXieOpen1);
+    }
+
+    // A talent bought as the talent screen does (Cmds1.TalentUpgrade on line 2, "谋略", 5%) cuts the damage the
+    // player's heroes take in the fight: an enemy hit of 200 takes 190.
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void TalentCutsTheDamageTaken(bool talent)
+    {
+        Start(talent ? "tlntup" : "tlntno", GameManager.GameMODE.NORMAL);
+        if (talent)
+        {
+            RewardConfig r = null;
+            Cmds1.TalentUpgrade(1, t => r = t);
+            Assert.True(GameHost.Until(() => r != null));
+            UIDataManager.Instance.role.Talents = r.Talents;
+        }
+        DataSource.CurrentPlyaerTeam = FightScene.Team(H("P1", 1, 100000));
+        DataSource.CurrentEnemyZhen = FightScene.Stage(1, 6, Wave("E1", 200, 100000), Wave("E2", 1, 10), Wave("E3", 1, 10));
+        var s = FightScene.Build().Started();
+        var p = HeroManager.PlayerHeros[0].RoleData;
+        Assert.True(s.RunUntil(() => p.Hp < p.HpMax, 30));
+        Assert.Equal(talent ? 190 : 200, p.HpMax - p.Hp);
+    }
+
+    // A kill skill's timed buff: Zhuge Jin (card 20324) raises its own side's attack by its value (50%) for
+    // SkillBuffDuration; the hits while it lasts deal the raised attack, then it ends and the attack returns.
+    [Fact]
+    public void AttackBuffRaisesDamageThenExpires()
+    {
+        Start("fightbuff", GameManager.GameMODE.PVP);
+        Global.ChallengeRole = new Role { _id = "arena-foe", Nick = "对手", Talents = new System.Collections.Generic.List<TalentConfig>() };
+        var p = H("P1", 100, 100000);
+        p.CardId = "20324";
+        p.SkillKill.SkillCD = 60;
+        p.SkillKill.SkillTargetType = 0; // on its own side
+        p.SkillKill.LevelData.Add(new SkillData { Values = new System.Collections.Generic.List<int> { 50 } });
+        p.SkillKill.AddDelt.Add(0);
+        DataSource.CurrentPlyaerTeam = FightScene.Team(p);
+        DataSource.CurrentEnemyZhen = FightScene.Stage(1, 1, Wave("E1", 1, 1000000));
+        var s = FightScene.Build().Started();
+        var me = HeroManager.PlayerHeros[0].RoleData;
+        var enemy = HeroManager.Enemy1Heros[0].RoleData;
+        Assert.True(s.RunUntil(() => me.ATK == 150, 60));
+        int hp = enemy.Hp;
+        Assert.True(s.RunUntil(() => enemy.Hp != hp, 5));
+        Assert.Equal(150, hp - enemy.Hp);
+        s.RunUntil(() => false, DataSource.SkillBuffDuration - 3);
+        Assert.Equal(150, me.ATK);
+        Assert.True(s.RunUntil(() => me.ATK == 100, 4));
+        hp = enemy.Hp;
+        Assert.True(s.RunUntil(() => enemy.Hp != hp, 5));
+        Assert.Equal(100, hp - enemy.Hp);
+    }
 }

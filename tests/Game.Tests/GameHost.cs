@@ -48,6 +48,8 @@ public static class GameHost
     public static GameObject Boot()
     {
         Engine.Reset();
+        // The effect pools are process-wide (Breed) and Get gives the first of a name: drop the last start's, whose prefabs Reset destroyed.
+        Breed.instance = null;
         // A request left in flight by the previous start died with its coroutine: free the game's one-at-a-time queue.
         var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
         typeof(ExchangeBase).GetField("currExchange", flags).SetValue(null, null);

@@ -7,11 +7,14 @@ using Xunit;
 /// <summary>The main menu's activity, friends and system screens, and the main UI's sign-in, VIP, boss, notice and stamina.</summary>
 public class MenuTests
 {
-    // A new account and nick, then the guide's last step saved as the guide saves it.
+    // A new account and nick, the guide's first hero chosen (LoginSelectView: it is the head card that lists show), then the guide's last step saved as the guide saves it.
     static void Named(string account, string nick)
     {
         Global.NoticeConfigList.Clear(); // a fresh process: no other account's notices queued
         GameHost.Login(account, nick);
+        Role chosen = null;
+        Cmds1.SelectInitCard(0, r => chosen = r);
+        Assert.True(GameHost.Until(() => chosen != null));
         int step = 0;
         Cmds1.SetTutorialStep(7, s => step = s);
         Assert.True(GameHost.Until(() => step == 7));
@@ -117,6 +120,26 @@ public class MenuTests
         Cmds1.GetFriendList(b => bag = b);
         Assert.True(GameHost.Until(() => bag != null));
         Assert.Equal(new[] { "孙仲谋" }, bag.Friends.Select(r => r.Nick));
+
+        // 乙方 accepts 甲方's request on the request tab, then removes 甲方 on the friends tab.
+        Enter("menu-friend-b");
+        GameHost.Click("Menu/Item3");
+        Assert.True(GameHost.Until(() => Label("Friend/Label_Count") == "0/20"), GameHost.Screen());
+        GameHost.Click("TabBtns/FriendReq");
+        Assert.True(GameHost.Until(() => Row("Tab/FriendReq", "甲方") != null), GameHost.Screen());
+        Click(Row("Tab/FriendReq", "甲方"));
+        GameHost.Click("FriendReq/Btn_Confirm");
+        Assert.True(GameHost.Until(() => Label("Friend/Label_Count") == "1/20"), GameHost.Screen());
+        Assert.Equal(new[] { "甲方" }, UIDataManager.Instance.friendBag.Friends.Select(r => r.Nick));
+        Assert.Empty(UIDataManager.Instance.friendBag.Invites);
+        GameHost.Click("TabBtns/Friend"); // the placeholder's tab toggles have no group: the first tap turns the shown-on Friend toggle off
+        GameHost.Click("TabBtns/Friend");
+        Click(Row("Tab/Friend", "甲方"));
+        GameHost.Click("Friend/Btn/Delete");
+        Assert.Contains("甲方】从好友列表中删除", GameHost.Screen());
+        GameHost.Click("MsgBox/Btn_Confirm");
+        Assert.True(GameHost.Until(() => Label("Friend/Label_Count") == "0/20"), GameHost.Screen());
+        Assert.Null(Row("Tab/Friend", "甲方"));
     }
 
     [Fact]
@@ -150,6 +173,31 @@ public class MenuTests
         Assert.Contains("功能暂未开放", GameHost.Screen());
         Assert.Equal(diamond, Info.Diamond);
         Assert.Equal(0, Info.VIP);
+
+        // Privileges: the tiers page from VIP1 to VIP12 with their gifts; above the player's tier the gift is refused.
+        GameHost.Click("Sprite_bg/Button_Tab");
+        Assert.Equal("VIP1特权礼包", Label("Sprite_privilegesMall/Label_titlevip1"));
+        Assert.Equal("10", Label("Sprite_privilegesMall/Label_specialOffer"));
+        for (int i = 0; i < 11; i++) GameHost.Click("Sprite_privilegesMall/Button_right");
+        Assert.Equal("VIP12特权", Label("Sprite_privilegesMall/Label_titlevip"));
+        Assert.Null(GameHost.Find("Sprite_privilegesMall/Button_right"));
+        GameHost.Click("Sprite_privilegesMall/Button_buy");
+        Assert.Contains("无法购买，当前VIP等级不够", GameHost.Screen());
+
+        // A seeded VIP2 player buys the VIP2 gift once.
+        Enter("npc3");
+        GameHost.Click("Btns_Right/Recharge");
+        Assert.True(GameHost.Until(() => GameHost.Find("vip/Sprite_Bg") != null), GameHost.Screen());
+        GameHost.Click("Sprite_bg/Button_Tab");
+        Assert.Equal("VIP2特权礼包", Label("Sprite_privilegesMall/Label_titlevip1"));
+        Assert.Equal("可购买", Label("Button_buy/Label"));
+        diamond = Info.Diamond;
+        GameHost.Click("Sprite_privilegesMall/Button_buy");
+        GameHost.Click("MsgBox/Btn_Confirm");
+        Assert.True(GameHost.Until(() => Label("Button_buy/Label") == "已购买"), GameHost.Screen());
+        Assert.True(GameHost.Until(() => Info.Diamond == diamond - 30 + 120), GameHost.Screen());
+        GameHost.Click("Sprite_privilegesMall/Button_buy");
+        Assert.Contains("您已购买，不可多次购买", GameHost.Screen());
     }
 
     [Fact]
