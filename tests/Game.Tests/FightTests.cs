@@ -154,6 +154,9 @@ public class FightTests
         Assert.True(GameHost.Until(() => after != null));
         Assert.Equal(0, after.Enemy.CurrHealth);
         Assert.Equal(DataSource.MakeDamageBoss, after.Teamer.Single(t => t.RoleId == UIDataManager.Instance.role._id).AttackHp);
+        bool back = false; // the game's debug command brings the bosses back for the other tests on this server
+        Cmds1.DebugGetEnemy(b => back = b);
+        Assert.True(GameHost.Until(() => back));
     }
 
     // A kill skill turns an arena fight: the same weaker hero loses with plain attacks, but as Zhang Fei (card 10505,
