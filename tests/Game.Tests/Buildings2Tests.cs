@@ -27,11 +27,7 @@ public class Buildings2Tests
     static void Relogin(string account)
     {
         UIDataManager.Instance.sociatyConfig = null;
-        GameHost.Boot();
-        GameHost.Click("GameEnter");
-        Assert.True(GameHost.Until(() => GameHost.Find("Account/Input") != null));
-        GameHost.Type("Account/Input", account);
-        GameHost.Click("AccountLogin/Btn/Login");
+        GameHost.Relogin(account);
         Assert.True(GameHost.Until(() => GameHost.Find("Select/Item/Item0") != null || GameHost.Find("MainUI/Data/Gold") != null), GameHost.Screen());
         if (GameHost.Find("Select/Item/Item0") != null) { GameHost.Click("Select/Item/Item0"); GameHost.Click("Select/Detial/Enter"); }
         Assert.True(GameHost.Until(() => GameHost.Find("MainUI/Data/Gold") != null, 20f));

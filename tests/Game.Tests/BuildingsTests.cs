@@ -14,26 +14,18 @@ public class BuildingsTests
         int step = 0;
         Cmds1.SetTutorialStep(1, s => step = s);
         Assert.True(GameHost.Until(() => step == 1));
-        Relogin(account);
+        GameHost.Relogin(account);
         Assert.True(GameHost.Until(() => GameHost.Find("Select/Item/Item0") != null));
         GameHost.Click("Select/Item/Item0");
         GameHost.Click("Select/Detial/Enter");
         Assert.True(GameHost.Until(() => GameHost.Find("MainUI/Data/Gold") != null, 20f));
         Cmds1.SetTutorialStep(7, s => step = s);
         Assert.True(GameHost.Until(() => step == 7));
-        Relogin(account);
+        GameHost.Relogin(account);
         Assert.True(GameHost.Until(() => GameHost.Find("MainUI/Data/Gold") != null, 20f), GameHost.Screen());
         return UIDataManager.Instance.role;
     }
 
-    static void Relogin(string account)
-    {
-        GameHost.Boot();
-        GameHost.Click("GameEnter");
-        Assert.True(GameHost.Until(() => GameHost.Find("Account/Input") != null));
-        GameHost.Type("Account/Input", account);
-        GameHost.Click("AccountLogin/Btn/Login");
-    }
 
     static string Text(string path) { return GameHost.Find(path).GetComponent<UILabel>().text; }
 

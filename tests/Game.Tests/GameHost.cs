@@ -76,14 +76,20 @@ public static class GameHost
         return uiRoot;
     }
 
-    /// <summary>Boots and takes a new account through the login screen and the nick, as a player types them.</summary>
-    public static void Login(string account, string nick)
+    /// <summary>A start of the game with the account typed on the login screen, as a player does.</summary>
+    public static void Relogin(string account)
     {
         Boot();
         Click("GameEnter");
         Assert.True(Until(() => Find("Account/Input") != null), Screen());
         Type("Account/Input", account);
         Click("AccountLogin/Btn/Login");
+    }
+
+    /// <summary>Takes a new account through the login screen and the nick, as a player types them.</summary>
+    public static void Login(string account, string nick)
+    {
+        Relogin(account);
         Assert.True(Until(() => Find("RegisterName/Btn/Login") != null));
         Type("Name/Input", nick);
         Click("RegisterName/Btn/Login");

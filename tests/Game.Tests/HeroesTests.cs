@@ -16,7 +16,7 @@ public class HeroesTests
         int step = 0;
         Cmds1.SetTutorialStep(1, s => step = s);
         Assert.True(GameHost.Until(() => step == 1));
-        Relogin(account);
+        GameHost.Relogin(account);
         Assert.True(GameHost.Until(() => GameHost.Find("Select/Item/Item0") != null));
         GameHost.Click("Select/Item/Item0");
         GameHost.Click("Select/Detial/Enter");
@@ -30,19 +30,11 @@ public class HeroesTests
             Cmds1.DebugGetSpecificCard(p[0], int.Parse(p[1]), int.Parse(p[2]), r => got = r);
             Assert.True(GameHost.Until(() => got != null));
         }
-        Relogin(account);
+        GameHost.Relogin(account);
         Assert.True(GameHost.Until(() => GameHost.Find("MainMenu/X_panel/MoveRoot/DiZuo/Menu/Item0") != null, 20f), GameHost.Screen());
         Assert.False(DataSource.newguide);
     }
 
-    static void Relogin(string account)
-    {
-        GameHost.Boot();
-        GameHost.Click("GameEnter");
-        Assert.True(GameHost.Until(() => GameHost.Find("Account/Input") != null));
-        GameHost.Type("Account/Input", account);
-        GameHost.Click("AccountLogin/Btn/Login");
-    }
 
     // The grid item under the screen at `path` whose card name label reads `name`.
     static UnityEngine.GameObject Card(string path, string name, string level = null)
@@ -202,7 +194,7 @@ public class HeroesTests
         RewardConfig done = null;
         Cmds1.UpgradeCard(new UseCards1 { MajorCard = UIDataManager.Instance.role.RoleInfo.HeadCard._id, MaterialCards = new List<string> { Bag("赵云")._id } }, r => done = r);
         Assert.True(GameHost.Until(() => done != null));
-        Relogin("heroes-tasks");
+        GameHost.Relogin("heroes-tasks");
         Assert.True(GameHost.Until(() => GameHost.Find("MainMenu/X_panel/MoveRoot/DiZuo/Menu/Item1") != null, 20f));
         GameHost.Click("MainMenu/X_panel/MoveRoot/DiZuo/Menu/Item1");
         Assert.True(GameHost.Until(() => GameHost.Find("Task/Tab/Menu/Btns/DayTask") != null));

@@ -24,11 +24,7 @@ public class LoginTests
         int step = 0;
         Cmds1.SetTutorialStep(1, s => step = s);
         Assert.True(GameHost.Until(() => step == 1));
-        GameHost.Boot();
-        GameHost.Click("GameEnter");
-        Assert.True(GameHost.Until(() => GameHost.Find("Account/Input") != null));
-        GameHost.Type("Account/Input", "login-chain");
-        GameHost.Click("AccountLogin/Btn/Login");
+        GameHost.Relogin("login-chain");
         Assert.True(GameHost.Until(() => GameHost.Find("Select/Item/Item0") != null));
         GameHost.Click("Select/Item/Item0");
         GameHost.Click("Select/Detial/Enter");
