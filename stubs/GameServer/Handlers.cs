@@ -345,7 +345,8 @@ namespace GameServer
                     {
                         st.RankPvP();
                         int myRank = Info.jjcRank;
-                        return st.ByRole.Values.Where(a => a != me && a.Role.Bag.Count > 0).OrderBy(a => Math.Abs(a.Role.RoleInfo.jjcRank - myRank)).Take(3)
+                        // Rivals are roles with a team to fight.
+                        return st.ByRole.Values.Where(a => a != me && a.Role.DefaultZhen.Waves[0].Heros.Count > 0).OrderBy(a => Math.Abs(a.Role.RoleInfo.jjcRank - myRank)).Take(3)
                             .ToDictionary(a => a.Role.RoleInfo.jjcRank, a => a.Role);
                     }
                 case ExchangeMethod.GetPvPTop10:
