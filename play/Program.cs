@@ -54,6 +54,12 @@ public static class Program
         var chatInput = chatPanel.Find("Sprite_Bg/Input").GetComponent<UIInput>();
         chat.inputTxt = chatInput.label = chatPanel.Find("Sprite_Bg/Input/Label").GetComponent<UILabel>();
         chat.ouPuttxt = chatPanel.Find("Sprite_Bg/Panel/ItemRoot/Label_Content").GetComponent<UILabel>();
+        // The main UI is a scene object under the center anchor, hidden until shown; its stamina label carries
+        // the timer that counts stamina up, linked to that label.
+        var strength = uiRoot.transform.Find("Camera/CenterAnchor/MainUI/Data/Strength/Label");
+        strength.root.Find("Camera/CenterAnchor/MainUI").gameObject.SetActive(false);
+        strength.gameObject.AddComponent<FatigueTimer>().FatigueLabel = strength.GetComponent<UILabel>();
+
         // The object holding GameStart is "Main" (its own log lines call it Main.cs): UITool finds it by
         // that name and keeps the UI effects under it, since GameStart keeps it across levels.
         var start = new GameObject("Main");

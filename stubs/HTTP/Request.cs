@@ -63,6 +63,8 @@ namespace HTTP
             response = null;
             exception = null;
             state = RequestState.Waiting;
+            // Counted as network work, so frames driven by the host wait for the answer in real time.
+            UnityEngine.Engine.BeginIO();
             Task.Run(async () => {
                 try
                 {
@@ -99,6 +101,7 @@ namespace HTTP
                 }
                 state = RequestState.Done;
                 done = true;
+                UnityEngine.Engine.EndIO();
             });
         }
     }

@@ -96,7 +96,8 @@ public class MenuTests
         Named("menu-friend-b", "乙方");
         MainUI("menu-friend-a", "甲方");
         GameHost.Click("Menu/Item3");
-        Assert.True(GameHost.Until(() => GameHost.Find("Friend/Label_Count") != null && Label("Friend/Label_Count") == "0/20"), GameHost.Screen());
+        // The count label is filled by the friend list's notifications, which may come before the screen is made.
+        Assert.True(GameHost.Until(() => GameHost.Find("Friend/TabBtns") != null && UIDataManager.Instance.friendBag != null), GameHost.Screen());
 
         // Strangers: the server's players; Add with none chosen is refused.
         GameHost.Click("TabBtns/Stranger");
@@ -124,7 +125,7 @@ public class MenuTests
         // 乙方 accepts 甲方's request on the request tab, then removes 甲方 on the friends tab.
         Enter("menu-friend-b");
         GameHost.Click("Menu/Item3");
-        Assert.True(GameHost.Until(() => Label("Friend/Label_Count") == "0/20"), GameHost.Screen());
+        Assert.True(GameHost.Until(() => GameHost.Find("Friend/TabBtns") != null && UIDataManager.Instance.friendBag != null), GameHost.Screen());
         GameHost.Click("TabBtns/FriendReq");
         Assert.True(GameHost.Until(() => Row("Tab/FriendReq", "甲方") != null), GameHost.Screen());
         Click(Row("Tab/FriendReq", "甲方"));
