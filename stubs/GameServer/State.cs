@@ -250,6 +250,7 @@ namespace GameServer
             info.LastChapter = 0; info.LastStage = 0; info.ServerNum = 1;
             info.RecordFatigueTime = DateTime.UtcNow.Ticks; info.LastUpdateTime = DateTime.UtcNow.Ticks;
             info.GetDiamondCardFreeHour = 24; info.GetProbDiamondCardFreeHour = 48;
+            info.MaxBuyFatigueNum = T.Vip[info.VIP].BuyFatigueCount; info.MaxBuyMoneyNum = T.Vip[info.VIP].BuyMoneyCount; // the day's buys the VIP level allows, as MainUIMediator reads them
             info.ApplySociatyList = new List<string>(); info.VipGitList = T.Vip.Select(v => true).ToList(); info.SociatyId = string.Empty; // VipGitList as VipView reads it: true while the tier's gift may still be bought
             a.Role = new Role
             {

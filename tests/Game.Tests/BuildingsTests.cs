@@ -103,6 +103,49 @@ public class BuildingsTests
         Assert.Equal(SceneControl.BattleType.Level, SceneControl.Instance.battleType);
     }
 
+    // MapMessage's Enter on stage 8 of chapter 1 (sections 1 to 7 won) opens the aid picker; a helper
+    // picked there (AidSelectMediator, Btn_Confirm) is the team's aid card in UiEmbattle.
+    [Fact]
+    public void StageEightPicksAnAidForTheTeam()
+    {
+        var role = Player("bld-aid", "求援");
+        RewardConfig won = null;
+        for (int s = 1; s <= 7; s++)
+        {
+            RoleInfo set = null;
+            Cmds1.DebugChangeRoleInfo(DebugType.Fatigue, 60, r => set = r);
+            Assert.True(GameHost.Until(() => set != null));
+            won = null;
+            string err = null;
+            Cmds1.Win(new WinInfo { Chapter = 1, Stage = s, Star = 3 }, r => won = r, e => err = e);
+            Assert.True(GameHost.Until(() => won != null || err != null) && won != null, s + ":" + err);
+        }
+        role.RoleInfo = won.roleInfo;
+        UIDataManager.Instance._stageClearRecord = null;
+        Facade.Instance.SendNotification("OPEN_BATTLE");
+        string sections = "Battle/Level/ClipView/Panel/Chapter0/Sections/";
+        Assert.True(GameHost.Until(() => GameHost.Find(sections + "item7") != null && GameHost.Find(sections + "item7").GetComponent<BoxCollider>().enabled));
+        GameHost.Click(sections + "item7");
+        Assert.True(GameHost.Until(() => GameHost.Find("MapMessage/Detial/Tips4/Enter") != null));
+        Assert.Equal(8, UIDataManager.Instance.sectionSelected);
+        var team = Embattle();
+        GameHost.Click("MapMessage/Detial/Tips4/Enter");
+        string rows = "AidSelect/ClipView";
+        Assert.True(GameHost.Until(() => GameHost.Screen().Contains("陌生")), GameHost.Screen());
+        GameHost.Click("AidSelect/Btn_Confirm");
+        Assert.Contains("请选择助阵玩家", GameHost.Screen());
+        var row = GameHost.Find(rows).GetComponentsInChildren<UILabel>().First(l => l.text == "陌生").transform.parent;
+        string nick = row.Find("Label_Name").GetComponent<UILabel>().text;
+        row.gameObject.SendMessage("OnClick");
+        GameHost.Click("AidSelect/Btn_Confirm");
+        Assert.Equal(nick, UIDataManager.Instance.AidRole.Nick);
+        Assert.True(GameHost.Until(() => GameHost.Find("Embattle") != null && team.IsLoadHeros && !team.NeedWait), GameHost.Screen());
+        Assert.Single(CardItem.CList, c => c.IsAidHeros);
+        Assert.True(DataSource.HasAidHero);
+        Assert.Equal(UIDataManager.Instance.AidRole._id, DataSource.AidHeroRoleId);
+        Assert.Equal(5, DataSource.AddFriendShip);
+    }
+
     /// <summary>The team screen's prefab with the links its art sets (UiEmbattle wakes with them).</summary>
     static UiEmbattle Embattle()
     {

@@ -83,6 +83,9 @@ public class FightScene
         s.Wire(((MyPoolManager)s.shared[typeof(MyPoolManager)]).PreCriLabel.GetComponent<CriticalLabelManager>(), 0);
         // The portraits stay hidden until GameSetup gives each to a hero.
         foreach (var seat in s.Ui.Seats) { s.Wire(seat, 0); seat.gameObject.SetActive(false); }
+        // The win panel's six drop slots (DropCardsManager shows at most six).
+        var drops = s.Result.FightResultNormalWin.DropCardsManager;
+        for (int i = 1; i <= 6; i++) { var c = drops.transform.Find("Card" + i).GetComponent<DropCardItem>(); s.Wire(c, 0); drops.Cards.Add(c); }
         // Each team's talents sit on the team object itself (TalentSkillManager.Setup takes its TeamManager there).
         foreach (var team in t4) { team.TalentSkillManager = team.GetComponent<TalentSkillManager>(); s.Wire(team, 0); }
         foreach (var r in s.roots) r.SetActive(true);

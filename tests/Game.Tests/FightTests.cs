@@ -29,6 +29,9 @@ public class FightTests
     public void StageChosenOnBattleScreenIsWonAndItsStarsReachTheServer()
     {
         Start("fightwin", GameManager.GameMODE.NORMAL);
+        // The tables as the game reads them when entered (the reward names its cards by the hero table).
+        SceneControl.Instance.StartCoroutine(DataReader.ReadDataByVersion(() => { }));
+        Assert.True(GameHost.Until(() => UIDataManager.Instance.GetHeroBaseConfigByName("赵云") != null));
         ZhenConfig stage = null;
         UIDataManager.Instance.GetStageInfo(1, 1, z => stage = z);
         Assert.True(GameHost.Until(() => stage != null));
@@ -42,6 +45,8 @@ public class FightTests
         DataSource.CurrentPlyaerTeam = FightScene.Team(cards);
         SceneControl.Instance.battleType = SceneControl.BattleType.Level;
         SceneControl.Instance.LoadFightLevel(1, 1);
+        // The stage's reward as the battle screen (UiEmbattle.Mode_Normal) asks for it: 1-1 drops 赵云.
+        Cmds1.Fight(1, 1, info => DataSource.GetFightReward(DataSource.RewardForShow = UIDataManager.Instance.GetRewardFromString(info)), null);
         Assert.True(GameHost.Until(() => Application.loadedLevelName == "Fight"), "the level load stopped at " + Application.loadedLevelName);
 
         var s = FightScene.Build().Started();
@@ -55,6 +60,17 @@ public class FightTests
         Cmds1.GetMapStarList(r => record = r, null);
         Assert.True(GameHost.Until(() => record != null));
         Assert.Equal(3, record.GetStarByCS(1, 1));
+        // The drop: shown on the win panel, given by the Win call to the role's bag, kept there on the server.
+        Assert.True(s.RunUntil(() => s.Result.FightResultNormalWin.DropCardsManager.Cards[0].CardMs != null, 5));
+        var slot = s.Result.FightResultNormalWin.DropCardsManager.Cards[0];
+        Assert.True(slot.gameObject.activeSelf && slot.IsCard);
+        Assert.False(s.Result.FightResultNormalWin.DropCardsManager.Cards[1].gameObject.activeSelf);
+        Assert.Equal("赵云", slot.CardMs.MyHeroConfig.Name);
+        Assert.Single(UIDataManager.Instance.role.Bag, h => h.Name == "赵云");
+        Role server = null;
+        Cmds1.GetRoleInfo(UIDataManager.Instance.user._id, r => server = r);
+        Assert.True(GameHost.Until(() => server != null));
+        Assert.Single(server.Bag, h => h.Name == "赵云");
     }
 
     // A weaker team loses the first fight: the game ends as lost, the fail sign and panel show, no win is sent.

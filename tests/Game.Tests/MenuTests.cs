@@ -257,6 +257,31 @@ public class MenuTests
         GameHost.Click("Data/Strength");
         Assert.Contains("体力已满", GameHost.Screen());
         Assert.Equal(1, Info.BuyFatigueNum);
+        // the day's buys reach the VIP level's count (VIPConfig, 2 at VIP0): the next is refused, even below full
+        int limit = UIDataManager.Instance.GetVipConfig(Info.VIP).BuyFatigueCount;
+        Assert.Equal(limit, Info.MaxBuyFatigueNum);
+        while (Info.BuyFatigueNum < limit)
+        {
+            set = null;
+            Cmds1.DebugChangeRoleInfo(DebugType.Fatigue, 10, r => set = r);
+            Assert.True(GameHost.Until(() => set != null));
+            UIDataManager.Instance.role.RoleInfo = set;
+            int bought = Info.BuyFatigueNum;
+            GameHost.Click("Data/Strength");
+            GameHost.Click("MsgBox/Btn_Confirm");
+            Assert.True(GameHost.Until(() => Info.BuyFatigueNum == bought + 1), GameHost.Screen());
+        }
+        set = null;
+        Cmds1.DebugChangeRoleInfo(DebugType.Fatigue, 10, r => set = r);
+        Assert.True(GameHost.Until(() => set != null));
+        UIDataManager.Instance.role.RoleInfo = set;
+        diamond = Info.Diamond;
+        GameHost.Click("Data/Strength");
+        Assert.Contains("VIP0一天只能购买" + limit + "次", GameHost.Screen());
+        Assert.Null(GameHost.Find("MsgBox/Btn_Confirm"));
+        GameHost.Run(1f);
+        Assert.Equal(diamond, Info.Diamond);
+        Assert.Equal(limit, Info.BuyFatigueNum);
     }
 
     // Settings: the music slider sets the volume, reset gives it back; the game keeps it when it quits.
