@@ -24,7 +24,8 @@ public class FightTests
 
     // The battle screen's chain: stage 1-1 as the game fetches it, the role's own cards as the team, the level
     // load through Load to Fight, then the Fight scene's objects; three fights won give the stars, shown and sent
-    // through Cmds1.Win, and the server keeps them for the stage.
+    // through Cmds1.Win, and the server keeps them for the stage; the stage's drop (赵云) shows on the win panel
+    // and the Win call puts it into the role's bag.
     [Fact]
     public void StageChosenOnBattleScreenIsWonAndItsStarsReachTheServer()
     {
