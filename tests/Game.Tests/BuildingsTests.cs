@@ -10,15 +10,8 @@ public class BuildingsTests
     /// <summary>A player past the tutorial (step 7) with the first card, in the main UI.</summary>
     static Role Player(string account, string nick)
     {
-        GameHost.Login(account, nick);
+        GameHost.FirstCard(account, nick);
         int step = 0;
-        Cmds1.SetTutorialStep(1, s => step = s);
-        Assert.True(GameHost.Until(() => step == 1));
-        GameHost.Relogin(account);
-        Assert.True(GameHost.Until(() => GameHost.Find("Select/Item/Item0") != null));
-        GameHost.Click("Select/Item/Item0");
-        GameHost.Click("Select/Detial/Enter");
-        Assert.True(GameHost.Until(() => GameHost.Find("MainUI/Data/Gold") != null, 20f));
         Cmds1.SetTutorialStep(7, s => step = s);
         Assert.True(GameHost.Until(() => step == 7));
         GameHost.Relogin(account);

@@ -96,6 +96,23 @@ public static class GameHost
         Assert.True(Until(() => UIDataManager.Instance.role != null && UIDataManager.Instance.role.Nick == nick));
     }
 
+    /// <summary>
+    /// A new account as far as its first card: the nick, the step that the opening fight's dialog saves, then the
+    /// next login's Select tab and the first card, whose choice loads the tables and opens the main UI.
+    /// </summary>
+    public static void FirstCard(string account, string nick)
+    {
+        Login(account, nick);
+        int step = 0;
+        Cmds1.SetTutorialStep(1, s => step = s);
+        Assert.True(Until(() => step == 1));
+        Relogin(account);
+        Assert.True(Until(() => Find("Select/Item/Item0") != null));
+        Click("Select/Item/Item0");
+        Click("Select/Detial/Enter");
+        Assert.True(Until(() => Find("MainUI/Data/Gold") != null, 20f));
+    }
+
     /// <summary>Frames until the condition holds (waiting in real time only while a request is out).</summary>
     public static bool Until(Func<bool> done, float seconds = 10f)
     {

@@ -9,18 +9,8 @@ public class HeroesTests
     // step set past the guide, the given cards added, then a fresh login that enters the main UI.
     static void MainUI(string account, string nick, params string[] cards)
     {
-        GameHost.Login(account, nick);
-        Assert.True(GameHost.Until(() => GameHost.Screen().Contains("敌人都回家吃饭了")));
-        GameHost.Click("MsgBox/Btn_Confirm");
-        Assert.True(GameHost.Until(() => GameHost.Find("MainMenu") != null));
+        GameHost.FirstCard(account, nick);
         int step = 0;
-        Cmds1.SetTutorialStep(1, s => step = s);
-        Assert.True(GameHost.Until(() => step == 1));
-        GameHost.Relogin(account);
-        Assert.True(GameHost.Until(() => GameHost.Find("Select/Item/Item0") != null));
-        GameHost.Click("Select/Item/Item0");
-        GameHost.Click("Select/Detial/Enter");
-        Assert.True(GameHost.Until(() => GameHost.Find("MainUI/Data/Gold") != null, 20f));
         Cmds1.SetTutorialStep(20, s => step = s);
         Assert.True(GameHost.Until(() => step == 20));
         foreach (var c in cards)
