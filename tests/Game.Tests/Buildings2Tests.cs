@@ -280,4 +280,26 @@ public class Buildings2Tests
         Assert.True(GameHost.Until(() => Text("Atlas/Bag/count") == "0/1"), GameHost.Screen());
         Assert.Equal("甄姬", Text("Atlas/Bag/ClipView/Panel/ItemRoot/Item(Clone)/Detials/Item1/Name"));
     }
+
+    // National war (OPEN_NATIONAL_VIEW; nothing in the code sends it): static content only. Its prefab holds the rule, lineup
+    // and country panels hidden (set here, as art would). The attack button fills the sample lineup, a country's info shows
+    // the 20 ranking rows in place of the war panel and its close brings the war back; Btn_Close closes the screen.
+    [Fact]
+    public void NationalWarShowsStaticPanelsAndCloses()
+    {
+        GameHost.FirstCard("b2-war", "国战");
+        Facade.Instance.SendNotification("OPEN_NATIONAL_VIEW");
+        Assert.True(NationalWarMediator.Instance.isOpen && GameHost.Find("NationalWar/Tab/War") != null, GameHost.Screen());
+        foreach (var p in new[] { "Panel_WarRule", "Panel_AttackInfo", "Panel_WarCountryInfo" }) GameHost.Find("Panel_War/" + p).SetActive(false);
+        GameHost.Click("War/Btns/Button_Attack");
+        Assert.Equal("Lv22  示例玩家", Text("Panel_AttackInfo/Labels/Label_LvName"));
+        GameHost.Click("War/CountryPrefab1/Button_Info");
+        Assert.Null(GameHost.Find("Panel_War/War"));
+        Assert.Equal("19", Text("Panel_WarCountryInfo/Panel_Ranking/Grids/20/Label_Nick"));
+        GameHost.Click("Panel_WarCountryInfo/Btn_Close");
+        Assert.True(GameHost.Find("Panel_War/War") != null && GameHost.Find("Panel_War/Panel_WarCountryInfo") == null);
+        GameHost.Click("NationalWar/Btn_Close");
+        Assert.False(NationalWarMediator.Instance.isOpen);
+        Assert.Null(GameHost.Find("NationalWar/Tab/War"));
+    }
 }

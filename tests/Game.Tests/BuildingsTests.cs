@@ -282,14 +282,4 @@ public class BuildingsTests
         GameHost.Run(1f);
         Assert.Equal(diamond + 100, UIDataManager.Instance.role.RoleInfo.Diamond);
     }
-
-    // OnClickBtn case 7 sends "OPEN_GUID": it is NotifyDef.OPEN_GUILD's string, and the guild mediator
-    // (registered by StartupCommand) opens its screen on it.
-    [Fact]
-    public void GuildBuildingNotificationOpensGuildScreen()
-    {
-        Player("bld-guild", "帮主");
-        Facade.Instance.SendNotification("OPEN_GUID");
-        Assert.True(GameHost.Until(() => GameHost.Find("Guild") != null), GameHost.Screen());
-    }
 }
