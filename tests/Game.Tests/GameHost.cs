@@ -53,7 +53,8 @@ public static class GameHost
         // A request left in flight by the previous start died with its coroutine: free the game's one-at-a-time queue.
         var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
         typeof(ExchangeBase).GetField("currExchange", flags).SetValue(null, null);
-        ((System.Collections.IEnumerable)typeof(ExchangeBase).GetField("exchangeQueue", flags).GetValue(null)).GetType().GetMethod("Clear").Invoke(typeof(ExchangeBase).GetField("exchangeQueue", flags).GetValue(null), null);
+        var queue = typeof(ExchangeBase).GetField("exchangeQueue", flags).GetValue(null);
+        queue.GetType().GetMethod("Clear").Invoke(queue, null);
         // The mediators are the game's process-wide singletons: forget the views built on the objects Reset destroyed.
         var all = System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
         foreach (var t in typeof(BaseMediator).Assembly.GetTypes().Where(t => typeof(BaseMediator).IsAssignableFrom(t)))
