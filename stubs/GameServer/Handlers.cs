@@ -289,13 +289,14 @@ namespace GameServer
                 case ExchangeMethod.SetDefaultZhen:
                     st.SetZhen(Me, Req<string>().Split('&')[0]);
                     return R.DefaultZhen;
+                // Players are listed with their head card (the client shows it), so only roles that have one.
                 case ExchangeMethod.RandomHelpRoles:
-                    return st.ByRole.Values.Where(a => a != me && a.Role.Bag.Count > 0).OrderBy(a => st.Rand.Next()).Take(3).Select(a => a.Role).ToList();
+                    return st.ByRole.Values.Where(a => a != me && a.Role.RoleInfo.HeadCard != null).OrderBy(a => st.Rand.Next()).Take(3).Select(a => a.Role).ToList();
                 case ExchangeMethod.GetHelperList:
                     return new Dictionary<int, List<Role>>
                     {
                         { 1, Me.Friends.Select(id => st.ByRole[id].Role).ToList() },
-                        { 0, st.ByRole.Values.Where(a => a != me && !Me.Friends.Contains(a.Role._id) && a.Role.Bag.Count > 0).Take(5).Select(a => a.Role).ToList() },
+                        { 0, st.ByRole.Values.Where(a => a != me && !Me.Friends.Contains(a.Role._id) && a.Role.RoleInfo.HeadCard != null).Take(5).Select(a => a.Role).ToList() },
                     };
                 case ExchangeMethod.IncreasePoint:
                     {
@@ -351,7 +352,7 @@ namespace GameServer
                     }
                 case ExchangeMethod.GetPvPTop10:
                     st.RankPvP();
-                    return st.ByRole.Values.Where(a => a.Role.Bag.Count > 0).OrderBy(a => a.Role.RoleInfo.jjcRank).Take(10).ToDictionary(a => a.Role.RoleInfo.jjcRank, a => a.Role);
+                    return st.ByRole.Values.Where(a => a.Role.RoleInfo.HeadCard != null).OrderBy(a => a.Role.RoleInfo.jjcRank).Take(10).ToDictionary(a => a.Role.RoleInfo.jjcRank, a => a.Role);
                 case ExchangeMethod.GetPvPAround:
                     {
                         st.RankPvP();
