@@ -641,13 +641,10 @@ public static class NGUIMath
 
 	public static Vector2 SpringDampen(ref Vector2 velocity, float strength, float deltaTime)
 	{
-		if (deltaTime > 1f) deltaTime = 1f;
-		float dampeningFactor = 1f - strength * 0.001f;
-		int ms = Mathf.RoundToInt(deltaTime * 1000f);
-		float totalDampening = Mathf.Pow(dampeningFactor, ms);
-		Vector2 vTotal = velocity * ((totalDampening - 1f) / Mathf.Log(dampeningFactor));
-		velocity = velocity * totalDampening;
-		return vTotal * 0.06f;
+		Vector3 v = velocity;
+		Vector2 moved = SpringDampen(ref v, strength, deltaTime);
+		velocity = v;
+		return moved;
 	}
 
 	public static Vector3 SpringDampen(ref Vector3 velocity, float strength, float deltaTime)
