@@ -345,20 +345,7 @@ public static class NGUITools
 	public static string GetTypeName(UnityEngine.Object obj) { return obj == null ? "Null" : obj.GetType().Name; }
 
 	public static GameObject AddChild(GameObject parent) { return AddChild(parent, true); }
-	public static GameObject AddChild(GameObject parent, bool undo)
-	{
-		GameObject go = new GameObject();
-		if (parent != null)
-		{
-			Transform t = go.transform;
-			t.parent = parent.transform;
-			t.localPosition = Vector3.zero;
-			t.localRotation = Quaternion.identity;
-			t.localScale = Vector3.one;
-			go.layer = parent.layer;
-		}
-		return go;
-	}
+	public static GameObject AddChild(GameObject parent, bool undo) { return AddChild(parent, (GameObject)null); }
 
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{
