@@ -17,7 +17,7 @@ public static class Program
         var uiRoot = Boot(args.Length > 0 ? args[0] : Directory.GetCurrentDirectory());
         var input = new BlockingCollection<string>();
         new Thread(() => { string l; while ((l = Console.ReadLine()) != null) input.Add(l); input.CompleteAdding(); }) { IsBackground = true }.Start();
-        Console.WriteLine("commands: show | click <path> | type <path> <text> | wait <seconds> | quit");
+        Console.WriteLine("commands: show | click <path> | type <path> <text or slider value> | wait <seconds> | quit   (name#2: the second of that name)");
         while (!Engine.QuitRequested)
         {
             string line;
@@ -86,9 +86,16 @@ public static class Program
                 else target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
                 break;
             case "type":
-                var field = target == null ? null : target.GetComponent<UIInput>();
-                if (field == null) Console.WriteLine("no input " + (parts.Length > 1 ? parts[1] : ""));
-                else field.value = parts.Length > 2 ? parts[2] : "";
+                // GetComponents adds nothing, where GetComponent on a placeholder would.
+                var slider = target == null ? null : target.GetComponents<UISlider>().FirstOrDefault();
+                if (slider != null)
+                {
+                    // As a drag does: the value moves, then the drag ends.
+                    slider.value = float.Parse(parts.Length > 2 ? parts[2] : "0", System.Globalization.CultureInfo.InvariantCulture);
+                    if (slider.onDragFinished != null) slider.onDragFinished();
+                }
+                else if (target == null) Console.WriteLine("no input " + (parts.Length > 1 ? parts[1] : ""));
+                else target.GetComponent<UIInput>().value = parts.Length > 2 ? parts[2] : "";
                 break;
             case "wait":
                 float seconds = parts.Length > 1 ? float.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture) : 1f;
@@ -100,19 +107,40 @@ public static class Program
         return true;
     }
 
-    // The active object whose path under UI_Root ends with the given path (names joined by '/').
+    // The active object whose path under UI_Root ends with the given path (names joined by '/'); "name#n"
+    // is the n-th of the siblings that share that name, as show prints it.
     public static GameObject Locate(Transform root, string path)
     {
-        return Walk(root, "").Where(p => p.Item1.gameObject.activeInHierarchy && ("/" + p.Item2).EndsWith("/" + path))
+        var want = path.Split('/');
+        return Walk(root, new string[0]).Where(p => p.Item1.gameObject.activeInHierarchy && Ends(p.Item2, want))
             .Select(p => p.Item1.gameObject).FirstOrDefault();
     }
 
-    static System.Collections.Generic.IEnumerable<Tuple<Transform, string>> Walk(Transform t, string path)
+    static bool Ends(string[] have, string[] want)
+    {
+        if (want.Length > have.Length) return false;
+        for (int i = 1; i <= want.Length; i++)
+        {
+            string h = have[have.Length - i], w = want[want.Length - i];
+            if (h != w && h.Substring(0, h.LastIndexOf('#')) != w) return false;
+        }
+        return true;
+    }
+
+    // A child's name in a path: "name#n" where n counts the siblings of that name, the first being "name#1".
+    static string Named(Transform c)
+    {
+        int n = 1;
+        for (int i = 0; i < c.parent.childCount && c.parent.GetChild(i) != c; i++) if (c.parent.GetChild(i).name == c.name) n++;
+        return c.name + "#" + n;
+    }
+
+    static System.Collections.Generic.IEnumerable<Tuple<Transform, string[]>> Walk(Transform t, string[] path)
     {
         for (int i = 0; i < t.childCount; i++)
         {
             var c = t.GetChild(i);
-            string p = path.Length == 0 ? c.name : path + "/" + c.name;
+            var p = path.Concat(new[] { Named(c) }).ToArray();
             yield return Tuple.Create(c, p);
             foreach (var d in Walk(c, p)) yield return d;
         }
@@ -129,7 +157,8 @@ public static class Program
             string info = Describe(c.gameObject);
             var below = Lines(c, depth + 1);
             if (info.Length == 0 && below.Count == 0) continue;
-            lines.Add(new string(' ', depth * 2) + c.name + info);
+            string name = Named(c);
+            lines.Add(new string(' ', depth * 2) + (name.EndsWith("#1") ? c.name : name) + info);
             lines.AddRange(below);
         }
         return lines;
@@ -143,6 +172,8 @@ public static class Program
         var input = all.OfType<UIInput>().FirstOrDefault();
         var label = all.OfType<UILabel>().FirstOrDefault();
         var toggle = all.OfType<UIToggle>().FirstOrDefault();
+        var bar = all.OfType<UIProgressBar>().FirstOrDefault();
+        if (bar != null) s += " [" + (bar is UISlider ? "slider " : "bar ") + bar.value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) + "]";
         if (input != null) s += " [input \"" + input.value + "\"]";
         else if (label != null && !string.IsNullOrEmpty(label.text)) s += " \"" + label.text.Replace("\n", "\\n") + "\"";
         if (toggle != null) s += toggle.value ? " [on]" : " [off]";

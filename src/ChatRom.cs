@@ -94,7 +94,7 @@ public class ChatRom : MonoBehaviour {
             {
                 return;
             }
-            string[] s = e.Data.Message.Split(',');
+            string[] s = e.Data.Message.Split(new[] { ',' }, 2);
             string nick = s.Length > 0 ? s[0] : "*";
             string context = s.Length > 1 ? s[1] : "*";
             string message = string.IsNullOrEmpty(e.Data.Nick) ? ("* " + e.Data.Message) : string.Format("<{0}> {1}", nick, ":" + context);

@@ -172,11 +172,11 @@ namespace GameServer
                         if (v2) { var p = Req<string>().Split(','); card = Card(p[0]); add = Math.Max(1, p.Length > 1 ? Int(p[1]) : 1); }
                         else card = Card(Req<int>());
                         int cost = 0;
+                        // Each step costs the row two above the level it starts from, 100 where there is none, as the card detail shows it.
                         for (int l = card.SkillKill.Level; l < card.SkillKill.Level + add; l++)
                         {
-                            var sl = T.SkillLevels.FirstOrDefault(x => x.Level == l);
-                            if (sl == null) throw new Refuse("技能已达最高等级");
-                            cost += sl.Coin;
+                            var sl = T.SkillLevels.FirstOrDefault(x => x.Level == l + 2);
+                            cost += sl == null ? 100 : sl.Coin;
                         }
                         Pay(cost, 0);
                         card.SkillKill.Level += add; card.SkillLevel += add;
@@ -231,7 +231,7 @@ namespace GameServer
                         return Info;
                     }
                 case ExchangeMethod.DebugGetEnemy:
-                    foreach (var e in T.Enemies) { e.Enemy.CurrHealth = e.Enemy.Health; e.Enemy.DeadTime = 0; }
+                    foreach (var e in T.Enemies) { e.Enemy.CurrHealth = Tables.MaxHealth(e.Enemy); e.Enemy.DeadTime = 0; }
                     return true;
 
                 // ---- stages and fights

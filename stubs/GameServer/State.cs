@@ -52,7 +52,8 @@ namespace GameServer
             var j = t.Raw = JsonMapper.ToObject(File.ReadAllText(path));
             t.Version = (string)j["version"];
             for (int i = 0; i < j["heroes"].Count; i++) t.Heroes.Add(t.MakeHero(j["heroes"][i]));
-            foreach (string k in j["skillUpDesc"].Keys) t.SkillUpDesc[k] = (string)j["skillUpDesc"][k];
+            // The client looks a kill skill's upgrade text up by "<hero>的必杀技" (UITool.GetSkillKillUpDesc).
+            foreach (var h in t.Heroes) t.SkillUpDesc[h.Name + "的必杀技"] = (string)j["skillUpDesc"];
             foreach (string k in j["shopItemRewards"].Keys) t.ShopItemRewards[k] = (string)j["shopItemRewards"][k];
             foreach (string k in j["activationCodes"].Keys) t.ActivationCodes[k] = (string)j["activationCodes"][k];
             foreach (string k in j["prices"].Keys)
@@ -89,12 +90,19 @@ namespace GameServer
                 var se = JsonMapper.ToObject<StrongEnemyConfig>(e.ToJson());
                 se.Hero = t.HeroByIdOrName(S(e, "hero"));
                 se.SkillKill = se.Hero != null ? se.Hero.SkillKill : new SkillConfig();
-                se.CurrHealth = se.Health;
+                // Health and Attack (fields 6 and 8) add the level growth to what they hold, and the client adds it
+                // again to what it receives: hold base minus growth, so that the base goes out and full health is grown.
+                se.Health = I(e, "Health") - (se.Level - 1) * se.HealthNum;
+                se.Attack = I(e, "Attack") - (se.Level - 1) * se.AttackNum;
+                se.CurrHealth = MaxHealth(se);
                 se.BirthTime = DateTime.UtcNow.Ticks;
                 t.Enemies.Add(new EnimyCreateConfig { _id = se._id, Enemy = se, Teamer = new List<TeamerRole>() });
             }
             return t;
         }
+
+        /// <summary>A boss's full health as the client shows it: what is sent plus the growth of its level.</summary>
+        public static int MaxHealth(StrongEnemyConfig e) { return e.Health + (e.Level - 1) * e.HealthNum; }
 
         HeroConfig MakeHero(JsonData h)
         {
@@ -114,18 +122,19 @@ namespace GameServer
                     Hp_Max = I(h, "hp") * (10 + 3 * q) / 10, Hp_MaxDelta = I(h, "hpDelta"),
                 });
             var sk = h["skill"];
-            hero.SkillKill = MakeSkill(new SkillConfig(), id + "_k", (string)sk[0], 1, "对敌方造成伤害");
-            hero.SkillCaptain = MakeSkill(new SkillConfig(), id + "_c", (string)sk[1], 2, "队长技：提升全队属性");
-            hero.SkillVice = MakeSkill(new SkillConfig(), id + "_v", (string)sk[2], 3, "副将技：协助主将");
+            // The client looks skill texts up by hero name and kind (UITool.GetSkillKillDesc and the others).
+            hero.SkillKill = MakeSkill(new SkillConfig(), id + "_k", (string)sk[0], 1, "对敌方造成伤害", hero.Name + "的必杀技");
+            hero.SkillCaptain = MakeSkill(new SkillConfig(), id + "_c", (string)sk[1], 2, "队长技：提升全队属性", hero.Name + "的统帅计");
+            hero.SkillVice = MakeSkill(new SkillConfig(), id + "_v", (string)sk[2], 3, "副将技：协助主将", hero.Name + "的特性技");
             return hero;
         }
 
-        SkillConfig MakeSkill(SkillConfig s, string id, string name, int type, string desc)
+        SkillConfig MakeSkill(SkillConfig s, string id, string name, int type, string desc, string key)
         {
             s._id = id; s.Name = name; s.Type = type; s.SkillType = type; s.Level = 1; s.SkillCD = 3; s.Desc = name + "：" + desc;
             for (int l = 0; l < 5; l++) s.LevelData.Add(new SkillData { Values = new List<int> { 100 + 20 * l, 10 + 2 * l, 1 } });
             s.AddDelt = new List<int> { 20, 2, 0 };
-            SkillDesc[name] = s.Desc;
+            SkillDesc[key] = s.Desc;
             return s;
         }
 

@@ -141,9 +141,10 @@ public class ChatTests : IDisposable
             Assert.EndsWith(":" + nick + ",second", said);
 
             // A line another client says on the world channel shows in the panel as <nick> :text.
-            peer.Send("PRIVMSG #world :王五,你好");
+            // Only the first comma parts the nick from the text.
+            peer.Send("PRIVMSG #world :王五,你好,a,b");
             var content = GameHost.Find("chat/Sprite_Bg/Panel/ItemRoot/Label_Content").GetComponent<UILabel>();
-            Assert.True(Pump(() => content.text.Contains("<王五> :你好"), 10), content.text);
+            Assert.True(Pump(() => content.text.Contains("<王五> :你好,a,b"), 10), content.text);
 
             // The guild tab sends to the guild channel.
             GameHost.Find("chat/Sprite_Bg/TabBtns/Guild").GetComponent<UIToggle>().value = true;

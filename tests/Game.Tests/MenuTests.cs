@@ -214,7 +214,7 @@ public class MenuTests
         Click(Row("Boss/BossList", "张角Lv.3").transform.Find("Btns/Detail").gameObject);
         Assert.True(GameHost.Until(() => Row("BossDetail/PlayerList", "讨伐") != null), GameHost.Screen());
         Assert.Contains("张角Lv.3", Label("BossInfo/Label/Boss"));
-        Assert.StartsWith("HP ", Label("BossInfo/Label/HP"));
+        Assert.EndsWith("/3300", Label("BossInfo/Label/HP"));   // 3000 and 150 a level above 1, as the table gives it
         Assert.Equal("100", Row("BossDetail/PlayerList", "讨伐").transform.Find("Label/ATK").GetComponent<UILabel>().text);
         Close("Boss");
         Assert.NotNull(Row("Boss/BossList", "张角Lv.3"));
