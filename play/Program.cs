@@ -35,9 +35,14 @@ public static class Program
         Application.dataPath = Path.Combine(root, "src", "Data");
         Application.persistentDataPath = Path.Combine(root, "play", "data");
         Directory.CreateDirectory(Application.persistentDataPath);
+        Engine.Art = Art.Set;
 
         // UI_Root is a scene object whose children and components the code finds by name: a placeholder.
         var uiRoot = GameObject.Find("UI_Root");
+        // The levels' objects, made when each loads (Levels.cs); kept across loads, like GameStart's object.
+        var levels = new GameObject("Levels");
+        UnityEngine.Object.DontDestroyOnLoad(levels);
+        levels.AddComponent<Levels>();
 
         // The chat panel is a scene object under the left anchor (ChatMediator finds "chat" there), hidden
         // until the main UI shows it. Its scene-set fields point at this machine's IRC server (CHAT_HOST,
@@ -80,9 +85,10 @@ public static class Program
         GameObject target = parts.Length > 1 ? Locate(uiRoot.transform, parts[1]) : null;
         switch (parts[0])
         {
-            case "show": foreach (var l in Lines(uiRoot.transform, 0)) Console.WriteLine(l); break;
+            case "show": foreach (var l in Show(uiRoot)) Console.WriteLine(l); break;
             case "click":
                 if (target == null) Console.WriteLine("no active object " + (parts.Length > 1 ? parts[1] : ""));
+                else if (target.GetComponents<Collider>().Any(c => !c.enabled)) Console.WriteLine("not clickable now " + parts[1]);
                 else target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
                 break;
             case "type":
@@ -108,12 +114,30 @@ public static class Program
     }
 
     // The active object whose path under UI_Root ends with the given path (names joined by '/'); "name#n"
-    // is the n-th of the siblings that share that name, as show prints it.
+    // is the n-th of the siblings that share that name, as show prints it. The levels' other root objects
+    // (the main scene's map, the fight's UI) come after UI_Root, their paths starting with their own name.
     public static GameObject Locate(Transform root, string path)
     {
         var want = path.Split('/');
-        return Walk(root, new string[0]).Where(p => p.Item1.gameObject.activeInHierarchy && Ends(p.Item2, want))
-            .Select(p => p.Item1.gameObject).FirstOrDefault();
+        var all = Walk(root, new string[0]).Concat(Others(root).SelectMany(o => new[] { Tuple.Create(o, new[] { o.name }) }.Concat(Walk(o, new[] { o.name }))));
+        return all.Where(p => p.Item1.gameObject.activeInHierarchy && Ends(p.Item2, want)).Select(p => p.Item1.gameObject).FirstOrDefault();
+    }
+
+    static System.Collections.Generic.IEnumerable<Transform> Others(Transform uiRoot)
+    {
+        return UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null && t != uiRoot);
+    }
+
+    /// <summary>What show prints: UI_Root's objects, then each other root object that shows something.</summary>
+    public static System.Collections.Generic.List<string> Show(GameObject uiRoot)
+    {
+        var lines = Lines(uiRoot.transform, 0);
+        foreach (var o in Others(uiRoot.transform))
+        {
+            var below = Lines(o, 1);
+            if (below.Count > 0 || Describe(o.gameObject).Length > 0) { lines.Add(o.name + Describe(o.gameObject)); lines.AddRange(below); }
+        }
+        return lines;
     }
 
     static bool Ends(string[] have, string[] want)
@@ -122,7 +146,7 @@ public static class Program
         for (int i = 1; i <= want.Length; i++)
         {
             string h = have[have.Length - i], w = want[want.Length - i];
-            if (h != w && h.Substring(0, h.LastIndexOf('#')) != w) return false;
+            if (h != w && (h.LastIndexOf('#') < 0 || h.Substring(0, h.LastIndexOf('#')) != w)) return false;
         }
         return true;
     }
@@ -164,6 +188,13 @@ public static class Program
         return lines;
     }
 
+    static bool Clickable(GameObject go)
+    {
+        var all = go.GetComponents<Component>();
+        return all.Any(c => c.GetType().GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic) != null)
+            && all.OfType<Collider>().All(c => c.enabled);
+    }
+
     static string Describe(GameObject go)
     {
         string s = "";
@@ -177,8 +208,8 @@ public static class Program
         if (input != null) s += " [input \"" + input.value + "\"]";
         else if (label != null && !string.IsNullOrEmpty(label.text)) s += " \"" + label.text.Replace("\n", "\\n") + "\"";
         if (toggle != null) s += toggle.value ? " [on]" : " [off]";
-        // Clickable: a component that takes NGUI's OnClick message.
-        if (all.Any(c => c.GetType().GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic) != null)) s += " (button)";
+        // Clickable: a component that takes NGUI's OnClick message, where no disabled collider stops a tap.
+        if (Clickable(go)) s += " (button)";
         return s;
     }
 }

@@ -22,6 +22,10 @@ namespace UnityEngine
         internal static string pendingLevel;
         internal static AsyncOperation pendingLevelOp;
 
+        /// <summary>The host's part of the art (Links.cs): what it sets on a placeholder's component that no rule can
+        /// tell (the entries of a list, a panel kept hidden), run before the rule links the rest.</summary>
+        public static Action<Component> Art;
+
         /// <summary>True once Application.Quit was called.</summary>
         public static bool QuitRequested { get; internal set; }
 
@@ -104,7 +108,7 @@ namespace UnityEngine
         {
             if (c.destroyed || c.go == null) return;
             bool active = c.go.activeInHierarchy;
-            if (active && !c.awoken) { c.awoken = true; Call(c, "Awake"); if (c.destroyed) return; active = c.go.activeInHierarchy; }
+            if (active && !c.awoken) { Links.Link(c); c.awoken = true; Call(c, "Awake"); if (c.destroyed) return; active = c.go.activeInHierarchy; }
             var b = c as Behaviour;
             if (b == null) return;
             bool want = active && b.enabled;

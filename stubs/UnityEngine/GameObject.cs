@@ -88,12 +88,14 @@ namespace UnityEngine
             foreach (var c in components) if (!c.destroyed && type.IsInstanceOfType(c)) return c;
             return null;
         }
-        // On a placeholder a missing concrete component is added (a collider there is a box, as NGUI's are).
+        // On a placeholder a missing concrete component is added (a collider there is a box, as NGUI's are),
+        // and what is found there has the links that the art sets (Links.cs), even before it wakes.
         internal Component FindOrAdd(Type type)
         {
             var c = FindComponent(type);
             if (c == null && IsPlaceholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface)
                 c = AddComponent(type == typeof(Collider) ? typeof(BoxCollider) : type);
+            if (IsPlaceholder) Links.Link(c);
             return c;
         }
         public T GetComponent<T>() { return (T)(object)FindOrAdd(typeof(T)); }

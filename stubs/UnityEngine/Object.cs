@@ -85,7 +85,8 @@ namespace UnityEngine
     public class Component : Object
     {
         internal GameObject go;
-        internal bool awoken;
+        internal bool awoken, linked;
+        internal int linkDepth;   // made by the link rule (Links.cs): how many links away from a component that was given
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go != null ? go.transform : null; } }
         public override string name { get { return go != null ? go.name : base.name; } set { if (go != null) go.name = value; else base.name = value; } }

@@ -10,17 +10,11 @@ public class Buildings2Tests
     readonly ITestOutputHelper output;
     public Buildings2Tests(ITestOutputHelper o) { output = o; }
 
-    // A new player as far as the main scene: nick, the show fight's box, then (tutorial step 1, as its dialog saves) the
-    // next login's first card, whose choice loads the tables, the stage record and the main UI.
+    // A new player as far as the main scene, with the first card (a new process holds no cached guild).
     static void Enter(string account, string nick)
     {
-        GameHost.Login(account, nick);
-        Assert.True(GameHost.Until(() => GameHost.Screen().Contains("敌人都回家吃饭了")));
-        GameHost.Click("MsgBox/Btn_Confirm");
-        int step = 0;
-        Cmds1.SetTutorialStep(1, s => step = s);
-        Assert.True(GameHost.Until(() => step == 1));
-        Relogin(account);
+        UIDataManager.Instance.sociatyConfig = null;
+        GameHost.FirstCard(account, nick);
     }
 
     // The next start of an existing account: login, the first card, the main UI (a new process holds no cached guild).

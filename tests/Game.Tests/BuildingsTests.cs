@@ -22,21 +22,6 @@ public class BuildingsTests
 
     static string Text(string path) { return GameHost.Find(path).GetComponent<UILabel>().text; }
 
-    /// <summary>
-    /// A script of the art at this path (under a placeholder the object is made), added while the object is
-    /// inactive and its links set as the prefab's (FightScene.Link), so it wakes as the prefab's would.
-    /// </summary>
-    static T Art<T>(Transform parent, string path, params string[] runtime) where T : Component
-    {
-        var go = parent.Find(path).gameObject;
-        bool was = go.activeSelf;
-        go.SetActive(false);
-        var c = go.GetComponent<T>();
-        FightScene.Link(c, runtime);
-        go.SetActive(was);
-        return c;
-    }
-
     static Transform Center { get { return GameHost.uiRoot.transform.Find("Camera/CenterAnchor"); } }
 
     // OnClickBtn case 0 (no guide): OPEN_BATTLE. Chapter 1 is the one reached: its stages won show their
@@ -70,11 +55,11 @@ public class BuildingsTests
         Assert.Equal("6", Text("MapMessage/Detial/Tips4/TiliShow/Tili"));
         Assert.Equal(1, UIDataManager.Instance.chapterSelected);
         Assert.Equal(3, UIDataManager.Instance.sectionSelected);
-        var team = Embattle();
         // team 2, last chosen, is empty: the commit is refused with the screen's hint
         PlayerPrefs.SetInt("TeamNum", 2);
         GameHost.Click("MapMessage/Detial/Tips4/Enter");
-        Assert.True(GameHost.Until(() => GameHost.Find("Embattle") != null && team.IsLoadHeros && !team.NeedWait));
+        Assert.True(GameHost.Until(() => GameHost.Find("Embattle") != null && Embattle().IsLoadHeros && !Embattle().NeedWait));
+        var team = Embattle();
         Assert.Equal(SceneControl.BattleType.Level, SceneControl.Instance.battleType);
         team.Trigger_Commit.SendMessage("OnClick");
         Assert.Equal("没有能上场的武将", team.HintManager.Label.text);
@@ -121,7 +106,6 @@ public class BuildingsTests
         GameHost.Click(sections + "item7");
         Assert.True(GameHost.Until(() => GameHost.Find("MapMessage/Detial/Tips4/Enter") != null));
         Assert.Equal(8, UIDataManager.Instance.sectionSelected);
-        var team = Embattle();
         GameHost.Click("MapMessage/Detial/Tips4/Enter");
         string rows = "AidSelect/ClipView";
         Assert.True(GameHost.Until(() => GameHost.Screen().Contains("陌生")), GameHost.Screen());
@@ -132,33 +116,15 @@ public class BuildingsTests
         row.gameObject.SendMessage("OnClick");
         GameHost.Click("AidSelect/Btn_Confirm");
         Assert.Equal(nick, UIDataManager.Instance.AidRole.Nick);
-        Assert.True(GameHost.Until(() => GameHost.Find("Embattle") != null && team.IsLoadHeros && !team.NeedWait), GameHost.Screen());
+        Assert.True(GameHost.Until(() => GameHost.Find("Embattle") != null && Embattle().IsLoadHeros && !Embattle().NeedWait), GameHost.Screen());
         Assert.Single(CardItem.CList, c => c.IsAidHeros);
         Assert.True(DataSource.HasAidHero);
         Assert.Equal(UIDataManager.Instance.AidRole._id, DataSource.AidHeroRoleId);
         Assert.Equal(5, DataSource.AddFriendShip);
     }
 
-    /// <summary>The team screen's prefab with the links its art sets (UiEmbattle wakes with them).</summary>
-    static UiEmbattle Embattle()
-    {
-        var go = Center.Find("Embattle").gameObject;
-        go.SetActive(false);
-        var ui = go.GetComponent<UiEmbattle>();
-        FightScene.Link(ui, "CurrentCard", "AidHero", "AidHeroGameObject", "DragObj", "HitOb", "CurrentRow", "Camera3D");
-        ui.Guide_StepList = Enumerable.Range(0, 5).Select(i => go.transform.Find("Guide2/Guide_Step" + i).gameObject).ToArray();
-        ui.CardMsLoad.Stars.AddRange(Enumerable.Range(0, 5).Select(i => ui.CardMsLoad.transform.Find("Star" + i).gameObject));
-        ui.Row1.Row = 1; ui.Row2.Row = 2;
-        ui.Row1.GridOhter = ui.Row2; ui.Row2.GridOhter = ui.Row1;
-        for (int i = 0; i <= 6; i++)   // indexed by seat, 1 to 6
-        {
-            ui.AttackModeSeatList.Add(ui.transform.Find("Seats/Seat" + i).GetComponent<UISprite>());
-            ui.SeatsEffect.Add(ui.SeatsEffectAll.transform.Find("Effect" + i).gameObject);
-        }
-        FightScene.Link(ui.PreCardItem.GetComponent<CardItem>());
-        ui.PreCardItem.SetActive(false);   // the card prefab the pool copies, not a card of the team
-        return ui;
-    }
+    /// <summary>The team screen's script, which EmbattleView adds to its prefab.</summary>
+    static UiEmbattle Embattle() { return GameHost.Find("Embattle").GetComponent<UiEmbattle>(); }
 
     // OnClickBtn case 1 (no guide): OPEN_STORE with Tab.GetCard. The prices come from the server's
     // table; a friendship draw spends its points and adds the card got to the bag; a second one, with
@@ -174,14 +140,9 @@ public class BuildingsTests
         Assert.Equal("300", Text("Store/Tab/GetCard/Tab3/CardTexture/Sprite/Cost"));
         Assert.Equal("200", Text("Store/Tab/GetCard/FriPoint/FriAmount"));
 
-        // the draw's reveal is a UI effect kept under Main; its prefab links as the art sets them
+        // the draw's reveal is a UI effect kept under Main
         var chouka = UITool.FindUIEffect("Chouka").GetComponent<Chouka>();
         Assert.Same(GameObject.Find("Main").GetComponent<GameStart>().transform, chouka.transform.parent);
-        chouka.gameObject.SetActive(false);
-        FightScene.Link(chouka, "InsCardMsLoad", "CardMsLoad");
-        var card = chouka.PreCardMsLoad.GetComponent<CardMsLoad>();
-        FightScene.Link(card);
-        card.Stars.AddRange(Enumerable.Range(0, 5).Select(i => card.transform.Find("Star" + i).gameObject));
 
         int bag = role.Bag.Count;
         GameHost.Click("Store/Tab/GetCard/Tab1/Button");
@@ -230,12 +191,9 @@ public class BuildingsTests
     public void NewShopListsBuysAndRefreshes()
     {
         var role = Player("bld-newshop", "店主");
-        Art<GoodManager>(Center, "NewShop/Shopmanager/Tab/MainShop", "GetGoodItem");
-        for (int i = 0; i < 16; i++)
-            Art<GoodItem>(Center, "NewShop/Shopmanager/Tab/MainShop/Main_main/" + (i < 8 ? "" : i < 12 ? "Vip5/" : "Vip8/") + "Good" + i, "GoodManager");
         Facade.Instance.SendNotification("OPEN_NEWSHOP");
         string goods = "NewShop/Shopmanager/Tab/MainShop/Main_main/";
-        Assert.True(GameHost.Until(() => GameHost.Find(goods + "Good7/SellAmount") != null && Text(goods + "Good7/SellAmount") == "20"));
+        Assert.True(GameHost.Until(() => GameHost.Find(goods + "Good7/SellAmount") != null && Text(goods + "Good7/SellAmount") == "20"), GameHost.Screen());
         Assert.Equal(new[] { "2000", "5000", "100", "50", "10", "5", "50" }, Enumerable.Range(0, 7).Select(n => Text(goods + "Good" + n + "/SellAmount")).ToArray());
 
         int coin = role.RoleInfo.Coin;

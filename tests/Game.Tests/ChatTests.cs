@@ -113,11 +113,9 @@ public class ChatTests : IDisposable
     {
         using (var peer = new Peer(port, "observer", "#world", "#guild"))
         {
-            GameHost.Login("chatter", "李四");
+            GameHost.FirstCard("chatter", "李四");
             string nick = UIDataManager.Instance.role.Nick;
-            // The show fight's box closes onto the main UI, which opens the chat panel; its show button slides it in.
-            Assert.True(GameHost.Until(() => GameHost.Find("MsgBox/Btn_Confirm") != null));
-            GameHost.Click("MsgBox/Btn_Confirm");
+            // The main UI opens the chat panel; its show button slides it in.
             Assert.True(GameHost.Until(() => GameHost.Find("chat/Sprite/Button_Show") != null), GameHost.Screen());
             GameHost.Click("chat/Sprite/Button_Show");
 

@@ -8,12 +8,10 @@ public class FightTests
     static HeroConfig H(string n, int atk, int hp) { return FightScene.Hero(n, atk, hp); }
     static HeroConfig[] Wave(string n, int atk, int hp) { return new[] { H(n, atk, hp) }; }
 
-    /// <summary>Logged in, with the first-login level load settled, in the given mode.</summary>
+    /// <summary>A player with the first card in the main scene, about to fight in the given mode.</summary>
     static void Start(string account, GameManager.GameMODE mode)
     {
-        GameHost.Login(account, "斗者" + account.Length + (char)('甲' + account[account.Length - 1] % 10));
-        GameHost.Until(() => Application.loadedLevelName == "Load");
-        GameHost.Run(1);
+        GameHost.FirstCard(account, "斗者" + account.Length + (char)('甲' + account[account.Length - 1] % 10));
         GameManager.GAMEMODE = mode;
     }
 
@@ -45,11 +43,8 @@ public class FightTests
         foreach (var h in cards) h.Level = 100;
         DataSource.CurrentPlyaerTeam = FightScene.Team(cards);
         SceneControl.Instance.battleType = SceneControl.BattleType.Level;
-        SceneControl.Instance.LoadFightLevel(1, 1);
         // The stage's reward as the battle screen (UiEmbattle.Mode_Normal) asks for it: 1-1 drops 赵云.
         Cmds1.Fight(1, 1, info => DataSource.GetFightReward(DataSource.RewardForShow = UIDataManager.Instance.GetRewardFromString(info)), null);
-        Assert.True(GameHost.Until(() => Application.loadedLevelName == "Fight"), "the level load stopped at " + Application.loadedLevelName);
-
         var s = FightScene.Build().Started();
         Assert.True(s.RunUntil(() => s.Game.HasGetServerMs || s.Game.GameOver), "no result");
         Assert.True(s.Game.GameWin);

@@ -134,5 +134,5 @@ public static class GameHost
     public static void Type(string path, string text) { Find(path).GetComponent<UIInput>().value = text; }
 
     /// <summary>What the screen shows, one line an object, as play/'s show command prints it.</summary>
-    public static string Screen() { return string.Join("\n", Program.Lines(uiRoot.transform, 0)); }
+    public static string Screen() { return string.Join("\n", Program.Show(uiRoot)); }
 }

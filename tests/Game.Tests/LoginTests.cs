@@ -1,3 +1,5 @@
+using System.Linq;
+using UnityEngine;
 using Xunit;
 
 public class LoginTests
@@ -9,31 +11,36 @@ public class LoginTests
         Assert.Contains("本地服", GameHost.Screen());
     }
 
-    // New account → nick → the show fight (its scene is not in the repo: the game's own box) → the main UI;
-    // once the tutorial step is 1 (what the show fight's dialog saves) the next login asks for the first
-    // card, whose choice loads the tables and opens the main UI with the role's data.
+    // A new account: nick, the opening fight (SHOWGAME) with its skill lesson (the seat whose skill is ready is the
+    // one a tap reaches), its talk with 左慈 (DialogBox, saving step 1), then the first card's choice, which loads
+    // the tables and opens the main scene (step 3: the guide points at the store) with the role's data.
     [Fact]
-    public void NewAccountTakesNickFirstCardAndReachesMainUI()
+    public void NewAccountPlaysOpeningFightTalkAndFirstCardToMainScene()
     {
         GameHost.Login("login-chain", "启程");
-        Assert.True(GameHost.Until(() => GameHost.Screen().Contains("敌人都回家吃饭了")));
-        GameHost.Click("MsgBox/Btn_Confirm");
-        Assert.True(GameHost.Until(() => GameHost.Find("MainMenu") != null));
-        Assert.Contains("Nick \"启程\"", GameHost.Screen());
-
-        int step = 0;
-        Cmds1.SetTutorialStep(1, s => step = s);
-        Assert.True(GameHost.Until(() => step == 1));
-        GameHost.Relogin("login-chain");
-        Assert.True(GameHost.Until(() => GameHost.Find("Select/Item/Item0") != null));
+        Assert.True(GameHost.Until(() => Application.loadedLevelName == SceneControl.SCENE_FIGHT, 20f));
+        Assert.True(GameHost.Until(() =>
+        {
+            var ready = GameObject.Find("UI Root (2D)").GetComponentsInChildren<UISeat>().FirstOrDefault(s => s.BoxCollider.enabled);
+            if (ready != null) ready.SendMessage("OnClick");
+            return GameHost.Find("DialogBox(Clone)/Dialog") != null;
+        }, 240f), GameHost.Screen());
+        Assert.Contains("npcname \"左慈\"", GameHost.Screen());
+        Assert.True(GameHost.Until(() =>
+        {
+            var dialog = GameHost.Find("DialogBox(Clone)/Dialog");
+            if (dialog != null) dialog.SendMessage("OnClick");
+            return GameHost.Find("Select/Item/Item0") != null;
+        }, 60f));
+        Assert.Equal(1, UIDataManager.Instance.role.RoleInfo.TutorialStep);
         GameHost.Click("Select/Item/Item0");
         GameHost.Click("Select/Detial/Enter");
-        Assert.True(GameHost.Until(() => GameHost.Find("MainUI/Data/Gold") != null, 20f));
+        Assert.True(GameHost.Until(() => GameHost.Find("MainUI/Data/Gold") != null && GameHost.Find("Map/Store") != null, 20f), GameHost.Screen());
         var role = UIDataManager.Instance.role;
         Assert.Single(role.Bag);
         Assert.Equal(3, role.RoleInfo.TutorialStep);
+        Assert.True(GameObject.Find("Map").transform.Find("Store/Guide").gameObject.activeSelf);
         Assert.Contains("Nick \"启程\"", GameHost.Screen());
-        Assert.Contains("Level \"Lv" + role.RoleInfo.Level + "\"", GameHost.Screen());
         Assert.Equal(role.RoleInfo.Diamond.ToString(), GameHost.Find("MainUI/Data/Gold/Label").GetComponent<UILabel>().text);
     }
 

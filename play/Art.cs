@@ -1,0 +1,72 @@
+// The host's part of the art: what the prefabs and scenes set in the editor that the engine stand-in's link rule
+// (stubs/UnityEngine/Links.cs) can't tell. Each list of links holds as many entries as the art gives it (children
+// named after the field and a number from 0); the panels and prefabs that a link points at start hidden where the
+// art keeps them hidden until the game shows or copies them; the team screen's two row grids know their row.
+// Engine.Art runs this on every placeholder's component before the rule links the rest.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+public static class Art
+{
+    // Lists of links: how many entries, and the children they are (named after the field and a number by default).
+    static readonly Dictionary<string, (int count, string path)> Lists = new Dictionary<string, (int, string)>
+    {
+        { "UiEmbattle.AttackModeSeatList", (7, null) }, { "UiEmbattle.SeatsEffect", (7, null) }, { "UiEmbattle.Guide_StepList", (5, "Guide2/Guide_Step") },
+        { "CardMsLoad.Stars", (5, null) }, { "GoodItem.starList", (5, null) }, { "Task_MyMsgBox.MyMsgBoxBtn", (2, null) }, { "DropCardsManager.Cards", (6, null) },
+    };
+
+    // Links that the art sets to another child than the one named after the field ("." is the object itself).
+    static readonly Dictionary<string, string> Paths = new Dictionary<string, string>
+    {
+        { "HeroManager.MySkeletonAnimation", "Model" }, { "UISeat.BoxCollider", "." }, { "SkillManager.PreEffect", "PreEffect" },
+    };
+
+    // Fields, or the types of panels wherever a link points at one.
+    static readonly HashSet<string> Hidden = new HashSet<string>
+    {
+        "UiEmbattle.PreCardItem", "Task_MyMsgBox.MyMsgBox", "PlotManagerCom.ExitButton", "SkillManager.PreEffect",
+        "Recover", "FightResultNormalWin", "FightResultLimitWin", "FightResultBossWin", "FightResultBossFail", "ShengJI",
+    };
+
+    public static void Set(Component c)
+    {
+        for (var type = c.GetType(); type != null && type.Assembly != typeof(Component).Assembly; type = type.BaseType)
+            foreach (var f in type.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+            {
+                string key = type.Name + "." + f.Name;
+                (int count, string path) list;
+                if (Lists.TryGetValue(key, out list) && (f.GetValue(c) == null || ((System.Collections.ICollection)f.GetValue(c)).Count == 0))
+                {
+                    var element = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
+                    var entries = Enumerable.Range(0, list.count).Select(i => Entry(c.transform.Find((list.path ?? f.Name) + i), element)).ToArray();
+                    var value = f.FieldType.IsArray ? (System.Collections.IList)Array.CreateInstance(element, list.count) : (System.Collections.IList)Activator.CreateInstance(f.FieldType);
+                    for (int i = 0; i < list.count; i++) if (f.FieldType.IsArray) value[i] = entries[i]; else value.Add(entries[i]);
+                    f.SetValue(c, value);
+                }
+                if ((Hidden.Contains(key) || Hidden.Contains(f.FieldType.Name)) && !(f.GetValue(c) as UnityEngine.Object)) c.transform.Find(f.Name).gameObject.SetActive(false);
+                string path;
+                if (Paths.TryGetValue(key, out path) && !(f.GetValue(c) as UnityEngine.Object)) f.SetValue(c, Entry(c.transform.Find(path), f.FieldType));
+            }
+        // The new shop's goods: the shop panel above them holds their GoodManager (GoodItem finds it in its parents).
+        if (c is GoodItem)
+            for (var p = c.transform; p.parent != null; p = p.parent)
+                if (p.name == "Main_main" && p.parent.gameObject.GetComponents<GoodManager>().Length == 0) p.parent.gameObject.AddComponent<GoodManager>();
+        // The team screen's row grids, Row1 and Row2 (MyUiGrid counts seats from its row), each with the other.
+        var grid = c as MyUiGrid;
+        if (grid != null && grid.GetComponentInParent<UiEmbattle>() != null && (c.name == "Row1" || c.name == "Row2"))
+        {
+            grid.Row = c.name == "Row1" ? 1 : 2;
+            grid.GridOhter = c.transform.parent.Find(c.name == "Row1" ? "Row2" : "Row1").GetComponent<MyUiGrid>();
+        }
+    }
+
+    static object Entry(Transform t, Type element)
+    {
+        if (element == typeof(GameObject)) return t.gameObject;
+        if (element == typeof(Transform)) return t;
+        return t.GetComponent(element);
+    }
+}
