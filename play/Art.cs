@@ -2,7 +2,8 @@
 // (stubs/UnityEngine/Links.cs) can't tell. Each list of links holds as many entries as the art gives it (children
 // named after the field and a number from 0); the panels and prefabs that a link points at start hidden where the
 // art keeps them hidden until the game shows or copies them; the team screen's two row grids know their row.
-// Engine.Art runs this on every placeholder's component before the rule links the rest.
+// Engine.Art runs this on every placeholder's component before the rule links the rest; Engine.ArtUnset names the
+// links that the art leaves empty.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -30,6 +31,16 @@ public static class Art
         "UiEmbattle.PreCardItem", "Task_MyMsgBox.MyMsgBox", "PlotManagerCom.ExitButton", "SkillManager.PreEffect",
         "Recover", "FightResultNormalWin", "FightResultLimitWin", "FightResultBossWin", "FightResultBossFail", "ShengJI",
     };
+
+    // Links that the art leaves empty: null is what the code expects there (a card the team has no aid for, a
+    // card's special sign, a tween or drop target that is the object itself when unset).
+    static readonly HashSet<string> Empty = new HashSet<string>
+    {
+        "UiEmbattle.AidHero", "CardMsLoad.SpecialDes", "CardMsLoad.SpecialImage", "UIPlayTween.tweenTarget", "UIDragDropContainer.reparentTarget",
+        "UIButtonColor.tweenTarget",
+    };
+
+    public static bool Unset(FieldInfo f) { return Empty.Contains(f.DeclaringType.Name + "." + f.Name); }
 
     public static void Set(Component c)
     {

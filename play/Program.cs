@@ -36,6 +36,7 @@ public static class Program
         Application.persistentDataPath = Path.Combine(root, "play", "data");
         Directory.CreateDirectory(Application.persistentDataPath);
         Engine.Art = Art.Set;
+        Engine.ArtUnset = Art.Unset;
 
         // UI_Root is a scene object whose children and components the code finds by name: a placeholder.
         var uiRoot = GameObject.Find("UI_Root");

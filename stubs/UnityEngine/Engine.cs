@@ -25,6 +25,8 @@ namespace UnityEngine
         /// <summary>The host's part of the art (Links.cs): what it sets on a placeholder's component that no rule can
         /// tell (the entries of a list, a panel kept hidden), run before the rule links the rest.</summary>
         public static Action<Component> Art;
+        /// <summary>The host's part of the art: a link field that the art leaves empty (null is what the code expects there).</summary>
+        public static Func<System.Reflection.FieldInfo, bool> ArtUnset;
 
         /// <summary>True once Application.Quit was called.</summary>
         public static bool QuitRequested { get; internal set; }

@@ -2,10 +2,11 @@
 // the repository, so a component on a placeholder gets them by one rule, just before it wakes: each public link
 // field (a GameObject, a Transform, a component) left unset is linked to the child named after the field, or for
 // a component to the one of an ancestor, else to the one object of that type that the level holds; a list of links
-// left unset is empty, as the engine gives it. A field that the game's own code sets, or reads only where it compares
-// it with null, is no link of the art: the code fills it, or null is a state it expects. UIInput links its child `Label`,
+// left unset is empty, as the engine gives it. A field that the game's own code sets, or never reads, is no link of the
+// art: the code fills it, or needs nothing there. UIInput links its child `Label`,
 // and sibling tab toggles share one group, as the prefab would set them. What no rule can tell (how many entries a
-// list holds, a panel the art keeps hidden) the host gives through Engine.Art, before the rule.
+// list holds, a panel the art keeps hidden, a field the art leaves empty) the host gives through Engine.Art and
+// Engine.ArtUnset.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,8 +17,7 @@ namespace UnityEngine
 {
     static class Links
     {
-        // Read: some method reads it without comparing it with null; Checked: a method compares it with null.
-        const int Read = 1, Stored = 2, Checked = 4;
+        const int Read = 1, Stored = 2;
         static readonly Dictionary<FieldInfo, int> usage = new Dictionary<FieldInfo, int>();
         static readonly HashSet<Assembly> scanned = new HashSet<Assembly>();
         static readonly Dictionary<Type, List<FieldInfo>> fields = new Dictionary<Type, List<FieldInfo>>();
@@ -101,7 +101,7 @@ namespace UnityEngine
                     if (!typeof(GameObject).IsAssignableFrom(element) && !typeof(Component).IsAssignableFrom(element)) continue;
                     Scan(t.Assembly);
                     int use; usage.TryGetValue(f, out use);
-                    if ((use & Stored) == 0 && (many || (use & Read) != 0)) list.Add(f);
+                    if ((use & Stored) == 0 && (many || (use & Read) != 0) && (Engine.ArtUnset == null || !Engine.ArtUnset(f))) list.Add(f);
                 }
             fields[type] = list;
             return list;
@@ -154,32 +154,19 @@ namespace UnityEngine
             }
             var generic = m.DeclaringType.IsGenericType ? m.DeclaringType.GetGenericArguments() : null;
             var methodGeneric = m.IsGenericMethod ? m.GetGenericArguments() : null;
-            var reads = new HashSet<FieldInfo>();
-            var compared = new HashSet<FieldInfo>();
             for (int k = 0; k < ops.Count; k++)
             {
                 var op = ops[k].Key;
                 if (op != OpCodes.Ldfld && op != OpCodes.Ldflda && op != OpCodes.Stfld) continue;
                 FieldInfo f;
                 try { f = m.Module.ResolveField(ops[k].Value, generic, methodGeneric); } catch (Exception) { continue; }
-                if (!usage.ContainsKey(f)) usage[f] = 0;
+                int use;
+                usage.TryGetValue(f, out use);
                 // A field's initialiser runs in its class's constructor: that is no setting by the code.
-                if (op == OpCodes.Stfld) { if (!(m.IsConstructor && f.DeclaringType.IsAssignableFrom(m.DeclaringType))) usage[f] |= Stored; continue; }
-                reads.Add(f);
-                if (k + 1 < ops.Count && (IsBranch(ops[k + 1].Key) || IsCall(m, ops[k + 1], "op_Implicit")
-                    || (ops[k + 1].Key == OpCodes.Ldnull && k + 2 < ops.Count && (IsCall(m, ops[k + 2], "op_Equality") || IsCall(m, ops[k + 2], "op_Inequality") || ops[k + 2].Key == OpCodes.Ceq || ops[k + 2].Key == OpCodes.Cgt_Un))))
-                    compared.Add(f);
+                if (op != OpCodes.Stfld) use |= Read;
+                else if (!(m.IsConstructor && f.DeclaringType.IsAssignableFrom(m.DeclaringType))) use |= Stored;
+                usage[f] = use;
             }
-            // A method that compares a field with null expects it unset; one that reads it without that needs the link.
-            foreach (var f in reads) usage[f] |= compared.Contains(f) ? Checked : Read;
-        }
-
-        static bool IsBranch(OpCode op) { return op == OpCodes.Brtrue || op == OpCodes.Brtrue_S || op == OpCodes.Brfalse || op == OpCodes.Brfalse_S; }
-
-        static bool IsCall(MethodBase m, KeyValuePair<OpCode, int> op, string name)
-        {
-            if (op.Key != OpCodes.Call) return false;
-            try { return m.Module.ResolveMethod(op.Value).Name == name; } catch (Exception) { return false; }
         }
     }
 }

@@ -68,6 +68,8 @@ public static class GameHost
         ((System.Collections.Generic.List<BaseMediator>)ui.GetField("otherDisplayMediator", flags | System.Reflection.BindingFlags.Instance).GetValue(UIManager.Instance)).Clear();
         foreach (var l in ((System.Collections.Generic.Dictionary<UIManager.Layer, System.Collections.Generic.List<BaseMediator>>)ui.GetField("dicDisplayMediator", flags | System.Reflection.BindingFlags.Instance).GetValue(UIManager.Instance)).Values) l.Clear();
         UIManager.Instance.lastOpen = UIManager.Instance.lastClose = null;
+        // ... and the tables a new process has not read yet (the opening fight's nameless enemy meets the combo table).
+        typeof(UIDataManager).GetField("lianXieSkillDic", flags | System.Reflection.BindingFlags.Instance).SetValue(UIDataManager.Instance, null);
         uiRoot = Program.Boot(Repo);
         string prefs = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(prefs);
