@@ -1,6 +1,6 @@
 // The host's part of the art: what the prefabs and scenes set in the editor that the engine stand-in's link rule
 // (stubs/UnityEngine/Links.cs) can't tell. Each list of links holds as many entries as the art gives it (children
-// named after the field and a number from 0); the panels and prefabs that a link points at start hidden where the
+// named after the field and a number from 0); the events the editor wires to buttons and tweens; the panels and prefabs that a link points at start hidden where the
 // art keeps them hidden until the game shows or copies them; the team screen's two row grids know their row.
 // Engine.Art runs this on every placeholder's component before the rule links the rest; Engine.ArtUnset names the
 // links that the art leaves empty.
@@ -22,13 +22,13 @@ public static class Art
     // Links that the art sets to another child than the one named after the field ("." is the object itself).
     static readonly Dictionary<string, string> Paths = new Dictionary<string, string>
     {
-        { "HeroManager.MySkeletonAnimation", "Model" }, { "UISeat.BoxCollider", "." }, { "SkillManager.PreEffect", "PreEffect" },
+        { "HeroManager.MySkeletonAnimation", "Model" }, { "Chouka.CardBMasktTweenAlpha", "CardBMaskt" }, { "UISeat.BoxCollider", "." }, { "SkillManager.PreEffect", "PreEffect" },
     };
 
     // Fields, or the types of panels wherever a link points at one.
     static readonly HashSet<string> Hidden = new HashSet<string>
     {
-        "UiEmbattle.PreCardItem", "Task_MyMsgBox.MyMsgBox", "PlotManagerCom.ExitButton", "SkillManager.PreEffect",
+        "UiEmbattle.PreCardItem", "Chouka.PreCardMsLoad", "Task_MyMsgBox.MyMsgBox", "PlotManagerCom.ExitButton", "SkillManager.PreEffect",
         "Recover", "FightResultNormalWin", "FightResultLimitWin", "FightResultBossWin", "FightResultBossFail", "ShengJI",
     };
 
@@ -65,6 +65,16 @@ public static class Art
         if (c is GoodItem)
             for (var p = c.transform; p.parent != null; p = p.parent)
                 if (p.name == "Main_main" && p.parent.gameObject.GetComponents<GoodManager>().Length == 0) p.parent.gameObject.AddComponent<GoodManager>();
+        // The draw's reveal: a tap on the card's back flips it once its fade ends; the buttons draw again or close.
+        var chouka = c as Chouka;
+        if (chouka != null)
+        {
+            var back = c.transform.Find("CardBMaskt").gameObject;
+            UIEventListener.Get(back).onClick = g => chouka.MyClick();
+            EventDelegate.Add(back.GetComponent<TweenAlpha>().onFinished, chouka.OnFinishAlp);
+            UIEventListener.Get(c.transform.Find("Btn1").gameObject).onClick = g => chouka.AgainBtn();
+            UIEventListener.Get(c.transform.Find("Btn2").gameObject).onClick = g => chouka.CloseBtn();
+        }
         // The team screen's row grids, Row1 and Row2 (MyUiGrid counts seats from its row), each with the other.
         var grid = c as MyUiGrid;
         if (grid != null && grid.GetComponentInParent<UiEmbattle>() != null && (c.name == "Row1" || c.name == "Row2"))

@@ -907,6 +907,13 @@ namespace GameServer
             return l;
         }
 
-        public void AfterRequest() { if (me != null) st.RefreshTasks(me); }
+        // Tasks follow what the request counted; a reward carries them, as the client reads its task list from rewards.
+        public void AfterRequest(object result)
+        {
+            if (me == null) return;
+            st.RefreshTasks(me);
+            var rc = result as RewardConfig;
+            if (rc != null) rc.CurrTasks = me.Role.CurrTasks;
+        }
     }
 }

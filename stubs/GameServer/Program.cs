@@ -84,7 +84,7 @@ namespace GameServer
                             try
                             {
                                 object result = handlers.Handle(method, roleId, req.body, v2);
-                                handlers.AfterRequest();
+                                handlers.AfterRequest(result);
                                 reply.body = ToBase64(result);
                                 reply.header.noticeTypeList = handlers.Notices();
                                 Console.WriteLine("{0} {1} role={2}: ok", parts[1], method, roleId);

@@ -28,6 +28,9 @@ namespace UnityEngine
             if (c == null || c.linked || c is Transform || c.destroyed || !c.go.IsPlaceholder) return;
             c.linked = true;
             if (Engine.Art != null) Engine.Art(c);
+            var type = c.GetType();
+            if (type.Name == "UIInput") Child(c, "label", "Label");
+            if (type.Name == "UIToggle") Group(c);
             foreach (var f in Fields(c.GetType()))
             {
                 var t = f.FieldType;
@@ -37,9 +40,6 @@ namespace UnityEngine
                 var made = Find(c, t, f.Name);
                 if (made != null) f.SetValue(c, made);
             }
-            var type = c.GetType();
-            if (type.Name == "UIInput") Child(c, "label", "Label");
-            if (type.Name == "UIToggle") Group(c);
         }
 
         static Object Find(Component c, Type t, string name)
