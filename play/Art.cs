@@ -75,6 +75,8 @@ public static class Art
             UIEventListener.Get(c.transform.Find("Btn1").gameObject).onClick = g => chouka.AgainBtn();
             UIEventListener.Get(c.transform.Find("Btn2").gameObject).onClick = g => chouka.CloseBtn();
         }
+        // A stage's talk goes on at a tap on its box.
+        if (c is RunDialogBox) c.gameObject.GetComponent<UIButton>().onClick.Add(new EventDelegate((MonoBehaviour)c, "DialogOnClick"));
         // The team screen's row grids, Row1 and Row2 (MyUiGrid counts seats from its row), each with the other.
         var grid = c as MyUiGrid;
         if (grid != null && grid.GetComponentInParent<UiEmbattle>() != null && (c.name == "Row1" || c.name == "Row2"))

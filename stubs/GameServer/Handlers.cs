@@ -89,7 +89,7 @@ namespace GameServer
                     {
                         var id = Req<LimitIdEum>();
                         LimitConfig lc;
-                        if (R.LimitDic.TryGetValue(id, out lc)) lc.IsOpen = 1;
+                        if (R.LimitDic.TryGetValue(id, out lc)) lc.IsOpen = 2;   // seen: no longer new
                         return true;
                     }
 

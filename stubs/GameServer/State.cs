@@ -231,6 +231,7 @@ namespace GameServer
                 a.Role.RoleInfo.Level = (int)p["level"];
                 if (p.Keys.Contains("vip")) { a.Role.RoleInfo.VIP = (int)p["vip"]; a.Role.RoleInfo.TotalCharge = t.Vip[a.Role.RoleInfo.VIP].TotalCharge; }
                 a.Role.RoleInfo.TutorialStep = 7; // seeded players are past the tutorial, so their accounts log straight in
+                foreach (var lc in a.Role.LimitDic.Values) lc.IsOpen = 2; // ... and have seen every feature open
                 a.Role.RoleInfo.jjcScore = 1000 + 100 * (int)p["level"];
                 for (int h = 0; h < p["heroes"].Count; h++) a.Role.Bag.Add(t.NewCard((string)p["heroes"][h], (int)p["quality"], (int)p["level"]));
                 a.Role.RoleInfo.HeadCard = a.Role.Bag[0];

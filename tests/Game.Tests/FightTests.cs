@@ -38,6 +38,9 @@ public class FightTests
         UIDataManager.Instance.chapterSelected = 1;
         UIDataManager.Instance.sectionSelected = 1;
         DataSource.CurrentEnemyZhen = stage;
+        // The stages' talks, as the team screen (UiEmbattle) fetches them.
+        Cmds1.GetNpcDialogList(d => DataSource.DiaList = d);
+        Assert.True(GameHost.Until(() => DataSource.DiaList.ContainsKey("1010")));
         // The stage's own heroes, trained, as the player's cards (a new role's bag is empty).
         var cards = stage.Waves[0].Heros.Values.Select(d => ProtoBuf.Serializer.DeepClone(d.Hero)).ToArray();
         foreach (var h in cards) h.Level = 100;
@@ -46,7 +49,15 @@ public class FightTests
         // The stage's reward as the battle screen (UiEmbattle.Mode_Normal) asks for it: 1-1 drops 赵云.
         Cmds1.Fight(1, 1, info => DataSource.GetFightReward(DataSource.RewardForShow = UIDataManager.Instance.GetRewardFromString(info)), null);
         var s = FightScene.Build().Started();
-        Assert.True(s.RunUntil(() => s.Game.HasGetServerMs || s.Game.GameOver), "no result");
+        // The stage's talk (server key 1010) comes first, a tap a line, then the fight.
+        string talk = "";
+        Assert.True(s.RunUntil(() =>
+        {
+            var box = GameHost.Find("RunDialogBox(Clone)");
+            if (box != null) { talk += box.transform.Find("DialogMessage").GetComponent<UILabel>().text; box.SendMessage("OnClick"); }
+            return s.Game.HasGetServerMs || s.Game.GameOver;
+        }), "no result");
+        Assert.Equal("主公，前方有敌军。末将愿往！", talk);
         Assert.True(s.Game.GameWin);
         Assert.Equal(3, s.Game.FightNum);
         Assert.Equal(3, DataSource.Win_star);
