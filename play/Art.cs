@@ -16,7 +16,7 @@ public static class Art
     static readonly Dictionary<string, (int count, string path)> Lists = new Dictionary<string, (int, string)>
     {
         { "UiEmbattle.AttackModeSeatList", (7, null) }, { "UiEmbattle.SeatsEffect", (7, null) }, { "UiEmbattle.Guide_StepList", (5, "Guide2/Guide_Step") },
-        { "CardMsLoad.Stars", (5, null) }, { "GoodItem.starList", (5, null) }, { "Task_MyMsgBox.MyMsgBoxBtn", (2, null) }, { "DropCardsManager.Cards", (6, null) },
+        { "CardMsLoad.Stars", (5, null) }, { "GoodItem.starList", (5, null) }, { "Task_MyMsgBox.MyMsgBoxBtn", (2, null) }, { "DropCardsManager.Cards", (6, null) }, { "DialogBox.StarList", (3, null) },
     };
 
     // Links that the art sets to another child than the one named after the field ("." is the object itself).
@@ -28,7 +28,7 @@ public static class Art
     // Fields, or the types of panels wherever a link points at one.
     static readonly HashSet<string> Hidden = new HashSet<string>
     {
-        "UiEmbattle.PreCardItem", "Chouka.PreCardMsLoad", "Task_MyMsgBox.MyMsgBox", "PlotManagerCom.ExitButton", "SkillManager.PreEffect",
+        "UiEmbattle.PreCardItem", "Chouka.PreCardMsLoad", "Task_MyMsgBox.MyMsgBox", "PlotManagerCom.ExitButton", "SkillManager.PreEffect", "DropCardsManager.Cards",
         "Recover", "FightResultNormalWin", "FightResultLimitWin", "FightResultBossWin", "FightResultBossFail", "ShengJI",
     };
 
@@ -55,9 +55,10 @@ public static class Art
                     var entries = Enumerable.Range(0, list.count).Select(i => Entry(c.transform.Find((list.path ?? f.Name) + i), element)).ToArray();
                     var value = f.FieldType.IsArray ? (System.Collections.IList)Array.CreateInstance(element, list.count) : (System.Collections.IList)Activator.CreateInstance(f.FieldType);
                     for (int i = 0; i < list.count; i++) if (f.FieldType.IsArray) value[i] = entries[i]; else value.Add(entries[i]);
+                    if (Hidden.Contains(key)) foreach (var e in entries) (e as GameObject ?? ((Component)e).gameObject).SetActive(false);
                     f.SetValue(c, value);
                 }
-                if ((Hidden.Contains(key) || Hidden.Contains(f.FieldType.Name)) && !(f.GetValue(c) as UnityEngine.Object)) c.transform.Find(f.Name).gameObject.SetActive(false);
+                if ((Hidden.Contains(key) || Hidden.Contains(f.FieldType.Name)) && f.GetValue(c) == null) c.transform.Find(f.Name).gameObject.SetActive(false);
                 string path;
                 if (Paths.TryGetValue(key, out path) && !(f.GetValue(c) as UnityEngine.Object)) f.SetValue(c, Entry(c.transform.Find(path), f.FieldType));
             }
