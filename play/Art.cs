@@ -17,6 +17,7 @@ public static class Art
     {
         { "UiEmbattle.AttackModeSeatList", (7, null) }, { "UiEmbattle.SeatsEffect", (7, null) }, { "UiEmbattle.Guide_StepList", (5, "Guide2/Guide_Step") },
         { "CardMsLoad.Stars", (5, null) }, { "GoodItem.starList", (5, null) }, { "Task_MyMsgBox.MyMsgBoxBtn", (2, null) }, { "DropCardsManager.Cards", (6, null) }, { "DialogBox.StarList", (3, null) },
+        { "FightResultBossWin.Mycards", (4, null) },
     };
 
     // Links that the art sets to another child than the one named after the field ("." is the object itself).
@@ -29,6 +30,7 @@ public static class Art
     static readonly HashSet<string> Hidden = new HashSet<string>
     {
         "UiEmbattle.PreCardItem", "Chouka.PreCardMsLoad", "Task_MyMsgBox.MyMsgBox", "PlotManagerCom.ExitButton", "SkillManager.PreEffect", "DropCardsManager.Cards",
+        "FightResultBossWin.Treasure", "FightResultBossWin.ExitButton", "FightResultBossWin.Mycards", "FightResultLimitWin.Treasure", "FightResultLimitWin.ExitButton",
         "Recover", "FightResultNormalWin", "FightResultLimitWin", "FightResultBossWin", "FightResultBossFail", "ShengJI",
     };
 
@@ -76,6 +78,21 @@ public static class Art
             UIEventListener.Get(c.transform.Find("Btn1").gameObject).onClick = g => chouka.AgainBtn();
             UIEventListener.Get(c.transform.Find("Btn2").gameObject).onClick = g => chouka.CloseBtn();
         }
+        // The result panels' buttons: a boss's or a timed stage's treasure, and the way out of the fight.
+        var bossWin = c as FightResultBossWin;
+        if (bossWin != null)
+        {
+            UIEventListener.Get(c.transform.Find("Treasure").gameObject).onClick = g => bossWin.TreasureOnClick();
+            UIEventListener.Get(c.transform.Find("ExitButton").gameObject).onClick = g => bossWin.ExitScene();
+        }
+        var limitWin = c as FightResultLimitWin;
+        if (limitWin != null)
+        {
+            UIEventListener.Get(c.transform.Find("Treasure").gameObject).onClick = g => limitWin.OnClick_Treasure();
+            UIEventListener.Get(c.transform.Find("ExitButton").gameObject).onClick = g => limitWin.Exit();
+        }
+        if (c is FightResultBossFail)
+            UIEventListener.Get(c.transform.Find("EscFightResultbtn").gameObject).onClick = g => GameObject.Find("_GameManager").GetComponent<GameManager>().ExitFightScence();
         // A stage's talk goes on at a tap on its box.
         if (c is RunDialogBox) c.gameObject.GetComponent<UIButton>().onClick.Add(new EventDelegate((MonoBehaviour)c, "DialogOnClick"));
         // The team screen's row grids, Row1 and Row2 (MyUiGrid counts seats from its row), each with the other.

@@ -415,8 +415,10 @@ namespace GameServer
                         var tm = e.Teamer.FirstOrDefault(x => x.RoleId == R._id);
                         if (tm == null) e.Teamer.Add(tm = new TeamerRole { RoleId = R._id, RoleName = R.Nick, HeadId = Info.HeadCard != null ? Info.HeadCard.AideId : string.Empty });
                         tm.AttackNum++; tm.AttackHp += hp;
-                        RewardConfig rc = Rc();
-                        if (e.Enemy.CurrHealth == 0) { e.Enemy.DeadTime = DateTime.UtcNow.Ticks; rc = Give(string.Format("金币({0});经验({1})", e.Enemy.Coin, e.Enemy.Exp)); Me.Count(PermitType.WinEnemy); }
+                        // Every fight against a boss gives a card of its hero (the win panel shows the cards got), the kill its coins and exp too.
+                        string reward = string.Format("卡牌({0},1,1)", e.Enemy.Hero.Name);
+                        if (e.Enemy.CurrHealth == 0) { e.Enemy.DeadTime = DateTime.UtcNow.Ticks; reward += string.Format(";金币({0});经验({1})", e.Enemy.Coin, e.Enemy.Exp); Me.Count(PermitType.WinEnemy); }
+                        RewardConfig rc = Give(reward);
                         return v2 ? (object)rc : (rc.RewardCards ?? new List<HeroConfig>());
                     }
 
