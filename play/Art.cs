@@ -23,7 +23,7 @@ public static class Art
     // Links that the art sets to another child than the one named after the field ("." is the object itself).
     static readonly Dictionary<string, string> Paths = new Dictionary<string, string>
     {
-        { "HeroManager.MySkeletonAnimation", "Model" }, { "Chouka.CardBMasktTweenAlpha", "CardBMaskt" }, { "UISeat.BoxCollider", "." }, { "SkillManager.PreEffect", "PreEffect" },
+        { "HeroManager.MySkeletonAnimation", "Model" }, { "Chouka.CardBMasktTweenAlpha", "CardBMaskt" }, { "UISeat.BoxCollider", "." }, { "FightResultLimitWin.TeasureAniOb", "Treasure/TeasureAniOb" }, { "SkillManager.PreEffect", "PreEffect" },
     };
 
     // Fields, or the types of panels wherever a link points at one.
@@ -31,7 +31,7 @@ public static class Art
     {
         "UiEmbattle.PreCardItem", "Chouka.PreCardMsLoad", "Task_MyMsgBox.MyMsgBox", "PlotManagerCom.ExitButton", "SkillManager.PreEffect", "DropCardsManager.Cards",
         "FightResultBossWin.Treasure", "FightResultBossWin.ExitButton", "FightResultBossWin.Mycards", "FightResultLimitWin.Treasure", "FightResultLimitWin.ExitButton",
-        "Recover", "FightResultNormalWin", "FightResultLimitWin", "FightResultBossWin", "FightResultBossFail", "ShengJI",
+        "Recover", "FightResultNormalWin", "FightResultBossWin", "FightResultBossFail", "ShengJI",
     };
 
     // Links that the art leaves empty: null is what the code expects there (a card the team has no aid for, a
@@ -88,7 +88,7 @@ public static class Art
         var limitWin = c as FightResultLimitWin;
         if (limitWin != null)
         {
-            UIEventListener.Get(c.transform.Find("Treasure").gameObject).onClick = g => limitWin.OnClick_Treasure();
+            UIEventListener.Get(c.transform.Find("Treasure/TeasureAniOb").gameObject).onClick = g => limitWin.OnClick_Treasure();
             UIEventListener.Get(c.transform.Find("ExitButton").gameObject).onClick = g => limitWin.Exit();
         }
         if (c is FightResultBossFail)
