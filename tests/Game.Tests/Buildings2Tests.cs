@@ -10,11 +10,11 @@ public class Buildings2Tests
     readonly ITestOutputHelper output;
     public Buildings2Tests(ITestOutputHelper o) { output = o; }
 
-    // A new player as far as the main scene, with the first card (a new process holds no cached guild).
+    // A player past the guide in the main scene (a new process holds no cached guild).
     static void Enter(string account, string nick)
     {
         UIDataManager.Instance.sociatyConfig = null;
-        GameHost.FirstCard(account, nick);
+        GameHost.Player(account, nick);
     }
 
     // The next start of an existing account: login, the first card, the main UI (a new process holds no cached guild).
@@ -35,7 +35,7 @@ public class Buildings2Tests
     public void ArenaListsRivalsAndChallengeOpensFormation()
     {
         Enter("b2-arena", "擂主");
-        Facade.Instance.SendNotification("OPEN_CHALLENGE");
+        GameHost.Click("Map/Arena");
         Assert.True(GameHost.Until(() => GameHost.Find("Roles/Role0/Name") != null && Text("Roles/Role0/Name") != ""), GameHost.Screen());
         Assert.Equal("5 / 5", Text("Main/Label_ChallengeNum"));
         Assert.NotEqual("0", Text("Main/Label_Ranking"));
@@ -61,7 +61,7 @@ public class Buildings2Tests
         Cmds1.PvPFinish(new JjcSaveConfig { thisRoleID = me, winNum = 1 }, r => after = r);
         Assert.True(GameHost.Until(() => after != null));
         Relogin("b3-defender");
-        Facade.Instance.SendNotification("OPEN_CHALLENGE");
+        GameHost.Click("Map/Arena");
         Assert.True(GameHost.Until(() => GameHost.Find("Main/Btn_Record") != null));
         GameHost.Click("Main/Btn_Record");
         string row = Text("Record/Grid/Record0/Label_Tip0");
@@ -76,7 +76,7 @@ public class Buildings2Tests
     public void TalentLearnsLineAndBibleTradesPointsForBead()
     {
         Enter("b2-talent", "天赋");
-        Facade.Instance.SendNotification("OPEN_VALENT");
+        GameHost.Click("Map/Talent");
         Assert.True(GameHost.Until(() => GameHost.Find("Tab/Talent/TalentDetail/ConfirmBtn") != null));
         Assert.Equal("3", Text("Tab/PointLeft/Label"));
         Assert.Equal("学习", Text("TalentDetail/ConfirmBtn/Label"));
@@ -108,7 +108,7 @@ public class Buildings2Tests
     public void DungeonsListTowerAndTimedStagesAndJoinOpensStageBox()
     {
         Enter("b2-dup", "副本");
-        Facade.Instance.SendNotification("OPEN_DUP", DupView.Tab.PataDup);
+        GameHost.Click("Map/Tower");
         Assert.True(GameHost.Until(() => GameHost.Find("PataDup/ClipView/Panel/ItemRoot/Item(Clone)/Label/Name") != null), GameHost.Screen());
         Assert.Equal("爬塔副本", Text("PataDup/ClipView/Panel/ItemRoot/Item(Clone)/Label/Name"));
         Assert.Equal("3/3", Text("PataDup/ClipView/Panel/ItemRoot/Item(Clone)/Label/Times"));
@@ -117,7 +117,7 @@ public class Buildings2Tests
         Assert.Equal(SceneControl.BattleType.PaTaDup, SceneControl.Instance.battleType);
         GameHost.Click("MapMessage/Btn_Close");
 
-        Facade.Instance.SendNotification("OPEN_DUP", DupView.Tab.TimeLimitDup);
+        GameHost.Click("Map/TimeLimit");
         Assert.True(GameHost.Until(() => GameHost.Find("TimeLimitDup/ClipView/Panel/ItemRoot/Item(Clone)") != null), GameHost.Screen());
         Assert.Null(GameHost.Find("Tab/PataDup"));
         var rows = GameHost.Find("TimeLimitDup/ClipView/Panel/ItemRoot").transform;
@@ -139,7 +139,7 @@ public class Buildings2Tests
     public void GuildCreateSettingsApplyCancelAndLeaderApproves()
     {
         Enter("b3-lead", "盟主");
-        Facade.Instance.SendNotification("OPEN_GUID");
+        GameHost.Click("Map/Guild");
         Assert.True(GameHost.Until(() => GameHost.Find("GuildList/ClipView/Panel/ItemRoot/Item(Clone)/Name") != null), GameHost.Screen());
         GameHost.Click("GuildList/Btn_Create");
         Assert.Equal("当前铜币:5000", Text("CreateGuild/Label_Copper"));
@@ -176,7 +176,7 @@ public class Buildings2Tests
         Assert.Contains("功能暂未开放", GameHost.Screen());
 
         Enter("b3-member", "侠客");
-        Facade.Instance.SendNotification("OPEN_GUID");
+        GameHost.Click("Map/Guild");
         Assert.True(GameHost.Until(() => GameHost.Find("GuildList/ClipView/Panel/ItemRoot/Item(Clone)/Name") != null), GameHost.Screen());
         var rows = GameHost.Find("GuildList/ClipView/Panel/ItemRoot").transform;
         Assert.Equal(3, rows.childCount);
@@ -207,7 +207,7 @@ public class Buildings2Tests
         Assert.True(GameHost.Until(() => UIDataManager.Instance.role.RoleInfo.ApplySociatyList.Count == 1), GameHost.Screen());
 
         Relogin("b3-lead");
-        Facade.Instance.SendNotification("OPEN_GUID");
+        GameHost.Click("Map/Guild");
         Assert.True(GameHost.Until(() => GuildMediator.Instance.isOpen), GameHost.Screen());
         Assert.Equal("1 /30", Text("MyGuild/GuildInfo/Count/Label"));
         GameHost.Click("MyGuild/Btns/EnrollCheck");
@@ -243,7 +243,7 @@ public class Buildings2Tests
         UIDataManager.Instance._stageClearRecord = null;   // the fight's result screen leaves the star record to be read afresh
         var info = UIDataManager.Instance.role.RoleInfo;
         int fatigue = info.Fatigue, coin = info.Coin;
-        Facade.Instance.SendNotification("OPEN_BATTLE");
+        GameHost.Click("Map/Battle");
         string sections = "Battle/Level/ClipView/Panel/Chapter0/Sections/";
         Assert.True(GameHost.Until(() => GameHost.Find(sections + "item1") != null && GameHost.Find(sections + "item1").GetComponent<UnityEngine.BoxCollider>().enabled));
         GameHost.Click(sections + "item1");
@@ -252,7 +252,7 @@ public class Buildings2Tests
         Assert.True(GameHost.Until(() => GameHost.Screen().Contains("三星才能扫荡谢谢")), GameHost.Screen());
         GameHost.Click("MsgBox/Btn_Confirm");
         GameHost.Click("MapMessage/Btn_Close");
-        Facade.Instance.SendNotification("OPEN_BATTLE");
+        GameHost.Click("Map/Battle");
         Assert.True(GameHost.Until(() => GameHost.Find(sections + "item0") != null), GameHost.Screen());
         GameHost.Click(sections + "item0");
         Assert.True(GameHost.Until(() => Text("MapMessage/Detial/Title") == "黄巾之乱"), GameHost.Screen());

@@ -3,22 +3,11 @@ using PureMVC.Patterns;
 using UnityEngine;
 using Xunit;
 
-// The main scene's buildings: MainSceneManager.OnClickBtn (a scene object, not written) sends these
-// notifications; each test sends one exactly as OnClickBtn does and works the screen through its mediator.
+// The main scene's buildings (MainSceneManager.OnClickBtn, on the map the host makes): each test taps one and
+// works the screen it opens.
 public class BuildingsTests
 {
-    /// <summary>A player past the tutorial (step 7) with the first card, in the main UI.</summary>
-    static Role Player(string account, string nick)
-    {
-        GameHost.FirstCard(account, nick);
-        int step = 0;
-        Cmds1.SetTutorialStep(7, s => step = s);
-        Assert.True(GameHost.Until(() => step == 7));
-        GameHost.Relogin(account);
-        Assert.True(GameHost.Until(() => GameHost.Find("MainUI/Data/Gold") != null, 20f), GameHost.Screen());
-        return UIDataManager.Instance.role;
-    }
-
+    static Role Player(string account, string nick) { return GameHost.Player(account, nick); }
 
     static string Text(string path) { return GameHost.Find(path).GetComponent<UILabel>().text; }
 
@@ -39,7 +28,7 @@ public class BuildingsTests
         role.RoleInfo = won.roleInfo;
         UIDataManager.Instance._stageClearRecord = null;   // the star record is read afresh, as at a new login
 
-        Facade.Instance.SendNotification("OPEN_BATTLE");
+        GameHost.Click("Map/Battle");
         string sections = "Battle/Level/ClipView/Panel/Chapter0/Sections/";
         // (a placeholder sprite starts lit: the server's star record puts the stage without stars out)
         Assert.True(GameHost.Until(() => GameHost.Find(sections + "item2/star/star0") != null
@@ -100,7 +89,7 @@ public class BuildingsTests
         }
         role.RoleInfo = won.roleInfo;
         UIDataManager.Instance._stageClearRecord = null;
-        Facade.Instance.SendNotification("OPEN_BATTLE");
+        GameHost.Click("Map/Battle");
         string sections = "Battle/Level/ClipView/Panel/Chapter0/Sections/";
         Assert.True(GameHost.Until(() => GameHost.Find(sections + "item7") != null && GameHost.Find(sections + "item7").GetComponent<BoxCollider>().enabled));
         GameHost.Click(sections + "item7");
@@ -133,7 +122,7 @@ public class BuildingsTests
     public void StoreDrawsCardsAndRefusesWithoutPoints()
     {
         var role = Player("bld-store", "抽卡");
-        Facade.Instance.SendNotification("OPEN_STORE", StoreView.Tab.GetCard);
+        GameHost.Click("Map/Store");
         Assert.True(GameHost.Until(() => GameHost.Find("Store/Tab/GetCard") != null));
         Assert.Equal("200", Text("Store/Tab/GetCard/Tab1/CardTexture/Cost"));
         Assert.Equal("280", Text("Store/Tab/GetCard/Tab2/CardTexture/Cost"));
@@ -164,7 +153,9 @@ public class BuildingsTests
     public void StorePropsAreBoughtAndRechargeStaysUnpaid()
     {
         var role = Player("bld-prop", "道具");
-        Facade.Instance.SendNotification("OPEN_STORE", StoreView.Tab.Prop);
+        GameHost.Click("Map/Store");
+        Assert.True(GameHost.Until(() => GameHost.Find("Store/TabBtns/Prop") != null));
+        GameHost.Click("Store/TabBtns/Prop");
         Assert.True(GameHost.Until(() => GameHost.Screen().Contains("购买金币")));
         Assert.Contains("扩充武将上限", GameHost.Screen());
         int diamond = role.RoleInfo.Diamond, coin = role.RoleInfo.Coin;
@@ -191,7 +182,7 @@ public class BuildingsTests
     public void NewShopListsBuysAndRefreshes()
     {
         var role = Player("bld-newshop", "店主");
-        Facade.Instance.SendNotification("OPEN_NEWSHOP");
+        GameHost.Click("Map/Shop");
         string goods = "NewShop/Shopmanager/Tab/MainShop/Main_main/";
         Assert.True(GameHost.Until(() => GameHost.Find(goods + "Good7/SellAmount") != null && Text(goods + "Good7/SellAmount") == "20"), GameHost.Screen());
         Assert.Equal(new[] { "2000", "5000", "100", "50", "10", "5", "50" }, Enumerable.Range(0, 7).Select(n => Text(goods + "Good" + n + "/SellAmount")).ToArray());
@@ -223,7 +214,7 @@ public class BuildingsTests
     public void MailIsReadAndItsAttachmentTakenOnce()
     {
         var role = Player("bld-mail", "邮差");
-        Facade.Instance.SendNotification(NotifyDef.OPEN_MAIL);
+        GameHost.Click("Map/Mail");
         Assert.True(GameHost.Until(() => GameHost.Find("Mail/ClipView") != null));
         Assert.Contains("Label \"欢迎\"", GameHost.Screen());
         Assert.Contains("Label \"开服福利\"", GameHost.Screen());

@@ -116,6 +116,18 @@ public static class GameHost
         Assert.True(Until(() => Find("MainUI/Data/Gold") != null, 20f));
     }
 
+    /// <summary>A player past the guide (step 7) with the first card, back in the main scene after the next login.</summary>
+    public static Role Player(string account, string nick)
+    {
+        FirstCard(account, nick);
+        int step = 0;
+        Cmds1.SetTutorialStep(7, s => step = s);
+        Assert.True(Until(() => step == 7));
+        Relogin(account);
+        Assert.True(Until(() => Find("MainUI/Data/Gold") != null && Find("Map/Battle") != null, 20f), Screen());
+        return UIDataManager.Instance.role;
+    }
+
     /// <summary>Frames until the condition holds (waiting in real time only while a request is out).</summary>
     public static bool Until(Func<bool> done, float seconds = 10f)
     {
