@@ -172,7 +172,7 @@ public class Buildings2Tests
         Assert.True(GameHost.Until(() => GuildIconSettingMediator.Instance.isOpen), GameHost.Screen());
         foreach (var b in new[] { "Btn1", "Btn2", "Btn4" }) { GameHost.Click("IconStyle/Btn/" + b); GameHost.Click("GuildIconSetting/Btn_Confirm"); }
         Assert.True(GameHost.Until(() => UIDataManager.Instance.sociatyConfig.IcoInfo == "1,2,4"), GameHost.Screen());
-        GameHost.Find("TabBtns/GuildSkill").GetComponent<UIToggle>().value = true;
+        GameHost.Click("TabBtns/GuildSkill");
         Assert.Contains("功能暂未开放", GameHost.Screen());
 
         Enter("b3-member", "侠客");

@@ -167,7 +167,7 @@ public class BuildingsTests
         Assert.Equal(diamond - 20, UIDataManager.Instance.role.RoleInfo.Diamond);
 
         GameHost.Click("Store/TabBtns/Recharge");
-        GameHost.Find("Store/TabBtns/Recharge").GetComponent<UIToggle>().value = true;
+        GameHost.Click("Store/TabBtns/Recharge");
         Assert.True(GameHost.Until(() => GameHost.Screen().Contains("980元宝")));
         var item = GameHost.Find("Store/Tab/Recharge/ClipView").GetComponentsInChildren<UILabel>().First(l => l.text == "980元宝").transform.parent;
         item.Find("Btn_Buy").gameObject.SendMessage("OnClick");

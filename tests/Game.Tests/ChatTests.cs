@@ -145,7 +145,10 @@ public class ChatTests : IDisposable
             Assert.True(Pump(() => content.text.Contains("<王五> :你好,a,b"), 10), content.text);
 
             // The guild tab sends to the guild channel.
-            GameHost.Find("chat/Sprite_Bg/TabBtns/Guild").GetComponent<UIToggle>().value = true;
+            GameHost.Click("chat/Sprite_Bg/TabBtns/Guild");
+            GameHost.Click("chat/Sprite_Bg/TabBtns/Guild");   // the shown tab stays shown: the tabs are one group
+            Assert.True(GameHost.Find("chat/Sprite_Bg/TabBtns/Guild").GetComponent<UIToggle>().value);
+            Assert.False(GameHost.Find("chat/Sprite_Bg/TabBtns/world").GetComponent<UIToggle>().value);
             Say("guild line");
             said = peer.Expect("PRIVMSG #", 10);
             Assert.StartsWith(":", said);
