@@ -77,9 +77,13 @@ public class MenuTests
         Assert.Contains("已领取过", GameHost.Screen());
         GameHost.Click("MsgBox/Btn_Confirm");
 
-        // The activation code tab: a good code once, then the same code again is refused by the server.
+        // The activation code tab: a wrong code refused, a good code once, then the same code again refused by the server.
         GameHost.Click("Tab/Tab_Redeem");
-        GameHost.Find("ActivationPackage/Input/Label").GetComponent<UILabel>().text = "HELLO2014";
+        GameHost.Type("ActivationPackage/Input", "NOPE");
+        GameHost.Click("ActivationPackage/Button");
+        Assert.True(GameHost.Until(() => GameHost.Screen().Contains("激活码无效")), GameHost.Screen());
+        GameHost.Click("MsgBox/Btn_Confirm");
+        GameHost.Type("ActivationPackage/Input", "HELLO2014");
         int diamond = Info.Diamond;
         GameHost.Click("ActivationPackage/Button");
         Assert.True(GameHost.Until(() => Info.Diamond == diamond + 200), GameHost.Screen());
