@@ -89,7 +89,7 @@ public static class Program
             case "show": foreach (var l in Show(uiRoot)) Console.WriteLine(l); break;
             case "click":
                 if (target == null) Console.WriteLine("no active object " + (parts.Length > 1 ? parts[1] : ""));
-                else if (target.GetComponents<Collider>().Any(c => !c.enabled)) Console.WriteLine("not clickable now " + parts[1]);
+                else if (!Tappable(target)) Console.WriteLine("not clickable now " + parts[1]);
                 else target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
                 break;
             case "type":
@@ -193,8 +193,11 @@ public static class Program
     {
         var all = go.GetComponents<Component>();
         return all.Any(c => c.GetType().GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic) != null)
-            && all.OfType<Collider>().All(c => c.enabled);
+            && Tappable(go);
     }
+
+    // A tap reaches an object where no collider of it is off.
+    static bool Tappable(GameObject go) { return go.GetComponents<Collider>().All(c => c.enabled); }
 
     static string Describe(GameObject go)
     {

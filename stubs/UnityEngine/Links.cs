@@ -135,7 +135,8 @@ namespace UnityEngine
 
         static void ScanMethod(MethodBase m, byte[] il)
         {
-            var ops = new List<KeyValuePair<OpCode, int>>();
+            var generic = m.DeclaringType.IsGenericType ? m.DeclaringType.GetGenericArguments() : null;
+            var methodGeneric = m.IsGenericMethod ? m.GetGenericArguments() : null;
             for (int i = 0; i < il.Length;)
             {
                 var op = il[i] == 0xFE ? twoByte[il[i + 1]] : oneByte[il[i]];
@@ -150,16 +151,9 @@ namespace UnityEngine
                     case OperandType.InlineSwitch: i += 4 + 4 * BitConverter.ToInt32(il, i); break;
                     default: operand = BitConverter.ToInt32(il, i); i += 4; break;
                 }
-                ops.Add(new KeyValuePair<OpCode, int>(op, operand));
-            }
-            var generic = m.DeclaringType.IsGenericType ? m.DeclaringType.GetGenericArguments() : null;
-            var methodGeneric = m.IsGenericMethod ? m.GetGenericArguments() : null;
-            for (int k = 0; k < ops.Count; k++)
-            {
-                var op = ops[k].Key;
                 if (op != OpCodes.Ldfld && op != OpCodes.Ldflda && op != OpCodes.Stfld) continue;
                 FieldInfo f;
-                try { f = m.Module.ResolveField(ops[k].Value, generic, methodGeneric); } catch (Exception) { continue; }
+                try { f = m.Module.ResolveField(operand, generic, methodGeneric); } catch (Exception) { continue; }
                 int use;
                 usage.TryGetValue(f, out use);
                 // A field's initialiser runs in its class's constructor: that is no setting by the code.

@@ -106,9 +106,7 @@ public static class GameHost
     public static void FirstCard(string account, string nick)
     {
         Login(account, nick);
-        int step = 0;
-        Cmds1.SetTutorialStep(1, s => step = s);
-        Assert.True(Until(() => step == 1));
+        SaveStep(1);
         Relogin(account);
         Assert.True(Until(() => Find("Select/Item/Item0") != null));
         Click("Select/Item/Item0");
@@ -120,12 +118,18 @@ public static class GameHost
     public static Role Player(string account, string nick)
     {
         FirstCard(account, nick);
-        int step = 0;
-        Cmds1.SetTutorialStep(7, s => step = s);
-        Assert.True(Until(() => step == 7));
+        SaveStep(7);
         Relogin(account);
         Assert.True(Until(() => Find("MainUI/Data/Gold") != null && Find("Map/Battle") != null, 20f), Screen());
         return UIDataManager.Instance.role;
+    }
+
+    /// <summary>The guide's step saved on the server, as the guide saves it (Cmds1.SetTutorialStep).</summary>
+    public static void SaveStep(int step)
+    {
+        int saved = 0;
+        Cmds1.SetTutorialStep(step, s => saved = s);
+        Assert.True(Until(() => saved == step));
     }
 
     /// <summary>Frames until the condition holds (waiting in real time only while a request is out).</summary>

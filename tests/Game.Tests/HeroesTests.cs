@@ -10,9 +10,7 @@ public class HeroesTests
     static void MainUI(string account, string nick, params string[] cards)
     {
         GameHost.FirstCard(account, nick);
-        int step = 0;
-        Cmds1.SetTutorialStep(20, s => step = s);
-        Assert.True(GameHost.Until(() => step == 20));
+        GameHost.SaveStep(20);
         foreach (var c in cards)
         {
             var p = c.Split('_');

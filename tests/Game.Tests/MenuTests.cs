@@ -15,9 +15,7 @@ public class MenuTests
         Role chosen = null;
         Cmds1.SelectInitCard(0, r => chosen = r);
         Assert.True(GameHost.Until(() => chosen != null));
-        int step = 0;
-        Cmds1.SetTutorialStep(7, s => step = s);
-        Assert.True(GameHost.Until(() => step == 7));
+        GameHost.SaveStep(7);
     }
 
     // A later start of the game: login straight to the main UI (guideDone: the device kept the guide's step 7).
@@ -248,10 +246,15 @@ public class MenuTests
         MainUI("menu-strength", "体力");
         GameHost.Click("Data/Strength");
         Assert.Contains("体力已满", GameHost.Screen());
-        RoleInfo set = null;
-        Cmds1.DebugChangeRoleInfo(DebugType.Fatigue, 10, r => set = r);
-        Assert.True(GameHost.Until(() => set != null));
-        UIDataManager.Instance.role.RoleInfo = set;
+        // Stamina brought down to 10 by the game's debug call, below full.
+        System.Action tire = () =>
+        {
+            RoleInfo set = null;
+            Cmds1.DebugChangeRoleInfo(DebugType.Fatigue, 10, r => set = r);
+            Assert.True(GameHost.Until(() => set != null));
+            UIDataManager.Instance.role.RoleInfo = set;
+        };
+        tire();
         int diamond = Info.Diamond;
         GameHost.Click("Data/Strength");
         GameHost.Click("MsgBox/Btn_Confirm");
@@ -266,19 +269,13 @@ public class MenuTests
         Assert.Equal(limit, Info.MaxBuyFatigueNum);
         while (Info.BuyFatigueNum < limit)
         {
-            set = null;
-            Cmds1.DebugChangeRoleInfo(DebugType.Fatigue, 10, r => set = r);
-            Assert.True(GameHost.Until(() => set != null));
-            UIDataManager.Instance.role.RoleInfo = set;
+            tire();
             int bought = Info.BuyFatigueNum;
             GameHost.Click("Data/Strength");
             GameHost.Click("MsgBox/Btn_Confirm");
             Assert.True(GameHost.Until(() => Info.BuyFatigueNum == bought + 1), GameHost.Screen());
         }
-        set = null;
-        Cmds1.DebugChangeRoleInfo(DebugType.Fatigue, 10, r => set = r);
-        Assert.True(GameHost.Until(() => set != null));
-        UIDataManager.Instance.role.RoleInfo = set;
+        tire();
         diamond = Info.Diamond;
         GameHost.Click("Data/Strength");
         Assert.Contains("VIP0一天只能购买" + limit + "次", GameHost.Screen());
