@@ -95,6 +95,12 @@ public static class Art
             UIEventListener.Get(c.transform.Find("EscFightResultbtn").gameObject).onClick = g => GameObject.Find("_GameManager").GetComponent<GameManager>().ExitFightScence();
         // A stage's talk goes on at a tap on its box.
         if (c is RunDialogBox) c.gameObject.GetComponent<UIButton>().onClick.Add(new EventDelegate((MonoBehaviour)c, "DialogOnClick"));
+        // The guild's create screen: the name is typed into an input over its label, and each field's label shows its hint until then.
+        if (c is UILabel && c.transform.parent.parent != null && c.transform.parent.parent.name == "CreateGuild" && c.name == "Label")
+        {
+            ((UILabel)c).text = c.transform.parent.name == "Input_Name" ? "请输入公会名称" : "公会描述不超过15个字";
+            if (c.transform.parent.gameObject.GetComponents<UIInput>().Length == 0) c.transform.parent.gameObject.AddComponent<UIInput>();
+        }
         // The team screen's row grids, Row1 and Row2 (MyUiGrid counts seats from its row), each with the other.
         var grid = c as MyUiGrid;
         if (grid != null && grid.GetComponentInParent<UiEmbattle>() != null && (c.name == "Row1" || c.name == "Row2"))

@@ -74,7 +74,6 @@ public static class Program
         var game = start.AddComponent<GameStart>();
         game.loginPrefab = Resources.Load("Prefabs/UI/Login") as GameObject;
         game.autoUpdate = false;
-        game.debug = false;
         start.SetActive(true);
         return uiRoot;
     }
@@ -84,6 +83,8 @@ public static class Program
         var parts = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
         if (parts.Length == 0) return true;
         GameObject target = parts.Length > 1 ? Locate(uiRoot.transform, parts[1]) : null;
+        string gui = parts.Length > 1 ? Drawn(parts[1]) : null;
+        if (gui != null && (parts[0] == "click") == gui.StartsWith("Button#")) { GUI.Give(gui, parts.Length > 2 ? parts[2] : ""); return true; }
         switch (parts[0])
         {
             case "show": foreach (var l in Show(uiRoot)) Console.WriteLine(l); break;
@@ -129,7 +130,7 @@ public static class Program
         return UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null && t != uiRoot);
     }
 
-    /// <summary>What show prints: UI_Root's objects, then each other root object that shows something.</summary>
+    /// <summary>What show prints: UI_Root's objects, then each other root object that shows something, then what OnGUI drew.</summary>
     public static System.Collections.Generic.List<string> Show(GameObject uiRoot)
     {
         var lines = Lines(uiRoot.transform, 0);
@@ -138,7 +139,21 @@ public static class Program
             var below = Lines(o, 1);
             if (below.Count > 0 || Describe(o.gameObject).Length > 0) { lines.Add(o.name + Describe(o.gameObject)); lines.AddRange(below); }
         }
+        if (GUI.Drawn.Count > 0) lines.Add("GUI");
+        foreach (var d in GUI.Drawn)
+        {
+            string kind = d.Key.Substring(0, d.Key.IndexOf('#'));
+            lines.Add("  " + (d.Key.EndsWith("#1") ? kind : d.Key) + (kind == "TextField" ? " [input \"" + d.Value + "\"]" : kind == "VerticalSlider" ? " [slider " + d.Value + "]" : " \"" + d.Value.Replace("\n", "\\n") + "\"") + (kind == "Button" ? " (button)" : ""));
+        }
         return lines;
+    }
+
+    // A control that OnGUI drew in the last frame, by the path show prints: "GUI/Button#2" ("GUI/Label" for the first).
+    static string Drawn(string path)
+    {
+        if (!path.StartsWith("GUI/")) return null;
+        string name = path.Substring(4).Contains("#") ? path.Substring(4) : path.Substring(4) + "#1";
+        return GUI.Drawn.Any(d => d.Key == name) ? name : null;
     }
 
     static bool Ends(string[] have, string[] want)

@@ -77,13 +77,17 @@ namespace UnityEngine
         // ---- log callbacks: every Debug.Log* line goes to them too
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
         static LogCallback callbacks;
+        // A line that the callback itself logs is not handed to it again.
+        [ThreadStatic] static bool inCallback;
         public static void RegisterLogCallback(LogCallback handler) { callbacks = handler; }
         public static void RegisterLogCallbackThreaded(LogCallback handler) { callbacks = handler; }
         internal static void Log(string condition, string stackTrace, LogType type)
         {
             var cb = callbacks;
-            if (cb == null) return;
+            if (cb == null || inCallback) return;
+            inCallback = true;
             try { cb(condition, stackTrace, type); } catch (Exception e) { Console.WriteLine("log callback failed: " + e.Message); }
+            finally { inCallback = false; }
         }
     }
 

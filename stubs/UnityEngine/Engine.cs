@@ -31,7 +31,7 @@ namespace UnityEngine
         /// <summary>True once Application.Quit was called.</summary>
         public static bool QuitRequested { get; internal set; }
 
-        /// <summary>One frame: Start for components not started, Update, Invoke timers, coroutines, LateUpdate,
+        /// <summary>One frame: Start for components not started, Update, Invoke timers, coroutines, LateUpdate, OnGUI,
         /// end-of-frame coroutines, deferred Destroy calls and a pending level load; Time advances by deltaTime.</summary>
         public static void Step(float deltaTime)
         {
@@ -46,6 +46,9 @@ namespace UnityEngine
             RunCoroutines(false);
             foreach (var b in list)
                 if (!b.destroyed && b.enableCalled && b.started) Call(b, "LateUpdate");
+            foreach (var b in list)
+                if (!b.destroyed && b.enableCalled && b.started) Call(b, "OnGUI");
+            GUI.EndFrame();
             inEndOfFrame = true;
             RunCoroutines(true);
             inEndOfFrame = false;

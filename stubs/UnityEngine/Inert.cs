@@ -1,6 +1,6 @@
 // Stand-in for the game engine (UnityEngine): inert components and assets that only keep the values set on
 // them: audio, camera, particles, renderers, materials, shaders, textures, meshes, colliders, animation,
-// Android bridges, immediate-mode GUI and gizmos.
+// Android bridges and gizmos. The immediate-mode GUI records what OnGUI draws for the host (GUI.Drawn).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -510,6 +510,21 @@ namespace UnityEngine
     public class GUILayoutOption { }
     public static class GUI
     {
+        // What OnGUI drew in the last frame, one control a line: its name (kind#n, the n-th of that kind
+        // drawn) and its text or value. The host clicks or types into one by that name: the Button answers
+        // true in the next frame, the TextField or VerticalSlider returns what was typed.
+        public static List<KeyValuePair<string, string>> Drawn = new List<KeyValuePair<string, string>>();
+        static List<KeyValuePair<string, string>> drawing = new List<KeyValuePair<string, string>>();
+        static readonly Dictionary<string, string> given = new Dictionary<string, string>();
+        public static void Give(string name, string value) { given[name] = value; }
+        internal static void EndFrame() { Drawn = drawing; drawing = new List<KeyValuePair<string, string>>(); given.Clear(); }
+        static string Draw(string kind, string text)
+        {
+            string name = kind + "#" + (drawing.FindAll(d => d.Key.StartsWith(kind + "#")).Count + 1), value;
+            given.TryGetValue(name, out value);
+            drawing.Add(new KeyValuePair<string, string>(name, kind == "Button" || value == null ? text : value));
+            return value;
+        }
         public static GUISkin skin { get; set; }
         public static Color color { get; set; }
         public static Color backgroundColor { get; set; }
@@ -519,7 +534,7 @@ namespace UnityEngine
         public static Matrix4x4 matrix { get; set; }
         public static bool changed { get; set; }
         static GUI() { skin = new GUISkin(); color = backgroundColor = contentColor = Color.white; enabled = true; matrix = Matrix4x4.identity; }
-        public static void Label(Rect r, string text) { }
+        public static void Label(Rect r, string text) { Draw("Label", text); }
         public static void Label(Rect r, string text, GUIStyle style) { }
         public static void Label(Rect r, Texture image) { }
         public static void Label(Rect r, GUIContent content) { }
@@ -529,19 +544,23 @@ namespace UnityEngine
         public static void Box(Rect r, GUIContent content) { }
         public static void DrawTexture(Rect r, Texture image) { }
         public static void DrawTexture(Rect r, Texture image, ScaleMode mode) { }
-        public static bool Button(Rect r, string text) { return false; }
+        public static bool Button(Rect r, string text) { return Draw("Button", text) != null; }
         public static bool Button(Rect r, string text, GUIStyle style) { return false; }
         public static bool Button(Rect r, Texture image) { return false; }
         public static bool Button(Rect r, GUIContent content) { return false; }
         public static bool RepeatButton(Rect r, string text) { return false; }
         public static bool Toggle(Rect r, bool value, string text) { return value; }
-        public static string TextField(Rect r, string text) { return text; }
+        public static string TextField(Rect r, string text) { return Draw("TextField", text) ?? text; }
         public static string TextField(Rect r, string text, int maxLength) { return text; }
         public static string TextField(Rect r, string text, GUIStyle style) { return text; }
         public static string TextArea(Rect r, string text) { return text; }
         public static string PasswordField(Rect r, string password, char maskChar) { return password; }
         public static float HorizontalSlider(Rect r, float value, float left, float right) { return value; }
-        public static float VerticalSlider(Rect r, float value, float top, float bottom) { return value; }
+        public static float VerticalSlider(Rect r, float value, float top, float bottom)
+        {
+            string v = Draw("VerticalSlider", value.ToString(System.Globalization.CultureInfo.InvariantCulture));
+            return v == null ? value : Mathf.Clamp(float.Parse(v, System.Globalization.CultureInfo.InvariantCulture), top, bottom);
+        }
         public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect) { return scrollPosition; }
         public static void EndScrollView() { }
         public static void BeginGroup(Rect r) { }

@@ -189,4 +189,15 @@ public class CoreTests
         Assert.Equal("未知的用户", Wait(() => error));
         Global.CurrentRole = null;
     }
+
+    // GameStart with debug on adds its GM console: a card command typed there and sent with its own button reaches the bag.
+    [Fact]
+    public void GmConsoleCardReachesBag()
+    {
+        GameHost.Login("gm1", "调试");
+        GameHost.Run(0.1f);
+        Program.Run("type GUI/TextField card:赵云,0,20", GameHost.uiRoot);
+        Program.Run("click GUI/Button#3", GameHost.uiRoot);
+        Assert.True(GameHost.Until(() => UIDataManager.Instance.role.Bag.Exists(c => c.Name == "赵云" && c.Level == 20)), GameHost.Screen());
+    }
 }
