@@ -112,7 +112,7 @@ namespace GameServer
                 _id = id, Name = (string)h["name"], Sex = I(h, "sex"), Country = I(h, "country"), Character = I(h, "character"),
                 Type = I(h, "type"), HeroType = (HeroType)I(h, "type"), Mode = 1, Level = 1, ATKS = D(h, "atks"),
                 Critical = I(h, "crit"), CriticalAdd = 50, Dodge = I(h, "dodge"), DF = I(h, "df"), Defense = I(h, "df"),
-                AideId = "head_" + id, CardId = "card_" + id, ExpLvMax = 100, Worth = I(h, "worth"), SkillLevel = 1, BaseExp = 1.5f,
+                AideId = "head_" + id, CardId = id, ExpLvMax = 100, Worth = I(h, "worth"), SkillLevel = 1, BaseExp = 1.5f,
             };
             for (int q = 0; q < 5; q++)
                 hero.lvData.Add(new HeroLevelData

@@ -271,8 +271,8 @@ public class Buildings2Tests
         Enter("b2-atlas", "图鉴");
         Facade.Instance.SendNotification("OPEN_ATLAS_VIEW");
         Assert.True(GameHost.Until(() => UIDataManager.Instance.cardCollectConfig.Count > 0), GameHost.Screen());
-        Assert.True(GameHost.Until(() => Text("Atlas/Bag/count") == "0/1"), GameHost.Screen());
-        Assert.Equal("甄姬", Text("Atlas/Bag/ClipView/Panel/ItemRoot/Item(Clone)/Detials/Item1/Name"));
+        Assert.True(GameHost.Until(() => Text("Atlas/Bag/count") == "0/4"), GameHost.Screen());
+        Assert.Equal("黄月英", Text("Atlas/Bag/ClipView/Panel/ItemRoot/Item(Clone)/Detials/Item1/Name"));
     }
 
     // National war (OPEN_NATIONAL_VIEW; nothing in the code sends it): static content only. Its prefab holds the rule, lineup

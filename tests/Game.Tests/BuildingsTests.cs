@@ -192,8 +192,8 @@ public class BuildingsTests
         Assert.True(GameHost.Find(goods + "Good0/BuyTipShow") != null);
         Assert.Equal("2000", Text(goods + "Good0/MoneyAmount"));
         Assert.Equal("赵云", Text(goods + "Good0/Name"));   // the good's reward text (ItemDesc) names and pictures it
-        Assert.Equal("card_h7", UIDataManager.Instance.GetHeroBaseConfigByName("赵云").CardId);
-        Assert.StartsWith("Ccard_h7", GameHost.Find(goods + "Good0/GoodShowSprite").GetComponent<UISprite>().spriteName);
+        Assert.Equal("10504", UIDataManager.Instance.GetHeroBaseConfigByName("赵云").CardId);
+        Assert.StartsWith("C10504", GameHost.Find(goods + "Good0/GoodShowSprite").GetComponent<UISprite>().spriteName);
         Assert.Equal("5", Text(goods + "Good1/GoodAmount"));
         GameHost.Click("NewShop/Shopmanager/Tab/MainShop/Bnt");
         Assert.True(GameHost.Until(() => Text(goods + "Good0/BuyLabel") == "已购买"));

@@ -206,6 +206,28 @@ public class FightTests
         Assert.Equal(zhangFei, enemy.RoleData.HurtSkillDamage > 0);
     }
 
+    // A server hero's own kill skill: Lü Bu as the server deals the card (40506, SkillBiSha: his attack rises by the
+    // skill's value in percent), his seat tapped once it is ready, raises his attack, and the fight's label says so.
+    [Fact]
+    public void TappedSeatCastsTheServerHerosOwnKillSkill()
+    {
+        Start("fightlvbu", GameManager.GameMODE.NORMAL);
+        Role got = null;
+        Cmds1.DebugGetSpecificCard("吕布", 0, 1, r => got = r);
+        Assert.True(GameHost.Until(() => got != null));
+        DataSource.CurrentPlyaerTeam = FightScene.Team(got.Bag.Single(h => h.Name == "吕布"));
+        DataSource.CurrentEnemyZhen = FightScene.Stage(1, 7, Wave("E1", 1, 1000000), Wave("E2", 1, 10), Wave("E3", 1, 10));
+        var s = FightScene.Build().Started();
+        var me = HeroManager.PlayerHeros[0].RoleData;
+        var seat = s.Ui.GetComponentsInChildren<UISeat>().Single(u => u.HeroManager.RoleData == me);
+        Assert.True(s.RunUntil(() => seat.BoxCollider.enabled, 30));
+        int atk = me.ATK;
+        GameHost.Click("UiSkillManager/" + seat.name);
+        Assert.True(s.RunUntil(() => me.ATK > atk, 10));
+        Assert.Equal(atk + (int)(me.BaseATK * me.SkillDataBiSha[0] * 0.01), me.ATK);
+        Assert.Contains("\"攻击提升\"", GameHost.Screen());
+    }
+
     // A combo (SkillLianXie) from the server's table: Lü Bu with Diao Chan in the team gains 10% attack, and so
     // does she; a hero outside the pair keeps its attack.
     [Fact]
