@@ -1,7 +1,8 @@
 // The host's part of the art: what the prefabs and scenes set in the editor that the engine stand-in's link rule
 // (stubs/UnityEngine/Links.cs) can't tell. Each list of links holds as many entries as the art gives it (children
 // named after the field and a number from 0); the events the editor wires to buttons and tweens; the panels and prefabs that a link points at start hidden where the
-// art keeps them hidden until the game shows or copies them; the team screen's two row grids know their row.
+// art keeps them hidden until the game shows or copies them; the team screen's two row grids know their row and take
+// dropped cards, its cards drag, its bag is tagged.
 // Engine.Art runs this on every placeholder's component before the rule links the rest; Engine.ArtUnset names the
 // links that the art leaves empty.
 using System;
@@ -23,7 +24,8 @@ public static class Art
     // Links that the art sets to another child than the one named after the field ("." is the object itself).
     static readonly Dictionary<string, string> Paths = new Dictionary<string, string>
     {
-        { "HeroManager.MySkeletonAnimation", "Model" }, { "Chouka.CardBMasktTweenAlpha", "CardBMaskt" }, { "UISeat.BoxCollider", "." }, { "FightResultLimitWin.TeasureAniOb", "Treasure/TeasureAniOb" }, { "SkillManager.PreEffect", "PreEffect" },
+        { "HeroManager.MySkeletonAnimation", "Model" }, { "Chouka.CardBMasktTweenAlpha", "CardBMaskt" }, { "UISeat.BoxCollider", "." }, { "FightResultLimitWin.TeasureAniOb", "Treasure/TeasureAniOb" },
+        { "PlotManagerInfinite.TeasureAniOb", "Treasure/TeasureAniOb" }, { "SkillManager.PreEffect", "PreEffect" },
     };
 
     // Fields, or the types of panels wherever a link points at one.
@@ -78,7 +80,8 @@ public static class Art
             UIEventListener.Get(c.transform.Find("Btn1").gameObject).onClick = g => chouka.AgainBtn();
             UIEventListener.Get(c.transform.Find("Btn2").gameObject).onClick = g => chouka.CloseBtn();
         }
-        // The result panels' buttons: a boss's or a timed stage's treasure, and the way out of the fight.
+        // The result panels' buttons: a boss's, a timed stage's or a tower floor's treasure, and the way out of the fight (the
+        // tower's goes on to the next floor).
         var bossWin = c as FightResultBossWin;
         if (bossWin != null)
         {
@@ -91,17 +94,28 @@ public static class Art
             UIEventListener.Get(c.transform.Find("Treasure/TeasureAniOb").gameObject).onClick = g => limitWin.OnClick_Treasure();
             UIEventListener.Get(c.transform.Find("ExitButton").gameObject).onClick = g => limitWin.Exit();
         }
+        var towerWin = c as PlotManagerInfinite;
+        if (towerWin != null)
+        {
+            UIEventListener.Get(c.transform.Find("Treasure/TeasureAniOb").gameObject).onClick = g => towerWin.OnClick_Treasure();
+            UIEventListener.Get(c.transform.Find("ExitButton").gameObject).onClick = g => towerWin.Exit();
+        }
         if (c is FightResultBossFail)
             UIEventListener.Get(c.transform.Find("EscFightResultbtn").gameObject).onClick = g => GameObject.Find("_GameManager").GetComponent<GameManager>().ExitFightScence();
         // A stage's talk goes on at a tap on its box.
         if (c is RunDialogBox) c.gameObject.GetComponent<UIButton>().onClick.Add(new EventDelegate((MonoBehaviour)c, "DialogOnClick"));
-        // The team screen's row grids, Row1 and Row2 (MyUiGrid counts seats from its row), each with the other.
+        // The team screen's row grids, Row1 and Row2 (MyUiGrid counts seats from its row), each with the other; a card
+        // dropped on a row is seated there.
         var grid = c as MyUiGrid;
         if (grid != null && grid.GetComponentInParent<UiEmbattle>() != null && (c.name == "Row1" || c.name == "Row2"))
         {
             grid.Row = c.name == "Row1" ? 1 : 2;
             grid.GridOhter = c.transform.parent.Find(c.name == "Row1" ? "Row2" : "Row1").GetComponent<MyUiGrid>();
+            if (c.GetComponents<UIDragDropContainer>().Length == 0) c.gameObject.AddComponent<UIDragDropContainer>().reparentTarget = c.transform;
         }
+        // Its cards drag (MyDragDrop), and a card dropped out of the rows goes to the bag, the object tagged Bag.
+        if (c is CardItem && c.GetComponents<MyDragDrop>().Length == 0) c.gameObject.AddComponent<MyDragDrop>();
+        if (c is UiEmbattle) c.transform.Find("Bag").tag = "Bag";
     }
 
     static object Entry(Transform t, Type element)

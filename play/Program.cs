@@ -17,7 +17,7 @@ public static class Program
         var uiRoot = Boot(args.Length > 0 ? args[0] : Directory.GetCurrentDirectory());
         var input = new BlockingCollection<string>();
         new Thread(() => { string l; while ((l = Console.ReadLine()) != null) input.Add(l); input.CompleteAdding(); }) { IsBackground = true }.Start();
-        Console.WriteLine("commands: show | click <path> | type <path> <text or slider value> | wait <seconds> | quit   (name#2: the second of that name)");
+        Console.WriteLine("commands: show | click <path> | drag <path> <onto-path> | type <path> <text or slider value> | wait <seconds> | quit   (name#2: the second of that name)");
         while (!Engine.QuitRequested)
         {
             string line;
@@ -90,7 +90,13 @@ public static class Program
             case "click":
                 if (target == null) Console.WriteLine("no active object " + (parts.Length > 1 ? parts[1] : ""));
                 else if (!Tappable(target)) Console.WriteLine("not clickable now " + parts[1]);
-                else target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+                else Tap(target);
+                break;
+            case "drag":
+                var onto = parts.Length > 2 ? Locate(uiRoot.transform, parts[2]) : null;
+                if (target == null || onto == null) Console.WriteLine("no active object " + (target == null ? (parts.Length > 1 ? parts[1] : "") : parts[2]));
+                else if (!Tappable(target)) Console.WriteLine("not clickable now " + parts[1]);
+                else Drag(target, onto);
                 break;
             case "type":
                 // GetComponents adds nothing, where GetComponent on a placeholder would.
@@ -105,13 +111,39 @@ public static class Program
                 else target.GetComponent<UIInput>().value = parts.Length > 2 ? parts[2] : "";
                 break;
             case "wait":
-                float seconds = parts.Length > 1 ? float.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture) : 1f;
-                for (float t = 0; t < seconds; t += Frame) { Engine.Step(Frame); Thread.Sleep((int)(Frame * 1000)); }
+                Frames(parts.Length > 1 ? float.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture) : 1f);
                 break;
             case "quit": return false;
             default: Console.WriteLine("unknown command " + parts[0]); break;
         }
         return true;
+    }
+
+    static void Frames(float seconds) { for (float t = 0; t < seconds; t += Frame) { Engine.Step(Frame); Thread.Sleep((int)(Frame * 1000)); } }
+
+    /// <summary>A tap as NGUI gives it to the object under the finger: pressed, held the frames a tap takes, released, clicked.</summary>
+    static void Tap(GameObject go)
+    {
+        go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+        Frames(0.1f);
+        go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+        go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+    }
+
+    /// <summary>
+    /// A drag as NGUI gives it: pressed, the drag starts as the finger moves, moves over frames to the other object,
+    /// which NGUI finds under the finger at the release (UICamera.hoveredObject), the drag ends, the finger lifts.
+    /// </summary>
+    public static void Drag(GameObject go, GameObject onto)
+    {
+        go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+        Frames(0.1f);
+        go.SendMessage("OnDragStart", SendMessageOptions.DontRequireReceiver);
+        Vector2 step = (onto.transform.position - go.transform.position) / 5f;
+        for (int i = 0; i < 5; i++) { go.SendMessage("OnDrag", step, SendMessageOptions.DontRequireReceiver); Frames(Frame); }
+        UICamera.hoveredObject = onto;
+        go.SendMessage("OnDragEnd", SendMessageOptions.DontRequireReceiver);
+        go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
     }
 
     // The active object whose path under UI_Root ends with the given path (names joined by '/'); "name#n"

@@ -131,6 +131,35 @@ public class Buildings2Tests
         Assert.Equal("金币副本", DataSource.CurrentEnemyZhen.Name);
     }
 
+    // Tower (OnClickBtn case 6 → PataDup): the first floor, fought with an aid, is won; its treasure shows the floor's
+    // reward and ExitButton goes on to the next floor, the tower's attempts one fewer.
+    [Fact]
+    public void TowerFloorWonShowsItsTreasureAndExitGoesOn()
+    {
+        Enter("b2-tower", "登塔");
+        GameHost.Click("Map/Tower");
+        Assert.True(GameHost.Until(() => GameHost.Find("PataDup/ClipView/Panel/ItemRoot/Item(Clone)/Btn_Join") != null), GameHost.Screen());
+        GameHost.Click("PataDup/ClipView/Panel/ItemRoot/Item(Clone)/Btn_Join");
+        Assert.True(GameHost.Until(() => GameHost.Find("MapMessage/Detial/Tips4/Enter") != null), GameHost.Screen());
+        GameHost.Click("MapMessage/Detial/Tips4/Enter");
+        Assert.True(GameHost.Until(() => GameHost.Screen().Contains("陌生")), GameHost.Screen());
+        GameHost.Click("AidSelect/ClipView/Panel/ItemRoot/Item(Clone)");
+        GameHost.Click("AidSelect/Btn_Confirm");
+        Assert.True(GameHost.Until(() => GameHost.Find("Embattle") != null && GameHost.Find("Embattle").GetComponent<UiEmbattle>().IsLoadHeros
+            && !GameHost.Find("Embattle").GetComponent<UiEmbattle>().NeedWait), GameHost.Screen());
+        GameHost.Click("Embattle/Trigger_Commit");
+        Func<GameManager> game = () => UnityEngine.Object.FindObjectOfType<GameManager>();
+        string treasure = "PlotManagerInfinite/Treasure/TeasureAniOb";
+        Assert.True(GameHost.Until(() => game() != null && game().InfinitiGameState == GameManager.GameInfiniti.StepWin
+            && GameHost.Find(treasure) != null && GameHost.Find(treasure).GetComponent<UnityEngine.BoxCollider>().enabled, 120f), GameHost.Screen());
+        GameHost.Click(treasure);
+        GameHost.Run(2f);
+        Assert.Equal(("300", "20"), (Text("PlotManagerInfinite/LabelValueCoin"), Text("PlotManagerInfinite/LabelValueExp")));
+        GameHost.Click("PlotManagerInfinite/ExitButton");
+        Assert.True(GameHost.Until(() => game().Wave == 1 && game().PlotManagerInfinite.Value1.spriteName == "2"), GameHost.Screen());
+        Assert.Equal(2, DataSource.PaTaZhenConfigs[0].LastNum);
+    }
+
     // Guild (OnClickBtn case 7 → OPEN_GUID = NotifyDef.OPEN_GUILD): with no guild the guild list opens. A leader creates a
     // guild (refused while short of the form's coins), sets its description and icon; skills show '功能暂未开放'. A second
     // player applies to a seeded guild (pending: its leader never answers) and cancels, finds the new guild by name and

@@ -112,6 +112,33 @@ public class BuildingsTests
         Assert.Equal(5, DataSource.AddFriendShip);
     }
 
+    // The team screen's cards drag (MyDragDrop): the one card dragged onto the bag leaves the team with its leadership,
+    // the commit then finds no one to fight, and the team screen opened again shows the team as left.
+    [Fact]
+    public void CardDraggedOntoTheBagLeavesTheTeam()
+    {
+        Player("bld-drag", "拖拽");
+        GameHost.Click("Map/Battle");
+        System.Action open = () =>
+        {
+            Assert.True(GameHost.Until(() => GameHost.Find("Chapter0/Sections/item0") != null));
+            GameHost.Click("Chapter0/Sections/item0");
+            Assert.True(GameHost.Until(() => GameHost.Find("MapMessage/Detial/Tips4/Enter") != null));
+            GameHost.Click("MapMessage/Detial/Tips4/Enter");
+            Assert.True(GameHost.Until(() => GameHost.Find("Embattle") != null && Embattle().IsLoadHeros && !Embattle().NeedWait));
+        };
+        open();
+        Assert.Equal("7", Embattle().LabelLeadshipCurrent.text);
+        Program.Drag(GameHost.Find("Embattle/Row1/CardItem"), GameHost.Find("Embattle/Bag"));
+        Assert.Empty(CardItem.CList);
+        Assert.Equal("0", Embattle().LabelLeadshipCurrent.text);
+        GameHost.Click("Embattle/Trigger_Commit");
+        Assert.Equal("没有能上场的武将", Embattle().HintManager.Label.text);
+        GameHost.Click("Embattle/Btn_Close");
+        open();
+        Assert.Empty(CardItem.CList);
+    }
+
     /// <summary>The team screen's script, which EmbattleView adds to its prefab.</summary>
     static UiEmbattle Embattle() { return GameHost.Find("Embattle").GetComponent<UiEmbattle>(); }
 

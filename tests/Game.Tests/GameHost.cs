@@ -70,6 +70,7 @@ public static class GameHost
         UIManager.Instance.lastOpen = UIManager.Instance.lastClose = null;
         // ... and the tables a new process has not read yet (the opening fight's nameless enemy meets the combo table).
         typeof(UIDataManager).GetField("lianXieSkillDic", flags | System.Reflection.BindingFlags.Instance).SetValue(UIDataManager.Instance, null);
+        DataSource.PaTaZhenConfigs = null;   // ... and the tower's floors with the last account's attempts
         uiRoot = Program.Boot(Repo);
         string prefs = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(prefs);
