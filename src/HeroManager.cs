@@ -114,6 +114,9 @@ public class HeroManager : MonoBehaviour {
         if (side != null && !side.Contains(this)) {
             side.Add(this);
         }
+        if (RoleData.Team != null) {
+            RoleData.Team.HeroJoined();
+        }
         ModelManager.Setup();
         DataManager.Setup();
         TargetSelect.Setup();

@@ -71,6 +71,11 @@ public class TeamManager : MonoBehaviour {
         }
     }
 
+    /// <summary>A hero set up for this team after it was over (the tower's next floor): the team fights again.</summary>
+    public void HeroJoined() {
+        _over = false;
+    }
+
     public bool HasRow1Hero {
         get { return MyHeros.Exists(h => h.RoleData.Row == 1); }
     }

@@ -132,9 +132,9 @@ public class Buildings2Tests
     }
 
     // Tower (OnClickBtn case 6 → PataDup): the first floor, fought with an aid, is won; its treasure shows the floor's
-    // reward and ExitButton goes on to the next floor, the tower's attempts one fewer.
+    // reward and ExitButton goes on to the next floor; after the last one the way out leads back, the attempts one fewer.
     [Fact]
-    public void TowerFloorWonShowsItsTreasureAndExitGoesOn()
+    public void TowerFloorsWonShowTheirTreasureAndExitLeadsBack()
     {
         Enter("b2-tower", "登塔");
         GameHost.Click("Map/Tower");
@@ -150,13 +150,19 @@ public class Buildings2Tests
         GameHost.Click("Embattle/Trigger_Commit");
         Func<GameManager> game = () => UnityEngine.Object.FindObjectOfType<GameManager>();
         string treasure = "PlotManagerInfinite/Treasure/TeasureAniOb";
-        Assert.True(GameHost.Until(() => game() != null && game().InfinitiGameState == GameManager.GameInfiniti.StepWin
-            && GameHost.Find(treasure) != null && GameHost.Find(treasure).GetComponent<UnityEngine.BoxCollider>().enabled, 120f), GameHost.Screen());
-        GameHost.Click(treasure);
-        GameHost.Run(2f);
-        Assert.Equal(("300", "20"), (Text("PlotManagerInfinite/LabelValueCoin"), Text("PlotManagerInfinite/LabelValueExp")));
-        GameHost.Click("PlotManagerInfinite/ExitButton");
-        Assert.True(GameHost.Until(() => game().Wave == 1 && game().PlotManagerInfinite.Value1.spriteName == "2"), GameHost.Screen());
+        for (int floor = 1; floor <= 2; floor++)
+        {
+            Assert.True(GameHost.Until(() => game() != null && game().InfinitiGameState == GameManager.GameInfiniti.StepWin
+                && GameHost.Find(treasure) != null && GameHost.Find(treasure).GetComponent<UnityEngine.BoxCollider>().enabled, 120f), GameHost.Screen());
+            GameHost.Click(treasure);
+            GameHost.Run(2f);
+            if (floor == 1) Assert.Equal(("300", "20"), (Text("PlotManagerInfinite/LabelValueCoin"), Text("PlotManagerInfinite/LabelValueExp")));
+            GameHost.Click("PlotManagerInfinite/ExitButton");
+        }
+        // The last floor won, the tower is done: its ExitButton leads back to the main scene.
+        Assert.True(GameHost.Until(() => GameHost.Find("PlotManagerCom/ExitButton") != null, 20f), GameHost.Screen());
+        GameHost.Click("PlotManagerCom/ExitButton");
+        Assert.True(GameHost.Until(() => GameHost.Find("Map/Tower") != null, 20f), GameHost.Screen());
         Assert.Equal(2, DataSource.PaTaZhenConfigs[0].LastNum);
     }
 
