@@ -15,10 +15,7 @@ public class EventDelegate
 		public UnityEngine.Object obj;
 		public string field;
 		object mValue;
-		public Type expectedType = typeof(void);
 		public Parameter() { }
-		public Parameter(UnityEngine.Object obj, string field) { this.obj = obj; this.field = field; }
-		public Parameter(object val) { mValue = val; }
 		public object value
 		{
 			get
@@ -36,7 +33,6 @@ public class EventDelegate
 			}
 			set { mValue = value; }
 		}
-		public Type type { get { object v = value; return v != null ? v.GetType() : expectedType; } }
 	}
 
 	MonoBehaviour mTarget;
@@ -61,25 +57,13 @@ public class EventDelegate
 				MethodInfo m = FindMethod();
 				ParameterInfo[] ps = m != null ? m.GetParameters() : new ParameterInfo[0];
 				mParameters = new Parameter[ps.Length];
-				for (int i = 0; i < ps.Length; ++i) mParameters[i] = new Parameter { expectedType = ps[i].ParameterType };
+				for (int i = 0; i < ps.Length; ++i) mParameters[i] = new Parameter();
 			}
 			return mParameters;
 		}
 	}
 
 	public bool isValid { get { return mCachedCallback != null || (mTarget != null && !string.IsNullOrEmpty(mMethodName)); } }
-	public bool isEnabled
-	{
-		get
-		{
-			if (mCachedCallback != null)
-			{
-				var mb = mCachedCallback.Target as MonoBehaviour;
-				return mb == null || mb.enabled;
-			}
-			return mTarget != null && mTarget.enabled;
-		}
-	}
 
 	MethodInfo FindMethod()
 	{
@@ -113,8 +97,6 @@ public class EventDelegate
 		m.Invoke(mTarget, args);
 		return true;
 	}
-
-	public void Clear() { mTarget = null; mMethodName = null; mCachedCallback = null; mParameters = null; }
 
 	public override bool Equals(object obj)
 	{
@@ -152,28 +134,6 @@ public class EventDelegate
 		}
 	}
 
-	public static bool IsValid(List<EventDelegate> list)
-	{
-		if (list != null) foreach (var d in list) if (d != null && d.isValid) return true;
-		return false;
-	}
-
-	public static EventDelegate Set(List<EventDelegate> list, Callback callback)
-	{
-		if (list == null) return null;
-		var d = new EventDelegate(callback);
-		list.Clear();
-		list.Add(d);
-		return d;
-	}
-
-	public static void Set(List<EventDelegate> list, EventDelegate del)
-	{
-		if (list == null) return;
-		list.Clear();
-		list.Add(del);
-	}
-
 	public static EventDelegate Add(List<EventDelegate> list, Callback callback) { return Add(list, callback, false); }
 	public static EventDelegate Add(List<EventDelegate> list, Callback callback, bool oneShot)
 	{
@@ -185,7 +145,6 @@ public class EventDelegate
 		return nd;
 	}
 
-	public static void Add(List<EventDelegate> list, EventDelegate ev) { Add(list, ev, ev != null && ev.oneShot); }
 	public static void Add(List<EventDelegate> list, EventDelegate ev, bool oneShot)
 	{
 		if (list == null || ev == null) return;
@@ -194,20 +153,6 @@ public class EventDelegate
 		copy.oneShot = oneShot;
 		if (ev.mParameters != null) copy.mParameters = ev.mParameters;
 		list.Add(copy);
-	}
-
-	public static bool Remove(List<EventDelegate> list, Callback callback)
-	{
-		if (list == null) return false;
-		for (int i = 0; i < list.Count; ++i) if (list[i] != null && list[i].Equals(callback)) { list.RemoveAt(i); return true; }
-		return false;
-	}
-
-	public static bool Remove(List<EventDelegate> list, EventDelegate ev)
-	{
-		if (list == null) return false;
-		for (int i = 0; i < list.Count; ++i) if (list[i] != null && list[i].Equals(ev)) { list.RemoveAt(i); return true; }
-		return false;
 	}
 }
 
@@ -220,7 +165,6 @@ public class UIEventListener : MonoBehaviour
 	public delegate void ObjectDelegate(GameObject go, GameObject obj);
 	public delegate void KeyCodeDelegate(GameObject go, KeyCode key);
 
-	public object parameter;
 	public VoidDelegate onSubmit;
 	public VoidDelegate onClick;
 	public VoidDelegate onDoubleClick;
@@ -353,11 +297,8 @@ public class UIButtonColor : UIWidgetContainer
 	protected Color mDefaultColor = Color.white;
 	protected State mState = State.Normal;
 
-	public Color defaultColor { get { return mDefaultColor; } set { mDefaultColor = value; } }
-	public State state { get { return mState; } set { SetState(value, false); } }
 	public virtual bool isEnabled { get { return enabled; } set { enabled = value; } }
 	public virtual void SetState(State state, bool instant) { mState = state; }
-	public void ResetDefaultColor() { }
 }
 
 public class UIButton : UIButtonColor
@@ -410,7 +351,6 @@ public class UIToggle : UIWidgetContainer
 
 	public int group = 0;
 	public UIWidget activeSprite;
-	public Animation activeAnimation;
 	public bool startsActive;
 	public bool instantTween;
 	public bool optionCanBeNone;
@@ -424,15 +364,6 @@ public class UIToggle : UIWidgetContainer
 	{
 		get { return mStarted ? mIsActive : startsActive; }
 		set { if (!mStarted) startsActive = value; else if (group == 0 || value || optionCanBeNone || !mStarted) Set(value); }
-	}
-
-	public bool isChecked { get { return value; } set { this.value = value; } }
-	public bool isColliderEnabled { get { return enabled; } }
-
-	public static UIToggle GetActiveToggle(int group)
-	{
-		foreach (var t in list) if (t != null && t.group == group && t.mIsActive) return t;
-		return null;
 	}
 
 	void OnEnable() { if (!list.Contains(this)) list.Add(this); }
@@ -480,8 +411,6 @@ public class UIInput : MonoBehaviour
 {
 	public enum InputType { Standard, AutoCorrect, Password }
 	public enum Validation { None, Integer, Float, Alphanumeric, Username, Name }
-	public enum KeyboardType { Default, ASCIICapable, NumbersAndPunctuation, URL, NumberPad, PhonePad, NamePhonePad, EmailAddress }
-	public enum OnReturnKey { Default, Submit, NewLine }
 	public delegate char OnValidate(string text, int charIndex, char addedChar);
 
 	public static UIInput current;
@@ -489,16 +418,9 @@ public class UIInput : MonoBehaviour
 
 	public UILabel label;
 	public InputType inputType = InputType.Standard;
-	public OnReturnKey onReturnKey = OnReturnKey.Default;
-	public KeyboardType keyboardType = KeyboardType.Default;
-	public bool hideInput;
 	public Validation validation = Validation.None;
 	public int characterLimit = 0;
 	public string savedAs;
-	public GameObject selectOnTab;
-	public Color activeTextColor = Color.white;
-	public Color caretColor = Color.white;
-	public Color selectionColor = Color.white;
 	public List<EventDelegate> onSubmit = new List<EventDelegate>();
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	public OnValidate onValidate;
@@ -506,10 +428,7 @@ public class UIInput : MonoBehaviour
 	[SerializeField] protected string mValue = "";
 	[SerializeField] protected string mDefaultText = "";
 
-	public string defaultText { get { return mDefaultText; } set { mDefaultText = value ?? ""; UpdateLabel(); } }
 	public string text { get { return value; } set { this.value = value; } }
-	public bool isSelected { get { return selection == this; } set { if (!value) { if (selection == this) selection = null; } else selection = this; } }
-	public int cursorPosition { get { return mValue.Length; } set { } }
 
 	public string value
 	{
@@ -585,30 +504,20 @@ public class UIInput : MonoBehaviour
 
 	void OnSubmit() { Submit(); }
 	void OnSelect(bool isSelected) { if (isSelected) selection = this; else if (selection == this) selection = null; }
-	public void RemoveFocus() { isSelected = false; }
-	public void SaveValue() { if (!string.IsNullOrEmpty(savedAs)) PlayerPrefs.SetString(savedAs, mValue); }
-	public void LoadValue() { if (!string.IsNullOrEmpty(savedAs) && PlayerPrefs.HasKey(savedAs)) value = PlayerPrefs.GetString(savedAs); }
 }
 
 public class UIProgressBar : UIWidgetContainer
 {
-	public enum FillDirection { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
 	public delegate void OnDragFinished();
 
 	public static UIProgressBar current;
 	public OnDragFinished onDragFinished;
-	public Transform thumb;
 	public int numberOfSteps = 0;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
 	[SerializeField] protected UIWidget mBG;
 	[SerializeField] protected UIWidget mFG;
 	[SerializeField] protected float mValue = 1f;
-	[SerializeField] protected FillDirection mFill = FillDirection.LeftToRight;
-
-	public UIWidget foregroundWidget { get { return mFG; } set { mFG = value; ForceUpdate(); } }
-	public UIWidget backgroundWidget { get { return mBG; } set { mBG = value; } }
-	public FillDirection fillDirection { get { return mFill; } set { mFill = value; ForceUpdate(); } }
 
 	public float value
 	{
@@ -645,15 +554,12 @@ public class UIProgressBar : UIWidgetContainer
 
 public class UISlider : UIProgressBar
 {
-	public float sliderValue { get { return value; } set { this.value = value; } }
-	public UIWidget foreground { get { return mFG; } set { mFG = value; } }
 }
 
 public class UIScrollBar : UIProgressBar
 {
 	[SerializeField] protected float mSize = 1f;
 	public float barSize { get { return mSize; } set { mSize = Mathf.Clamp01(value); ForceUpdate(); } }
-	public float scrollValue { get { return value; } set { this.value = value; } }
 }
 
 public class UIDragDropItem : MonoBehaviour

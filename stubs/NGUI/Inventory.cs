@@ -3,19 +3,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class InvStat
-{
-	public enum Identifier { Strength, Constitution, Agility, Intelligence, Damage, Crit, Armor, Health, Mana, Other }
-	public enum Modifier { Added, Percent }
-
-	public Identifier id;
-	public Modifier modifier;
-	public int amount;
-
-	public static string GetName(Identifier i) { return i.ToString(); }
-	public static int CompareArmor(InvStat a, InvStat b) { return ((int)a.id).CompareTo((int)b.id); }
-}
-
 [System.Serializable]
 public class InvBaseItem
 {
@@ -23,11 +10,9 @@ public class InvBaseItem
 
 	public int id16;
 	public string name;
-	public string description;
 	public Slot slot = Slot.None;
 	public int minItemLevel = 1;
 	public int maxItemLevel = 50;
-	public List<InvStat> stats = new List<InvStat>();
 	public GameObject attachment;
 	public Color color = Color.white;
 	public UIAtlas iconAtlas;
@@ -47,15 +32,6 @@ public class InvGameItem
 	public int baseItemID { get { return mBaseItemID; } }
 	public InvBaseItem baseItem { get { if (mBaseItem == null) mBaseItem = InvDatabase.FindByID(baseItemID); return mBaseItem; } }
 	public string name { get { return baseItem == null ? null : quality.ToString() + " " + baseItem.name; } }
-
-	public float statMultiplier
-	{
-		get
-		{
-			float mult = 0.25f + 0.125f * (int)quality;
-			return mult * (itemLevel / 50f);
-		}
-	}
 
 	public Color color
 	{
@@ -79,26 +55,7 @@ public class InvGameItem
 		}
 	}
 
-	public InvGameItem(int id) { mBaseItemID = id; }
 	public InvGameItem(int id, InvBaseItem bi) { mBaseItemID = id; mBaseItem = bi; }
-
-	public List<InvStat> CalculateStats()
-	{
-		var stats = new List<InvStat>();
-		if (baseItem == null) return stats;
-		float mult = statMultiplier;
-		foreach (InvStat bs in baseItem.stats)
-		{
-			int amount = Mathf.RoundToInt(mult * bs.amount);
-			if (amount == 0) continue;
-			InvStat found = null;
-			foreach (InvStat s in stats) if (s.id == bs.id && s.modifier == bs.modifier) { found = s; break; }
-			if (found != null) found.amount += amount;
-			else stats.Add(new InvStat { id = bs.id, modifier = bs.modifier, amount = amount });
-		}
-		stats.Sort(InvStat.CompareArmor);
-		return stats;
-	}
 }
 
 public class InvDatabase : MonoBehaviour
@@ -108,7 +65,6 @@ public class InvDatabase : MonoBehaviour
 
 	public int databaseID = 0;
 	public List<InvBaseItem> items = new List<InvBaseItem>();
-	public UIAtlas iconAtlas;
 
 	public static InvDatabase[] list
 	{
@@ -143,26 +99,12 @@ public class InvDatabase : MonoBehaviour
 		InvDatabase db = GetDatabase((id32 >> 16));
 		return db != null ? db.GetItem(id32 & 0xFFFF) : null;
 	}
-
-	public static InvBaseItem FindByName(string exact)
-	{
-		foreach (var db in list) foreach (var item in db.items) if (item.name == exact) return item;
-		return null;
-	}
-
-	public static int FindItemID(InvBaseItem item)
-	{
-		foreach (var db in list) if (db.items.Contains(item)) return (db.databaseID << 16) | item.id16;
-		return -1;
-	}
 }
 
 public class InvEquipment : MonoBehaviour
 {
 	InvGameItem[] mItems;
 	InvAttachmentPoint[] mAttachments;
-
-	public InvGameItem[] equippedItems { get { return mItems; } }
 
 	public InvGameItem Replace(InvBaseItem.Slot slot, InvGameItem item)
 	{
@@ -197,27 +139,6 @@ public class InvEquipment : MonoBehaviour
 		return item;
 	}
 
-	public InvGameItem Unequip(InvGameItem item)
-	{
-		if (item == null) return null;
-		InvBaseItem baseItem = item.baseItem;
-		return baseItem != null ? Replace(baseItem.slot, null) : item;
-	}
-
-	public InvGameItem Unequip(InvBaseItem.Slot slot) { return Replace(slot, null); }
-
-	public bool HasEquipped(InvGameItem item)
-	{
-		if (mItems != null) foreach (var i in mItems) if (i == item) return true;
-		return false;
-	}
-
-	public bool HasEquipped(InvBaseItem.Slot slot)
-	{
-		if (mItems != null) foreach (var i in mItems) if (i != null && i.baseItem != null && i.baseItem.slot == slot) return true;
-		return false;
-	}
-
 	public InvGameItem GetItem(InvBaseItem.Slot slot)
 	{
 		if (slot == InvBaseItem.Slot.None || mItems == null) return null;
@@ -232,7 +153,6 @@ public class UIItemStorage : MonoBehaviour
 	public int maxRows = 4;
 	public int maxColumns = 4;
 	public GameObject template;
-	public UIWidget background;
 	public int spacing = 128;
 	public int padding = 10;
 

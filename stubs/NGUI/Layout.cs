@@ -24,7 +24,6 @@ public class UIGrid : UIWidgetContainer
 	protected bool mReposition;
 	protected bool mInitDone;
 
-	public bool sorted { get { return sorting == Sorting.Alphabetic; } set { if (value) sorting = Sorting.Alphabetic; else if (sorting == Sorting.Alphabetic) sorting = Sorting.None; } }
 	public bool repositionNow { set { if (value) { mReposition = true; enabled = true; } } }
 
 	public static int SortByName(Transform a, Transform b) { return string.Compare(a.name, b.name); }
@@ -46,12 +45,6 @@ public class UIGrid : UIWidgetContainer
 		else if (sorting == Sorting.Custom && onCustomSort != null) list.Sort(onCustomSort);
 		return list;
 	}
-
-	public Transform GetChild(int index) { var l = GetChildList(); return index < l.Count ? l[index] : null; }
-	public int GetIndex(Transform trans) { return GetChildList().IndexOf(trans); }
-	public void AddChild(Transform trans) { AddChild(trans, true); }
-	public void AddChild(Transform trans, bool sort) { if (trans != null) { trans.parent = transform; if (sort) Reposition(); } }
-	public bool RemoveChild(Transform t) { if (t != null && t.parent == transform) { t.parent = null; Reposition(); return true; } return false; }
 
 	protected virtual void Start() { mInitDone = true; Reposition(); enabled = false; }
 	protected virtual void Update() { if (mReposition) Reposition(); enabled = false; }
@@ -102,21 +95,16 @@ public class UIScrollView : MonoBehaviour
 	public Movement movement = Movement.Horizontal;
 	public DragEffect dragEffect = DragEffect.MomentumAndSpring;
 	public bool restrictWithinPanel = true;
-	public bool disableDragIfFits;
-	public bool smoothDragStart = true;
-	public bool iOSDragEmulation = true;
 	public float scrollWheelFactor = 0.25f;
 	public float momentumAmount = 35f;
 	public UIProgressBar horizontalScrollBar;
 	public UIProgressBar verticalScrollBar;
 	public ShowCondition showScrollBars = ShowCondition.OnlyIfNeeded;
 	public Vector2 customMovement = new Vector2(1f, 0f);
-	public UIWidget.Pivot contentPivot = UIWidget.Pivot.TopLeft;
 	public OnDragNotification onDragStarted;
 	public OnDragNotification onDragFinished;
 	public OnDragNotification onMomentumMove;
 	public OnDragNotification onStoppedMoving;
-	public Vector2 relativePositionOnReset = Vector2.zero;
 
 	protected UIPanel mPanel;
 	protected Vector3 mMomentum = Vector3.zero;
@@ -129,14 +117,11 @@ public class UIScrollView : MonoBehaviour
 	public Vector3 currentMomentum { get { return mMomentum; } set { mMomentum = value; } }
 	public bool canMoveHorizontally { get { return movement == Movement.Horizontal || movement == Movement.Unrestricted || (movement == Movement.Custom && customMovement.x != 0f); } }
 	public bool canMoveVertically { get { return movement == Movement.Vertical || movement == Movement.Unrestricted || (movement == Movement.Custom && customMovement.y != 0f); } }
-	public bool shouldMoveHorizontally { get { Bounds b = bounds; return canMoveHorizontally && panel != null && b.size.x > panel.GetViewSize().x; } }
-	public bool shouldMoveVertically { get { Bounds b = bounds; return canMoveVertically && panel != null && b.size.y > panel.GetViewSize().y; } }
 	public Bounds bounds { get { return NGUIMath.CalculateRelativeWidgetBounds(transform, transform); } }
 
 	void OnEnable() { if (!list.Contains(this)) list.Add(this); }
 	void OnDisable() { list.Remove(this); }
 
-	public bool RestrictWithinBounds(bool instant) { return RestrictWithinBounds(instant, true, true); }
 	public bool RestrictWithinBounds(bool instant, bool horizontal, bool vertical)
 	{
 		if (panel == null) return false;
@@ -154,39 +139,14 @@ public class UIScrollView : MonoBehaviour
 	}
 
 	public void DisableSpring() { SpringPanel sp = GetComponent<SpringPanel>(); if (sp != null) sp.enabled = false; }
-	public void UpdateScrollbars() { UpdateScrollbars(true); }
 	public virtual void UpdateScrollbars(bool recalculateBounds) { }
-	public virtual void SetDragAmount(float x, float y, bool updateScrollbars)
-	{
-		if (panel == null) return;
-		DisableSpring();
-		Bounds b = bounds;
-		if (b.min.x == b.max.x || b.min.y == b.max.y) return;
-		Vector4 clip = panel.finalClipRegion;
-		float hx = clip.z * 0.5f, hy = clip.w * 0.5f;
-		float left = b.min.x + hx, right = b.max.x - hx, bottom = b.min.y + hy, top = b.max.y - hy;
-		float ox = canMoveHorizontally ? Mathf.Lerp(left, right, x) : clip.x;
-		float oy = canMoveVertically ? Mathf.Lerp(top, bottom, y) : clip.y;
-		MoveRelative(new Vector3(clip.x - ox, clip.y - oy, 0f));
-	}
 
-	[ContextMenu("Reset Clipping Position")]
-	public void ResetPosition()
-	{
-		mMomentum = Vector3.zero;
-		SetDragAmount(relativePositionOnReset.x, relativePositionOnReset.y, false);
-		SetDragAmount(relativePositionOnReset.x, relativePositionOnReset.y, true);
-	}
-
-	public void UpdatePosition() { }
-	public void InvalidateBounds() { }
 	public virtual void MoveRelative(Vector3 relative)
 	{
 		transform.localPosition += relative;
 		if (panel != null) { Vector2 co = panel.clipOffset; co.x -= relative.x; co.y -= relative.y; panel.clipOffset = co; }
 		UpdateScrollbars(false);
 	}
-	public void MoveAbsolute(Vector3 absolute) { MoveRelative(transform.InverseTransformPoint(absolute) - transform.InverseTransformPoint(Vector3.zero)); }
 
 	public void Press(bool pressed)
 	{
@@ -240,13 +200,9 @@ public class UIScrollView : MonoBehaviour
 public class UICenterOnChild : MonoBehaviour
 {
 	public float springStrength = 8f;
-	public float nextPageThreshold = 0f;
 	public SpringPanel.OnFinished onFinished;
 
 	UIScrollView mScrollView;
-	GameObject mCenteredObject;
-
-	public GameObject centeredObject { get { return mCenteredObject; } }
 
 	void OnEnable() { Recenter(); }
 	void OnDragFinished() { if (enabled) Recenter(); }
@@ -277,7 +233,6 @@ public class UICenterOnChild : MonoBehaviour
 		if (target != null && mScrollView != null && mScrollView.panel != null)
 		{
 			Transform pt = mScrollView.panel.cachedTransform;
-			mCenteredObject = target.gameObject;
 			Vector3 cp = pt.InverseTransformPoint(target.position);
 			Vector3 cc = pt.InverseTransformPoint(panelCenter);
 			Vector3 offset = cp - cc;
@@ -288,7 +243,6 @@ public class UICenterOnChild : MonoBehaviour
 			SpringPanel sp = SpringPanel.Begin(mScrollView.panel.cachedGameObject, pt.localPosition - offset, springStrength);
 			sp.onFinished = onFinished;
 		}
-		else mCenteredObject = null;
 	}
 
 	public void CenterOn(Transform target)
@@ -304,45 +258,13 @@ public class UICenterOnChild : MonoBehaviour
 
 public static class NGUITools
 {
-	public static float soundVolume = 1f;
-	public static bool fileAccess { get { return true; } }
-	public static string clipboard { get; set; }
-
 	public static AudioSource PlaySound(AudioClip clip) { return null; }
-	public static AudioSource PlaySound(AudioClip clip, float volume) { return null; }
-	public static AudioSource PlaySound(AudioClip clip, float volume, float pitch) { return null; }
 
 	public static int RandomRange(int min, int max) { return min == max ? min : UnityEngine.Random.Range(min, max + 1); }
-	public static string GetHierarchy(GameObject obj) { if (obj == null) return ""; string p = obj.name; for (Transform t = obj.transform.parent; t != null; t = t.parent) p = t.name + "\\" + p; return p; }
 
 	public static T[] FindActive<T>() where T : Component { return System.Linq.Enumerable.ToArray(System.Linq.Enumerable.OfType<T>(UnityEngine.Object.FindObjectsOfType(typeof(T)))); }
-	public static Camera FindCameraForLayer(int layer) { UICamera c = UICamera.FindCameraForLayer(layer); return c != null ? c.cachedCamera : Camera.main; }
-
-	public static void AddWidgetCollider(GameObject go) { AddWidgetCollider(go, false); }
-	public static void AddWidgetCollider(GameObject go, bool considerInactive)
-	{
-		if (go == null) return;
-		BoxCollider box = go.GetComponent<BoxCollider>();
-		if (box == null) box = go.AddComponent<BoxCollider>();
-		UpdateWidgetCollider(box, considerInactive);
-	}
-
-	public static void UpdateWidgetCollider(GameObject go) { UpdateWidgetCollider(go, false); }
-	public static void UpdateWidgetCollider(GameObject go, bool considerInactive) { if (go != null) UpdateWidgetCollider(go.GetComponent<BoxCollider>(), considerInactive); }
-	public static void UpdateWidgetCollider(BoxCollider box, bool considerInactive)
-	{
-		if (box == null) return;
-		UIWidget w = Peek<UIWidget>(box.gameObject);
-		if (w != null)
-		{
-			Vector4 d = w.drawingDimensions;
-			box.center = new Vector3((d.x + d.z) * 0.5f, (d.y + d.w) * 0.5f);
-			box.size = new Vector3(d.z - d.x, d.w - d.y);
-		}
-	}
 
 	public static string GetTypeName<T>() { return typeof(T).Name; }
-	public static string GetTypeName(UnityEngine.Object obj) { return obj == null ? "Null" : obj.GetType().Name; }
 
 	public static GameObject AddChild(GameObject parent) { return AddChild(parent, true); }
 	public static GameObject AddChild(GameObject parent, bool undo) { return AddChild(parent, (GameObject)null); }
@@ -369,56 +291,12 @@ public static class NGUITools
 		return go.AddComponent<T>();
 	}
 
-	public static T AddChild<T>(GameObject parent, bool undo) where T : Component { return AddChild<T>(parent); }
-
-	public static int CalculateRaycastDepth(GameObject go) { UIWidget w = Peek<UIWidget>(go); return w != null ? w.depth : 0; }
 
 	public static int CalculateNextDepth(GameObject go)
 	{
 		int depth = -1;
 		foreach (var w in go.GetComponentsInChildren<UIWidget>()) depth = Mathf.Max(depth, w.depth);
 		return depth + 1;
-	}
-
-	public static int CalculateNextDepth(GameObject go, bool ignoreChildrenWithColliders) { return CalculateNextDepth(go); }
-
-	public static int AdjustDepth(GameObject go, int adjustment)
-	{
-		if (go == null) return 0;
-		UIPanel panel = Peek<UIPanel>(go);
-		if (panel != null) { foreach (var p in go.GetComponentsInChildren<UIPanel>(true)) p.depth = p.depth + adjustment; return 1; }
-		foreach (var w in go.GetComponentsInChildren<UIWidget>(true)) w.depth = w.depth + adjustment;
-		return 2;
-	}
-
-	public static void BringForward(GameObject go) { int val = AdjustDepth(go, 1000); if (val == 1) NormalizePanelDepths(); else if (val == 2) NormalizeWidgetDepths(); }
-	public static void PushBack(GameObject go) { int val = AdjustDepth(go, -1000); if (val == 1) NormalizePanelDepths(); else if (val == 2) NormalizeWidgetDepths(); }
-	public static void NormalizeDepths() { NormalizeWidgetDepths(); NormalizePanelDepths(); }
-
-	public static void NormalizeWidgetDepths()
-	{
-		var list = new List<UIWidget>(FindActive<UIWidget>());
-		list.Sort(UIWidget.FullCompareFunc);
-		for (int i = 0; i < list.Count; ++i) list[i].depth = i;
-	}
-
-	public static void NormalizePanelDepths()
-	{
-		var list = new List<UIPanel>(FindActive<UIPanel>());
-		list.Sort(UIPanel.CompareFunc);
-		for (int i = 0; i < list.Count; ++i) list[i].depth = i;
-	}
-
-	public static UIPanel CreateUI(bool advanced3D) { return CreateUI(null, advanced3D, -1); }
-	public static UIPanel CreateUI(Transform trans, bool advanced3D, int layer)
-	{
-		UIRoot root = trans != null ? FindInParents<UIRoot>(trans.gameObject) : null;
-		if (root == null && UIRoot.list.Count > 0) root = UIRoot.list[0];
-		GameObject go = root != null ? root.gameObject : new GameObject("UI Root");
-		if (root == null) go.AddComponent<UIRoot>();
-		UIPanel panel = go.GetComponent<UIPanel>();
-		if (panel == null) panel = go.AddComponent<UIPanel>();
-		return panel;
 	}
 
 	public static T AddWidget<T>(GameObject go) where T : UIWidget
@@ -430,28 +308,6 @@ public static class NGUITools
 		widget.depth = depth;
 		widget.gameObject.layer = go.layer;
 		return widget;
-	}
-
-	public static T AddWidget<T>(GameObject go, int depth) where T : UIWidget
-	{
-		T widget = AddWidget<T>(go);
-		widget.depth = depth;
-		return widget;
-	}
-
-	public static UISprite AddSprite(GameObject go, UIAtlas atlas, string spriteName)
-	{
-		UISprite sprite = AddWidget<UISprite>(go);
-		sprite.atlas = atlas;
-		sprite.spriteName = spriteName;
-		return sprite;
-	}
-
-	public static GameObject GetRoot(GameObject go)
-	{
-		Transform t = go.transform;
-		while (t.parent != null) t = t.parent;
-		return t.gameObject;
 	}
 
 	public static T FindInParents<T>(GameObject go) where T : Component
@@ -475,18 +331,6 @@ public static class NGUITools
 		UnityEngine.Object.Destroy(obj);
 	}
 
-	public static void DestroyImmediate(UnityEngine.Object obj) { if (obj != null) UnityEngine.Object.DestroyImmediate(obj); }
-
-	public static void Broadcast(string funcName) { foreach (var go in FindActive<Transform>()) go.SendMessage(funcName, SendMessageOptions.DontRequireReceiver); }
-	public static void Broadcast(string funcName, object param) { foreach (var go in FindActive<Transform>()) go.SendMessage(funcName, param, SendMessageOptions.DontRequireReceiver); }
-
-	public static bool IsChild(Transform parent, Transform child)
-	{
-		if (parent == null || child == null) return false;
-		for (; child != null; child = child.parent) if (child == parent) return true;
-		return false;
-	}
-
 	public static void SetActive(GameObject go, bool state) { SetActive(go, state, true); }
 	public static void SetActive(GameObject go, bool state, bool compatibilityMode)
 	{
@@ -504,20 +348,10 @@ public static class NGUITools
 		for (int i = 0; i < t.childCount; ++i) if (t.GetChild(i).gameObject.activeSelf) return;
 		for (int i = 0; i < t.childCount; ++i) Activate(t.GetChild(i), true);
 	}
-	public static void SetActiveChildren(GameObject go, bool state) { Transform t = go.transform; for (int i = 0; i < t.childCount; ++i) SetActive(t.GetChild(i).gameObject, state); }
 	public static void SetActiveSelf(GameObject go, bool state) { go.SetActive(state); }
 	public static bool GetActive(Behaviour mb) { return mb != null && mb.enabled && mb.gameObject.activeInHierarchy; }
 	public static bool GetActive(GameObject go) { return go != null && go.activeInHierarchy; }
 
-	public static void SetLayer(GameObject go, int layer)
-	{
-		go.layer = layer;
-		Transform t = go.transform;
-		for (int i = 0; i < t.childCount; ++i) SetLayer(t.GetChild(i).gameObject, layer);
-	}
-
-	public static Vector3 Round(Vector3 v) { v.x = Mathf.Round(v.x); v.y = Mathf.Round(v.y); v.z = Mathf.Round(v.z); return v; }
-	public static void MakePixelPerfect(Transform t) { UIWidget w = Peek<UIWidget>(t.gameObject); if (w != null) w.MakePixelPerfect(); for (int i = 0; i < t.childCount; ++i) MakePixelPerfect(t.GetChild(i)); }
 	public static void MarkParentAsChanged(GameObject go) { foreach (var w in go.GetComponentsInChildren<UIWidget>()) w.ParentHasChanged(); }
 
 	// The component already on the object (never adds one, also not on a placeholder).
@@ -527,34 +361,11 @@ public static class NGUITools
 		T[] all = go.GetComponents<T>();
 		return all.Length > 0 ? all[0] : null;
 	}
-
-	public static T AddMissingComponent<T>(GameObject go) where T : Component
-	{
-		T comp = go.GetComponent<T>();
-		if (comp == null) comp = go.AddComponent<T>();
-		return comp;
-	}
-
-	public static Color ApplyPMA(Color c) { if (c.a != 1f) { c.r *= c.a; c.g *= c.a; c.b *= c.a; } return c; }
-	public static string EncodeColor(Color c) { return NGUIText.EncodeColor(c); }
-	public static Color ParseColor(string text, int offset) { return NGUIText.ParseColor(text, offset); }
-	public static string StripSymbols(string text) { return NGUIText.StripSymbols(text); }
-	public static Vector2 screenSize { get { return new Vector2(Screen.width, Screen.height); } }
 }
 
 public static class NGUIMath
 {
-	public static float Lerp(float from, float to, float factor) { return from * (1f - factor) + to * factor; }
-	public static int ClampIndex(int val, int max) { return val < 0 ? 0 : (val < max ? val : max - 1); }
-	public static int RepeatIndex(int val, int max) { if (max < 1) return 0; while (val < 0) val += max; while (val >= max) val -= max; return val; }
-	public static float WrapAngle(float angle) { while (angle > 180f) angle -= 360f; while (angle < -180f) angle += 360f; return angle; }
-	public static float Wrap01(float val) { return val - Mathf.FloorToInt(val); }
 	public static int HexToDecimal(char ch) { return System.Uri.IsHexDigit(ch) ? System.Convert.ToInt32(ch.ToString(), 16) : 0xF; }
-	public static char DecimalToHexChar(int num) { num &= 0xF; return (char)(num < 10 ? '0' + num : 'A' + num - 10); }
-	public static string DecimalToHex24(int num) { return (num & 0xFFFFFF).ToString("X6"); }
-	public static string DecimalToHex32(int num) { return num.ToString("X8"); }
-	public static int ColorToInt(Color c) { return (Mathf.RoundToInt(c.r * 255f) << 24) | (Mathf.RoundToInt(c.g * 255f) << 16) | (Mathf.RoundToInt(c.b * 255f) << 8) | Mathf.RoundToInt(c.a * 255f); }
-	public static Color IntToColor(int val) { float inv = 1f / 255f; return new Color(((val >> 24) & 0xFF) * inv, ((val >> 16) & 0xFF) * inv, ((val >> 8) & 0xFF) * inv, (val & 0xFF) * inv); }
 
 	public static Vector2 GetPivotOffset(UIWidget.Pivot pv)
 	{
@@ -579,17 +390,6 @@ public static class NGUIMath
 		return offset;
 	}
 
-	public static Bounds CalculateAbsoluteWidgetBounds(Transform trans)
-	{
-		UIWidget[] widgets = trans.GetComponentsInChildren<UIWidget>();
-		if (widgets.Length == 0) return new Bounds(trans.position, Vector3.zero);
-		Bounds b = new Bounds(widgets[0].worldCorners[0], Vector3.zero);
-		foreach (var w in widgets) foreach (var c in w.worldCorners) b.Encapsulate(c);
-		return b;
-	}
-
-	public static Bounds CalculateRelativeWidgetBounds(Transform trans) { return CalculateRelativeWidgetBounds(trans, trans, false); }
-	public static Bounds CalculateRelativeWidgetBounds(Transform trans, bool considerInactive) { return CalculateRelativeWidgetBounds(trans, trans, considerInactive); }
 	public static Bounds CalculateRelativeWidgetBounds(Transform relativeTo, Transform content) { return CalculateRelativeWidgetBounds(relativeTo, content, false); }
 	public static Bounds CalculateRelativeWidgetBounds(Transform relativeTo, Transform content, bool considerInactive)
 	{
@@ -620,19 +420,8 @@ public static class NGUIMath
 		return cumulative;
 	}
 
-	public static float SpringLerp(float from, float to, float strength, float deltaTime) { return Mathf.Lerp(from, to, SpringLerp(strength, deltaTime)); }
-	public static Vector2 SpringLerp(Vector2 from, Vector2 to, float strength, float deltaTime) { return Vector2.Lerp(from, to, SpringLerp(strength, deltaTime)); }
 	public static Vector3 SpringLerp(Vector3 from, Vector3 to, float strength, float deltaTime) { return Vector3.Lerp(from, to, SpringLerp(strength, deltaTime)); }
 	public static Quaternion SpringLerp(Quaternion from, Quaternion to, float strength, float deltaTime) { return Quaternion.Slerp(from, to, SpringLerp(strength, deltaTime)); }
-	public static float RotateTowards(float from, float to, float maxAngle) { float diff = WrapAngle(to - from); if (Mathf.Abs(diff) > maxAngle) diff = maxAngle * Mathf.Sign(diff); return from + diff; }
-
-	public static Vector2 SpringDampen(ref Vector2 velocity, float strength, float deltaTime)
-	{
-		Vector3 v = velocity;
-		Vector2 moved = SpringDampen(ref v, strength, deltaTime);
-		velocity = v;
-		return moved;
-	}
 
 	public static Vector3 SpringDampen(ref Vector3 velocity, float strength, float deltaTime)
 	{
@@ -644,26 +433,10 @@ public static class NGUIMath
 		velocity = velocity * totalDampening;
 		return vTotal * 0.06f;
 	}
-
-	public static Vector2 ScreenToPixels(Vector2 pos, Transform relativeTo) { return pos; }
-	public static Vector2 ScreenToParentPixels(Vector2 pos, Transform relativeTo) { return pos; }
 }
 
 public static class NGUIText
 {
-	public enum Alignment { Automatic, Left, Center, Right, Justified }
-	public enum SymbolStyle { None, Normal, Colored }
-
-	public static int ParseSymbol(string text, ref int index)
-	{
-		if (index + 2 < text.Length && text[index] == '[')
-		{
-			int close = text.IndexOf(']', index);
-			if (close > index) { index = close + 1; return close + 1; }
-		}
-		return 0;
-	}
-
 	public static Color ParseColor(string text, int offset) { return ParseColor24(text, offset); }
 
 	public static Color ParseColor24(string text, int offset)
@@ -674,32 +447,6 @@ public static class NGUIText
 		int b = (NGUIMath.HexToDecimal(text[offset + 4]) << 4) | NGUIMath.HexToDecimal(text[offset + 5]);
 		float f = 1f / 255f;
 		return new Color(f * r, f * g, f * b);
-	}
-
-	public static Color ParseColor32(string text, int offset)
-	{
-		Color c = ParseColor24(text, offset);
-		if (text != null && text.Length >= offset + 8) c.a = ((NGUIMath.HexToDecimal(text[offset + 6]) << 4) | NGUIMath.HexToDecimal(text[offset + 7])) / 255f;
-		return c;
-	}
-
-	public static string EncodeColor(Color c) { return NGUIMath.DecimalToHex24(NGUIMath.ColorToInt(c) >> 8); }
-	public static string EncodeColor(string text, Color c) { return "[c][" + EncodeColor(c) + "]" + text + "[-][/c]"; }
-
-	public static string StripSymbols(string text)
-	{
-		if (text == null) return null;
-		var sb = new System.Text.StringBuilder(text.Length);
-		for (int i = 0; i < text.Length; )
-		{
-			if (text[i] == '[')
-			{
-				int close = text.IndexOf(']', i);
-				if (close > i && close - i <= 10) { i = close + 1; continue; }
-			}
-			sb.Append(text[i++]);
-		}
-		return sb.ToString();
 	}
 }
 

@@ -45,7 +45,6 @@ public abstract class UITweener : MonoBehaviour
 		}
 	}
 
-	public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
 	public Direction direction { get { return amountPerDelta < 0f ? Direction.Reverse : Direction.Forward; } }
 
 	protected virtual void Start() { Update(); }
@@ -95,12 +94,6 @@ public abstract class UITweener : MonoBehaviour
 		else Sample(mFactor, false);
 	}
 
-	public void SetOnFinished(EventDelegate.Callback del) { EventDelegate.Set(onFinished, del); }
-	public void SetOnFinished(EventDelegate del) { EventDelegate.Set(onFinished, del); }
-	public void AddOnFinished(EventDelegate.Callback del) { EventDelegate.Add(onFinished, del); }
-	public void AddOnFinished(EventDelegate del) { EventDelegate.Add(onFinished, del); }
-	public void RemoveOnFinished(EventDelegate del) { if (onFinished != null) onFinished.Remove(del); if (mTemp != null) mTemp.Remove(del); }
-
 	void OnDisable() { mStarted = false; }
 
 	public void Sample(float factor, bool isFinished)
@@ -128,7 +121,6 @@ public abstract class UITweener : MonoBehaviour
 		return val;
 	}
 
-	public void Play() { Play(true); }
 	public void PlayForward() { Play(true); }
 	public void PlayReverse() { Play(false); }
 
@@ -176,9 +168,6 @@ public abstract class UITweener : MonoBehaviour
 		comp.enabled = true;
 		return comp;
 	}
-
-	public virtual void SetStartToCurrentValue() { }
-	public virtual void SetEndToCurrentValue() { }
 }
 
 public class TweenAlpha : UITweener
@@ -198,7 +187,6 @@ public class TweenAlpha : UITweener
 	}
 
 	public float value { get { return cachedRect != null ? cachedRect.alpha : 1f; } set { if (cachedRect != null) cachedRect.alpha = value; } }
-	public float alpha { get { return value; } set { this.value = value; } }
 
 	protected override void OnUpdate(float factor, bool isFinished) { value = Mathf.Lerp(from, to, factor); }
 
@@ -211,8 +199,6 @@ public class TweenAlpha : UITweener
 		return comp;
 	}
 
-	public override void SetStartToCurrentValue() { from = value; }
-	public override void SetEndToCurrentValue() { to = value; }
 }
 
 public class TweenColor : UITweener
@@ -227,21 +213,9 @@ public class TweenColor : UITweener
 		get { if (mWidget == null) mWidget = NGUITools.Peek<UIWidget>(gameObject); return mWidget != null ? mWidget.color : Color.white; }
 		set { if (mWidget == null) mWidget = NGUITools.Peek<UIWidget>(gameObject); if (mWidget != null) mWidget.color = value; }
 	}
-	public Color color { get { return value; } set { this.value = value; } }
 
 	protected override void OnUpdate(float factor, bool isFinished) { value = Color.Lerp(from, to, factor); }
 
-	public static TweenColor Begin(GameObject go, float duration, Color color)
-	{
-		TweenColor comp = UITweener.Begin<TweenColor>(go, duration);
-		comp.from = comp.value;
-		comp.to = color;
-		if (duration <= 0f) { comp.Sample(1f, true); comp.enabled = false; }
-		return comp;
-	}
-
-	public override void SetStartToCurrentValue() { from = value; }
-	public override void SetEndToCurrentValue() { to = value; }
 }
 
 public class TweenPosition : UITweener
@@ -250,55 +224,24 @@ public class TweenPosition : UITweener
 	public Vector3 to;
 	public bool worldSpace;
 
-	public Transform cachedTransform { get { return transform; } }
-
 	public Vector3 value
 	{
 		get { return worldSpace ? transform.position : transform.localPosition; }
 		set { if (worldSpace) transform.position = value; else transform.localPosition = value; }
 	}
-	public Vector3 position { get { return value; } set { this.value = value; } }
 
 	protected override void OnUpdate(float factor, bool isFinished) { value = from * (1f - factor) + to * factor; }
 
-	public static TweenPosition Begin(GameObject go, float duration, Vector3 pos) { return Begin(go, duration, pos, false); }
-	public static TweenPosition Begin(GameObject go, float duration, Vector3 pos, bool worldSpace)
-	{
-		TweenPosition comp = UITweener.Begin<TweenPosition>(go, duration);
-		comp.worldSpace = worldSpace;
-		comp.from = comp.value;
-		comp.to = pos;
-		if (duration <= 0f) { comp.Sample(1f, true); comp.enabled = false; }
-		return comp;
-	}
-
-	public override void SetStartToCurrentValue() { from = value; }
-	public override void SetEndToCurrentValue() { to = value; }
 }
 
 public class TweenScale : UITweener
 {
 	public Vector3 from = Vector3.one;
 	public Vector3 to = Vector3.one;
-	public bool updateTable;
-
-	public Transform cachedTransform { get { return transform; } }
 	public Vector3 value { get { return transform.localScale; } set { transform.localScale = value; } }
-	public Vector3 scale { get { return value; } set { this.value = value; } }
 
 	protected override void OnUpdate(float factor, bool isFinished) { value = from * (1f - factor) + to * factor; }
 
-	public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
-	{
-		TweenScale comp = UITweener.Begin<TweenScale>(go, duration);
-		comp.from = comp.value;
-		comp.to = scale;
-		if (duration <= 0f) { comp.Sample(1f, true); comp.enabled = false; }
-		return comp;
-	}
-
-	public override void SetStartToCurrentValue() { from = value; }
-	public override void SetEndToCurrentValue() { to = value; }
 }
 
 public class UIPlayTween : MonoBehaviour
@@ -381,7 +324,6 @@ public class SpringPosition : MonoBehaviour
 	public float strength = 10f;
 	public bool worldSpace;
 	public bool ignoreTimeScale;
-	public bool updateScrollView;
 	public OnFinished onFinished;
 	public GameObject eventReceiver;
 	public string callWhenFinished;
@@ -476,10 +418,8 @@ public class TypewriterEffect : MonoBehaviour
 	public static TypewriterEffect current;
 
 	public int charsPerSecond = 20;
-	public float fadeInTime = 0f;
 	public float delayOnNewLine = 0f;
 	public float delayOnPeriod = 0f;
-	public bool keepFullDimensions;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
 	UILabel mLabel;
@@ -488,22 +428,6 @@ public class TypewriterEffect : MonoBehaviour
 	float mNextChar;
 	bool mReset = true;
 	bool mActive;
-
-	public bool isActive { get { return mActive; } }
-
-	public void ResetToBeginning() { Finish(); mReset = true; mActive = true; mNextChar = 0f; mCurrentOffset = 0; }
-
-	public void Finish()
-	{
-		if (mActive)
-		{
-			mActive = false;
-			if (!mReset) { mCurrentOffset = mFullText.Length; if (mLabel != null) mLabel.text = mFullText; }
-			current = this;
-			try { EventDelegate.Execute(onFinished); }
-			finally { current = null; }
-		}
-	}
 
 	void OnEnable() { mReset = true; mActive = true; }
 
