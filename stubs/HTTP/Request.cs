@@ -48,14 +48,6 @@ namespace HTTP
             values.Add(value);
         }
 
-        public void SetHeader(string name, string value) { headers[name] = new List<string> { value }; }
-
-        public string GetHeader(string name)
-        {
-            List<string> values;
-            return headers.TryGetValue(name, out values) ? string.Join(", ", values.ToArray()) : "";
-        }
-
         /// <summary>Starts the exchange in the background; on a transport failure response stays null and exception is set.</summary>
         public void Send()
         {
@@ -120,11 +112,5 @@ namespace HTTP
 
         /// <summary>The body as UTF-8 text.</summary>
         public string Text { get { return bytes == null ? null : Encoding.UTF8.GetString(bytes); } }
-
-        public string GetHeader(string name)
-        {
-            List<string> values;
-            return headers.TryGetValue(name, out values) ? string.Join(", ", values.ToArray()) : "";
-        }
     }
 }

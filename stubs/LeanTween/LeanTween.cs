@@ -178,11 +178,6 @@ public class LeanTween
         tweens.RemoveAll(d => d.cancelled);
     }
 
-    public static bool isTweening(GameObject gameObject)
-    {
-        return tweens.Exists(d => !d.cancelled && d.gameObject == gameObject);
-    }
-
     static LTDescr Add(GameObject go, LTDescr.Kind kind, Vector3 to, float time, object[] optional)
     {
         init(0);
@@ -204,7 +199,6 @@ public class LeanTween
     }
 
     public static LTDescr moveX(GameObject go, float to, float time, object[] optional = null) { return Add(go, LTDescr.Kind.MoveX, new Vector3(to, 0, 0), time, optional); }
-    public static LTDescr moveY(GameObject go, float to, float time, object[] optional = null) { return Add(go, LTDescr.Kind.MoveY, new Vector3(0, to, 0), time, optional); }
     public static LTDescr moveLocal(GameObject go, Vector3 to, float time, object[] optional = null) { return Add(go, LTDescr.Kind.MoveLocal, to, time, optional); }
     public static LTDescr moveLocalX(GameObject go, float to, float time, object[] optional = null) { return Add(go, LTDescr.Kind.MoveLocalX, new Vector3(to, 0, 0), time, optional); }
     public static LTDescr moveLocalY(GameObject go, float to, float time, object[] optional = null) { return Add(go, LTDescr.Kind.MoveLocalY, new Vector3(0, to, 0), time, optional); }

@@ -20,7 +20,6 @@ namespace PureMVC.Core
 
         public virtual void RegisterCommand(string notificationName, Type commandType) { m_commandMap[notificationName] = commandType; }
         public virtual void RemoveCommand(string notificationName) { m_commandMap.Remove(notificationName); }
-        public virtual bool HasCommand(string notificationName) { return m_commandMap.ContainsKey(notificationName); }
     }
 
     public class View
@@ -52,23 +51,5 @@ namespace PureMVC.Core
                 }
             mediator.OnRegister();
         }
-
-        public virtual IMediator RetrieveMediator(string mediatorName)
-        {
-            IMediator mediator;
-            return m_mediatorMap.TryGetValue(mediatorName, out mediator) ? mediator : null;
-        }
-
-        public virtual IMediator RemoveMediator(string mediatorName)
-        {
-            IMediator mediator = RetrieveMediator(mediatorName);
-            if (mediator == null) return null;
-            m_mediatorMap.Remove(mediatorName);
-            foreach (List<IMediator> observers in m_observerMap.Values) observers.Remove(mediator);
-            mediator.OnRemove();
-            return mediator;
-        }
-
-        public virtual bool HasMediator(string mediatorName) { return m_mediatorMap.ContainsKey(mediatorName); }
     }
 }

@@ -16,28 +16,17 @@ namespace PureMVC.Interfaces
     {
         void SendNotification(string notificationName);
         void SendNotification(string notificationName, object body);
-        void SendNotification(string notificationName, object body, string type);
     }
 
     public interface IMediator
     {
         string MediatorName { get; }
-        object ViewComponent { get; set; }
         IList<string> ListNotificationInterests();
         void HandleNotification(INotification notification);
         void OnRegister();
-        void OnRemove();
     }
 
     public interface IFacade : INotifier
     {
-        void RegisterCommand(string notificationName, Type commandType);
-        void RemoveCommand(string notificationName);
-        bool HasCommand(string notificationName);
-        void RegisterMediator(IMediator mediator);
-        IMediator RetrieveMediator(string mediatorName);
-        IMediator RemoveMediator(string mediatorName);
-        bool HasMediator(string mediatorName);
-        void NotifyObservers(INotification notification);
     }
 }

@@ -47,16 +47,11 @@ namespace PureMVC.Patterns
 
         public void RegisterCommand(string notificationName, Type commandType) { m_controller.RegisterCommand(notificationName, commandType); }
         public void RemoveCommand(string notificationName) { m_controller.RemoveCommand(notificationName); }
-        public bool HasCommand(string notificationName) { return m_controller.HasCommand(notificationName); }
 
         public void RegisterMediator(IMediator mediator) { m_view.RegisterMediator(mediator); }
-        public IMediator RetrieveMediator(string mediatorName) { return m_view.RetrieveMediator(mediatorName); }
-        public IMediator RemoveMediator(string mediatorName) { return m_view.RemoveMediator(mediatorName); }
-        public bool HasMediator(string mediatorName) { return m_view.HasMediator(mediatorName); }
 
         public void SendNotification(string notificationName) { NotifyObservers(new Notification(notificationName)); }
         public void SendNotification(string notificationName, object body) { NotifyObservers(new Notification(notificationName, body)); }
-        public void SendNotification(string notificationName, object body, string type) { NotifyObservers(new Notification(notificationName, body, type)); }
 
         /// <summary>Runs the command registered for the name, then tells the mediators that listen to it.</summary>
         public virtual void NotifyObservers(INotification notification)
@@ -72,30 +67,24 @@ namespace PureMVC.Patterns
 
         public virtual void SendNotification(string notificationName) { Facade.SendNotification(notificationName); }
         public virtual void SendNotification(string notificationName, object body) { Facade.SendNotification(notificationName, body); }
-        public virtual void SendNotification(string notificationName, object body, string type) { Facade.SendNotification(notificationName, body, type); }
     }
 
     public class Mediator : Notifier, IMediator
     {
         public const string NAME = "Mediator";
         protected string m_mediatorName;
-        protected object m_viewComponent;
 
         public Mediator() : this(NAME, null) { }
-        public Mediator(string mediatorName) : this(mediatorName, null) { }
         public Mediator(string mediatorName, object viewComponent)
         {
             m_mediatorName = mediatorName ?? NAME;
-            m_viewComponent = viewComponent;
         }
 
         public virtual string MediatorName { get { return m_mediatorName; } }
-        public virtual object ViewComponent { get { return m_viewComponent; } set { m_viewComponent = value; } }
 
         public virtual IList<string> ListNotificationInterests() { return new List<string>(); }
         public virtual void HandleNotification(INotification notification) { }
         public virtual void OnRegister() { }
-        public virtual void OnRemove() { }
     }
 
     public class SimpleCommand : Notifier, ICommand

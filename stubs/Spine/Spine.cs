@@ -1,7 +1,7 @@
 // Stand-in for the Spine skeleton-animation runtime (Spine.AnimationState, TrackEntry, Skeleton, Event …)
 // and its Unity components (SkeletonAnimation, SkeletonDataAsset). There is no art: every animation lasts a
 // fixed time (SkeletonDataAsset.animationDuration, 1 s) of frames driven by SkeletonAnimation.Update, and
-// raises Start / Event / Complete / End as real Spine does. A one-shot (non-looping) animation raises one
+// raises Start / Event / Complete as real Spine does. A one-shot (non-looping) animation raises one
 // Event named "hit" at its middle.
 using System.Collections.Generic;
 using UnityEngine;
@@ -19,9 +19,6 @@ namespace Spine
     public class EventData
     {
         public string Name;
-        public int Int;
-        public float Float;
-        public string String;
         public EventData(string name) { Name = name; }
         public override string ToString() { return Name; }
     }
@@ -29,19 +26,12 @@ namespace Spine
     public class Event
     {
         public EventData Data;
-        public int Int;
-        public float Float;
-        public string String;
-        public Event(EventData data) { Data = data; Int = data.Int; Float = data.Float; String = data.String; }
+        public Event(EventData data) { Data = data; }
         public override string ToString() { return Data.Name; }
     }
 
     public class AtlasPage
     {
-        public string name;
-        public object rendererObject;
-        public int width, height;
-        public TextureWrap uWrap, vWrap;
     }
 
     public class SkeletonData
@@ -74,39 +64,19 @@ namespace Spine
         }
     }
 
-    public class Bone
-    {
-        public string Name;
-        public float X, Y, Rotation, ScaleX = 1, ScaleY = 1;
-        public Bone(string name) { Name = name; }
-        public void SetToSetupPose() { X = Y = Rotation = 0; ScaleX = ScaleY = 1; }
-    }
-
     public class Skeleton
     {
-        public SkeletonData Data;
         public string Skin;
         public float Time;
-        public bool FlipX, FlipY;
         // Attachments set by name over the setup pose, per slot.
         public readonly Dictionary<string, string> Attachments = new Dictionary<string, string>();
-        readonly Dictionary<string, Bone> bones = new Dictionary<string, Bone>();
 
-        public Skeleton(SkeletonData data) { Data = data; }
+        public Skeleton(SkeletonData data) { }
 
         public void SetAttachment(string slotName, string attachmentName) { Attachments[slotName] = attachmentName; }
         public void SetSlotsToSetupPose() { Attachments.Clear(); }
-        public void SetBonesToSetupPose() { foreach (Bone b in bones.Values) b.SetToSetupPose(); }
-        public void SetToSetupPose() { SetBonesToSetupPose(); SetSlotsToSetupPose(); }
         public void SetSkin(string skinName) { Skin = skinName; }
         public void Update(float delta) { Time += delta; }
-
-        public Bone FindBone(string boneName)
-        {
-            Bone b;
-            if (!bones.TryGetValue(boneName, out b)) bones[boneName] = b = new Bone(boneName);
-            return b;
-        }
     }
 
     public class TrackEntry
@@ -116,14 +86,9 @@ namespace Spine
         public float Delay, Time, LastTime, EndTime, TimeScale = 1;
         internal TrackEntry next;
 
-        public event AnimationState.StartEndDelegate Start, End;
-        public event AnimationState.EventDelegate Event;
-        public event AnimationState.CompleteDelegate Complete;
+        public event AnimationState.StartEndDelegate Start;
 
         internal void OnStart(AnimationState s, int i) { if (Start != null) Start(s, i); }
-        internal void OnEnd(AnimationState s, int i) { if (End != null) End(s, i); }
-        internal void OnEvent(AnimationState s, int i, Event e) { if (Event != null) Event(s, i, e); }
-        internal void OnComplete(AnimationState s, int i, int n) { if (Complete != null) Complete(s, i, n); }
         public override string ToString() { return Animation == null ? "<none>" : Animation.Name; }
     }
 
@@ -133,7 +98,7 @@ namespace Spine
         public delegate void EventDelegate(AnimationState state, int trackIndex, Event e);
         public delegate void CompleteDelegate(AnimationState state, int trackIndex, int loopCount);
 
-        public event StartEndDelegate Start, End;
+        public event StartEndDelegate Start;
         public event EventDelegate Event;
         public event CompleteDelegate Complete;
 
@@ -161,7 +126,6 @@ namespace Spine
                 if (!cur.Loop && last < end / 2 && cur.Time >= end / 2)
                 {
                     Event e = new Event(new EventData("hit"));
-                    cur.OnEvent(this, i, e);
                     if (Event != null) Event(this, i, e);
                     if (GetCurrent(i) != cur) continue;
                 }
@@ -169,7 +133,6 @@ namespace Spine
                 if (complete)
                 {
                     int count = end > 0 ? (int)(cur.Time / end) : 1;
-                    cur.OnComplete(this, i, count);
                     if (Complete != null) Complete(this, i, count);
                     // A handler may have set or cleared this track.
                     if (GetCurrent(i) != cur) continue;
@@ -184,19 +147,11 @@ namespace Spine
             }
         }
 
-        public void ClearTracks()
-        {
-            for (int i = 0; i < tracks.Count; i++) ClearTrack(i);
-            tracks.Clear();
-        }
-
         public void ClearTrack(int trackIndex)
         {
             TrackEntry cur = GetCurrent(trackIndex);
             if (cur == null) return;
-            cur.OnEnd(this, trackIndex);
-            if (End != null) End(this, trackIndex);
-            if (GetCurrent(trackIndex) == cur) tracks[trackIndex] = null;
+            tracks[trackIndex] = null;
         }
 
         void SetCurrent(int index, TrackEntry entry)
@@ -206,8 +161,6 @@ namespace Spine
             if (old != null)
             {
                 old.next = null;
-                old.OnEnd(this, index);
-                if (End != null) End(this, index);
             }
             tracks[index] = entry;
             entry.OnStart(this, index);

@@ -9,9 +9,4 @@ public static class TextureScale
         tex.Resize(newWidth, newHeight);
         tex.Apply();
     }
-
-    public static void Point(Texture2D tex, int newWidth, int newHeight)
-    {
-        Bilinear(tex, newWidth, newHeight);
-    }
 }

@@ -20,7 +20,6 @@ namespace yIRC
 
         public event ErrorEventHandler OnError;
         public event IrcEventHandler OnRawMessage;
-        public event IrcEventHandler OnChannelMessage;
         public event IrcEventHandler OnQueryMessage;
 
         TcpClient tcp;
@@ -122,8 +121,7 @@ namespace yIRC
             if (data.MessageArray.Length > 0 && data.MessageArray[0] == "PING" && IsConnected)
                 WriteLine("PONG " + (data.Message != null ? ":" + data.Message : string.Join(" ", data.MessageArray, 1, data.MessageArray.Length - 1)));
             if (OnRawMessage != null) OnRawMessage(this, new IrcEventArgs(data));
-            if (data.Type == ReceiveType.ChannelMessage && OnChannelMessage != null) OnChannelMessage(this, new IrcEventArgs(data));
-            else if (data.Type == ReceiveType.QueryMessage && OnQueryMessage != null) OnQueryMessage(this, new IrcEventArgs(data));
+            if (data.Type == ReceiveType.QueryMessage && OnQueryMessage != null) OnQueryMessage(this, new IrcEventArgs(data));
             else if (data.Type == ReceiveType.Error && OnError != null) OnError(this, new ErrorEventArgs(data, data.Message));
         }
 
