@@ -28,7 +28,7 @@ namespace UnityEngine
         /// <summary>The host's part of the art: a link field that the art leaves empty (null is what the code expects there).</summary>
         public static Func<System.Reflection.FieldInfo, bool> ArtUnset;
 
-        /// <summary>True once Application.Quit was called.</summary>
+        /// <summary>Read by the host's loop; the game never asks to quit (it calls no Application.Quit).</summary>
         public static bool QuitRequested { get; internal set; }
 
         /// <summary>One frame: Start for components not started, Update, Invoke timers, coroutines, LateUpdate, OnGUI,
@@ -91,7 +91,7 @@ namespace UnityEngine
                 if (!go.destroyed && go.transform.parent == null) DestroyNow(go);
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); timers.Clear(); pendingDestroy.Clear(); pendingOps.Clear();
             pendingLevel = null; pendingLevelOp = null; QuitRequested = false;
-            Time.t = Time.dt = Time.unscaledT = Time.unscaledDt = Time.realT = Time.levelT = 0f; Time.frames = 0; Time.timeScale = 1f;
+            Time.t = Time.dt = Time.unscaledT = Time.unscaledDt = Time.realT = 0f; Time.frames = 0; Time.timeScale = 1f;
             GameObject.ClearFinds(); Resources.ClearCache(); Application.ResetLevel();
         }
 
@@ -200,7 +200,7 @@ namespace UnityEngine
                     args = new[] { arg };
                 }
                 var r = m.Invoke(c, args) as IEnumerator;
-                if (r != null && c is MonoBehaviour) StartCoroutine((MonoBehaviour)c, r, m.Name);
+                if (r != null && c is MonoBehaviour) StartCoroutine((MonoBehaviour)c, r);
             }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
             catch (Exception e) { Debug.LogException(e); }
@@ -210,13 +210,6 @@ namespace UnityEngine
         {
             var m = FindMethod(c.GetType(), name, false);
             if (m != null && m.GetParameters().Length == 0) Invoke(c, m, null);
-        }
-        internal static void CallPlain(object o, string name)
-        {
-            var m = FindMethod(o.GetType(), name, false);
-            if (m == null || m.GetParameters().Length != 0) return;
-            try { m.Invoke(o, null); }
-            catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
         }
         internal static bool Message(GameObject go, string name, object arg)
         {
@@ -243,7 +236,7 @@ namespace UnityEngine
         }
 
         // ---- coroutines
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null) return null;
             if (owner.destroyed || !owner.gameObject.activeInHierarchy)
@@ -251,7 +244,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = owner, routine = routine, methodName = methodName };
+            var co = new Coroutine { owner = owner, routine = routine };
             coroutines.Add(co);
             Resume(co);
             return co;
@@ -274,7 +267,7 @@ namespace UnityEngine
             else if (y is AsyncOperation) { var op = (AsyncOperation)y; co.until = () => op.isDone; co.readyFrame = Time.frames; }
             else if (y is IEnumerator)
             {
-                var child = StartCoroutine(co.owner, (IEnumerator)y, null);
+                var child = StartCoroutine(co.owner, (IEnumerator)y);
                 if (child != null) { co.until = () => child.done; co.readyFrame = Time.frames; }
             }
         }
@@ -302,10 +295,6 @@ namespace UnityEngine
         internal static void CancelInvoke(MonoBehaviour owner, string method)
         {
             timers.RemoveAll(t => t.owner == (object)owner && (method == null || t.method == method));
-        }
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return timers.Any(t => t.owner == (object)owner && (method == null || t.method == method));
         }
         static void RunTimers()
         {

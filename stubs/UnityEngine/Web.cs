@@ -1,5 +1,5 @@
 // Stand-in for the game engine (UnityEngine): WWW (a real HTTP request on System.Net.Http, run in the
-// background; file:// URLs read the file), WWWForm, and AssetBundle (blank placeholders: art is not in the repository).
+// background; file:// URLs read the file) and AssetBundle (blank placeholders: art is not in the repository).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -18,23 +18,16 @@ namespace UnityEngine
         volatile bool done;
         byte[] data;
         string err;
-        Dictionary<string, string> respHeaders = new Dictionary<string, string>();
         AssetBundle bundle;
         Texture2D tex;
 
         public WWW(string url) : this(url, (byte[])null, (Dictionary<string, string>)null) { }
-        public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-        public WWW(string url, byte[] postData) : this(url, postData, (Dictionary<string, string>)null) { }
-        public WWW(string url, byte[] postData, Hashtable headers)
-            : this(url, postData, headers == null ? null : headers.Keys.Cast<object>().ToDictionary(k => k.ToString(), k => Convert.ToString(headers[k]))) { }
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
             this.url = url;
             Engine.BeginIO();
             task = Task.Run(() => Fetch(url, postData, headers));
         }
-        public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
-        public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) { return new WWW(url); }
 
         async Task Fetch(string url, byte[] postData, Dictionary<string, string> headers)
         {
@@ -63,10 +56,6 @@ namespace UnityEngine
                 using (var resp = await client.SendAsync(req).ConfigureAwait(false))
                 {
                     data = await resp.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
-                    var hs = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-                    hs["STATUS"] = "HTTP/1.1 " + (int)resp.StatusCode + " " + resp.ReasonPhrase;
-                    foreach (var h in resp.Headers.Concat(resp.Content.Headers)) hs[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-                    respHeaders = hs;
                     if (!resp.IsSuccessStatusCode) err = (int)resp.StatusCode + " " + resp.ReasonPhrase;
                 }
             }
@@ -78,14 +67,9 @@ namespace UnityEngine
 
         public string url { get; private set; }
         public bool isDone { get { return done; } }
-        public float progress { get { return done ? 1f : 0f; } }
-        public float uploadProgress { get { return done ? 1f : 0f; } }
-        public int bytesDownloaded { get { return done && data != null ? data.Length : 0; } }
         public string error { get { Wait(); return err; } }
         public byte[] bytes { get { Wait(); return data ?? new byte[0]; } }
         public string text { get { Wait(); return data == null ? "" : Encoding.UTF8.GetString(data); } }
-        public Dictionary<string, string> responseHeaders { get { Wait(); return respHeaders; } }
-        public ThreadPriority threadPriority { get; set; }
         public Texture2D texture
         {
             get
@@ -95,8 +79,6 @@ namespace UnityEngine
                 return tex;
             }
         }
-        public Texture2D textureNonReadable { get { return texture; } }
-        public void LoadImageIntoTexture(Texture2D t) { Wait(); if (data != null) t.LoadImage(data); }
         public AssetBundle assetBundle
         {
             get
@@ -107,57 +89,7 @@ namespace UnityEngine
             }
         }
         public AudioClip audioClip { get { Wait(); return new AudioClip { name = Resources.LastPart(url) }; } }
-        public AudioClip GetAudioClip(bool threeD) { return audioClip; }
         public void Dispose() { }
-        public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? "").Replace("%20", "+"); }
-        public static string UnEscapeURL(string s) { return Uri.UnescapeDataString((s ?? "").Replace("+", " ")); }
-    }
-
-    public class WWWForm
-    {
-        readonly List<KeyValuePair<string, byte[]>> fields = new List<KeyValuePair<string, byte[]>>();
-        readonly List<string[]> files = new List<string[]>();
-        readonly string boundary = "----form" + Guid.NewGuid().ToString("N");
-        public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, byte[]>(fieldName, Encoding.UTF8.GetBytes(value ?? ""))); }
-        public void AddField(string fieldName, string value, Encoding e) { fields.Add(new KeyValuePair<string, byte[]>(fieldName, e.GetBytes(value ?? ""))); }
-        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-        public void AddBinaryData(string fieldName, byte[] contents) { AddBinaryData(fieldName, contents, "file.dat", "application/octet-stream"); }
-        public void AddBinaryData(string fieldName, byte[] contents, string fileName) { AddBinaryData(fieldName, contents, fileName, "application/octet-stream"); }
-        public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType)
-        {
-            files.Add(new[] { fieldName, fileName, mimeType });
-            fields.Add(new KeyValuePair<string, byte[]>("\0file" + (files.Count - 1), contents));
-        }
-        public Dictionary<string, string> headers
-        {
-            get { return new Dictionary<string, string> { { "Content-Type", files.Count > 0 ? "multipart/form-data; boundary=\"" + boundary + "\"" : "application/x-www-form-urlencoded" } }; }
-        }
-        public byte[] data
-        {
-            get
-            {
-                var ms = new MemoryStream();
-                Action<string> w = s => { var b = Encoding.UTF8.GetBytes(s); ms.Write(b, 0, b.Length); };
-                if (files.Count == 0)
-                {
-                    w(string.Join("&", fields.Select(f => WWW.EscapeURL(f.Key) + "=" + WWW.EscapeURL(Encoding.UTF8.GetString(f.Value)))));
-                    return ms.ToArray();
-                }
-                foreach (var f in fields)
-                {
-                    w("--" + boundary + "\r\n");
-                    if (f.Key.StartsWith("\0file"))
-                    {
-                        var info = files[int.Parse(f.Key.Substring(5))];
-                        w("Content-Disposition: form-data; name=\"" + info[0] + "\"; filename=\"" + info[1] + "\"\r\nContent-Type: " + info[2] + "\r\n\r\n");
-                    }
-                    else w("Content-Disposition: form-data; name=\"" + f.Key + "\"\r\n\r\n");
-                    ms.Write(f.Value, 0, f.Value.Length); w("\r\n");
-                }
-                w("--" + boundary + "--\r\n");
-                return ms.ToArray();
-            }
-        }
     }
 
     // A loaded bundle of art: its assets are placeholders named after the asked name.
@@ -167,18 +99,6 @@ namespace UnityEngine
         public Object mainAsset { get { return main ?? (main = Resources.Make(name, typeof(GameObject))); } }
         public Object Load(string name) { return Load(name, typeof(Object)); }
         public Object Load(string name, Type type) { return Resources.Make(name, type); }
-        public T Load<T>(string name) where T : Object { return Load(name, typeof(T)) as T; }
-        public Object LoadAsset(string name) { return Load(name); }
-        public Object LoadAsset(string name, Type type) { return Load(name, type); }
-        public T LoadAsset<T>(string name) where T : Object { return Load<T>(name); }
-        public AssetBundleRequest LoadAsync(string name, Type type) { var r = new AssetBundleRequest { asset = Load(name, type) }; Engine.AddPendingOp(r); return r; }
-        public Object[] LoadAll() { return new[] { mainAsset }; }
-        public Object[] LoadAll(Type type) { return type.IsInstanceOfType(mainAsset) ? new[] { mainAsset } : new Object[0]; }
         public bool Contains(string name) { return true; }
-        public void Unload(bool unloadAllLoadedObjects) { if (unloadAllLoadedObjects && main != null) Engine.DestroyNow(main); main = null; }
-        public static AssetBundle CreateFromFile(string path) { return new AssetBundle { name = Path.GetFileNameWithoutExtension(path) }; }
-        public static AssetBundleCreateRequest CreateFromMemory(byte[] binary) { var r = new AssetBundleCreateRequest { assetBundle = new AssetBundle { name = "bundle" } }; Engine.AddPendingOp(r); return r; }
     }
-    public class AssetBundleRequest : AsyncOperation { public Object asset { get; internal set; } }
-    public class AssetBundleCreateRequest : AsyncOperation { public AssetBundle assetBundle { get; internal set; } }
 }
