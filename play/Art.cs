@@ -117,10 +117,10 @@ public static class Art
         {
             grid.Row = c.name == "Row1" ? 1 : 2;
             grid.GridOhter = c.transform.parent.Find(c.name == "Row1" ? "Row2" : "Row1").GetComponent<MyUiGrid>();
-            if (c.GetComponents<UIDragDropContainer>().Length == 0) c.gameObject.AddComponent<UIDragDropContainer>().reparentTarget = c.transform;
+            if (c.gameObject.GetComponents<UIDragDropContainer>().Length == 0) c.gameObject.AddComponent<UIDragDropContainer>().reparentTarget = c.transform;
         }
         // Its cards drag (MyDragDrop), and a card dropped out of the rows goes to the bag, the object tagged Bag.
-        if (c is CardItem && c.GetComponents<MyDragDrop>().Length == 0) c.gameObject.AddComponent<MyDragDrop>();
+        if (c is CardItem && c.gameObject.GetComponents<MyDragDrop>().Length == 0) c.gameObject.AddComponent<MyDragDrop>();
         if (c is UiEmbattle) c.transform.Find("Bag").tag = "Bag";
     }
 

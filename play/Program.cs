@@ -18,7 +18,7 @@ public static class Program
         var input = new BlockingCollection<string>();
         new Thread(() => { string l; while ((l = Console.ReadLine()) != null) input.Add(l); input.CompleteAdding(); }) { IsBackground = true }.Start();
         Console.WriteLine("commands: show | click <path> | drag <path> <onto-path> | type <path> <text or slider value> | wait <seconds> | quit   (name#2: the second of that name)");
-        while (!Engine.QuitRequested)
+        while (true)
         {
             string line;
             if (input.TryTake(out line, 0)) { if (!Run(line.Trim(), uiRoot)) break; }

@@ -212,41 +212,27 @@ public class UICamera : MonoBehaviour
 
 	public class MouseOrTouch
 	{
-		public Vector2 pos, lastPos, delta, totalDelta;
-		public Camera pressedCam;
-		public GameObject last, current, pressed, dragged;
-		public float pressTime, clickTime;
+		public Vector2 pos, totalDelta;
+		public GameObject pressed;
 		public ClickNotification clickNotification = ClickNotification.Always;
-		public bool touchBegan = true, pressStarted, dragStarted;
-		public float deltaTime { get { return RealTime.time - pressTime; } }
-		public bool isOverUI { get { return current != null; } }
+		public bool touchBegan = true;
 	}
 
 	public delegate void OnScreenResize();
-	public delegate void OnCustomInput();
 	public delegate void VoidDelegate(GameObject go);
 	public delegate void BoolDelegate(GameObject go, bool state);
 
 	public static List<UICamera> list = new List<UICamera>();
 	public static OnScreenResize onScreenResize;
-	public static OnCustomInput onCustomInput;
-	public static VoidDelegate onClick;
-	public static BoolDelegate onPress;
 	public static Vector2 lastTouchPosition = Vector2.zero;
 	public static Vector3 lastWorldPosition = Vector3.zero;
 	public static RaycastHit lastHit;
-	public static UICamera current;
 	public static Camera currentCamera;
 	public static int currentTouchID = -100;
 	public static MouseOrTouch currentTouch = new MouseOrTouch();
-	public static bool inputHasFocus;
-	public static GameObject genericEventHandler;
-	public static GameObject fallThrough;
 	public static GameObject hoveredObject;
-	public static bool isDragging;
 	public static bool showTooltips = true;
 	public static KeyCode currentKey = KeyCode.None;
-	static GameObject mSelected;
 
 	public EventType eventType = EventType.UI_3D;
 	public LayerMask eventReceiverMask = -1;
@@ -257,29 +243,8 @@ public class UICamera : MonoBehaviour
 	public float mouseDragThreshold = 4f, mouseClickThreshold = 10f, touchDragThreshold = 40f, touchClickThreshold = 40f;
 	public float rangeDistance = -1f;
 
-	public static GameObject selectedObject
-	{
-		get { return mSelected; }
-		set
-		{
-			if (mSelected == value) return;
-			if (mSelected != null) mSelected.SendMessage("OnSelect", false, SendMessageOptions.DontRequireReceiver);
-			mSelected = value;
-			if (mSelected != null) mSelected.SendMessage("OnSelect", true, SendMessageOptions.DontRequireReceiver);
-		}
-	}
-
-	public static int touchCount { get { return currentTouch != null && currentTouch.pressed != null ? 1 : 0; } }
-	public static int dragCount { get { return isDragging ? 1 : 0; } }
-	public static Camera mainCamera { get { UICamera c = eventHandler; return c != null ? c.cachedCamera : null; } }
-	public static UICamera eventHandler { get { foreach (var c in list) if (c != null && c.enabled && c.gameObject.activeInHierarchy) return c; return null; } }
-	public Camera cachedCamera { get { return GetComponent<Camera>(); } }
 
 	public static bool IsPressed(GameObject go) { return currentTouch != null && go != null && currentTouch.pressed == go; }
-	public static bool IsHighlighted(GameObject go) { return hoveredObject == go; }
-	public static UICamera FindCameraForLayer(int layer) { foreach (var c in list) if (c != null && c.cachedCamera != null && (c.cachedCamera.cullingMask & (1 << layer)) != 0) return c; return list.Count > 0 ? list[0] : null; }
-	public static bool Raycast(Vector3 inPos) { return false; }
-	public static void Notify(GameObject go, string funcName, object obj) { if (go != null && NGUITools.GetActive(go)) go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver); }
 
 	void Awake() { if (!list.Contains(this)) list.Add(this); if (currentTouch == null) currentTouch = new MouseOrTouch(); }
 	void OnDestroy() { list.Remove(this); }
@@ -305,7 +270,6 @@ public class UIButton : UIButtonColor
 {
 	public static UIButton current;
 
-	public bool dragHighlight;
 	public string hoverSprite, pressedSprite, disabledSprite;
 	public string normalSprite;
 	public List<EventDelegate> onClick = new List<EventDelegate>();
@@ -567,7 +531,6 @@ public class UIDragDropItem : MonoBehaviour
 	public enum Restriction { None, Horizontal, Vertical, PressAndHold }
 
 	public Restriction restriction = Restriction.None;
-	public bool cloneOnDrag;
 	public float pressAndHoldDelay = 1f;
 	protected Transform mTrans;
 	protected Transform mParent;

@@ -28,9 +28,6 @@ namespace UnityEngine
         /// <summary>The host's part of the art: a link field that the art leaves empty (null is what the code expects there).</summary>
         public static Func<System.Reflection.FieldInfo, bool> ArtUnset;
 
-        /// <summary>Read by the host's loop; the game never asks to quit (it calls no Application.Quit).</summary>
-        public static bool QuitRequested { get; internal set; }
-
         /// <summary>One frame: Start for components not started, Update, Invoke timers, coroutines, LateUpdate, OnGUI,
         /// end-of-frame coroutines, deferred Destroy calls and a pending level load; Time advances by deltaTime.</summary>
         public static void Step(float deltaTime)
@@ -90,7 +87,7 @@ namespace UnityEngine
             foreach (var go in objects.ToArray())
                 if (!go.destroyed && go.transform.parent == null) DestroyNow(go);
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); timers.Clear(); pendingDestroy.Clear(); pendingOps.Clear();
-            pendingLevel = null; pendingLevelOp = null; QuitRequested = false;
+            pendingLevel = null; pendingLevelOp = null;
             Time.t = Time.dt = Time.unscaledT = Time.unscaledDt = Time.realT = 0f; Time.frames = 0; Time.timeScale = 1f;
             GameObject.ClearFinds(); Resources.ClearCache(); Application.ResetLevel();
         }

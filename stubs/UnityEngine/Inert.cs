@@ -219,7 +219,7 @@ namespace UnityEngine
     }
     public class AndroidJavaClass : AndroidJavaObject { public AndroidJavaClass(string className) : base(className) { } }
 
-    // ---- immediate-mode GUI: nothing is drawn, nothing is pressed
+    // ---- immediate-mode GUI: what OnGUI draws is recorded for the host, which clicks and types into it
     public sealed class GUISkin : Object
     {
     }
