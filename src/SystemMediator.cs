@@ -59,9 +59,9 @@ public class SystemMediator : BaseMediator
         go = UITool.FindUIGameObject("System", UITool.PanelType.Center);
         baseView = view = new SystemView(go);
     
-        // Only the music slider is seeded from AudioTool here; the sound slider keeps whatever
-        // value the view starts with.
+        // Both sliders are seeded from AudioTool here.
         view.settingView.musicVolume = AudioTool.musicVolume;
+        view.settingView.soundVolume = AudioTool.soundVolume;
 
         // base.Init runs last so the view and its slider value exist before the base class wires
         // events.

@@ -45,6 +45,7 @@ namespace GameServer
             body = payload; v2 = fromCmds1;
             me = null;
             if (!string.IsNullOrEmpty(roleId)) st.ByRole.TryGetValue(roleId, out me);
+            if (me != null) Refill();
             switch (method)
             {
                 // ---- login, new role, tutorial
@@ -368,7 +369,8 @@ namespace GameServer
                         int delta = j.winNum > 0 ? 20 : -10;
                         Info.jjcScore = Math.Max(0, Info.jjcScore + delta);
                         other.Role.RoleInfo.jjcScore = Math.Max(0, other.Role.RoleInfo.jjcScore - delta);
-                        j.mRoleID = R._id; j.thisRoleID = R._id; j.Nick = R.Nick; // kept in the rival's records: the one to take revenge on j.BeginTime = DateTime.UtcNow; j.jjcScore = Info.jjcScore;
+                        j.mRoleID = R._id; j.thisRoleID = R._id; j.Nick = R.Nick; j.BeginTime = DateTime.UtcNow; j.jjcScore = Info.jjcScore; // kept in the rival's records: the one to take revenge on
+                        j.winNum = delta > 0 ? -1 : 1; // ... and its result from the rival's side, as its record list reads it (RecorItemView: 1 a win)
                         Dictionary<int, JjcSaveConfig> log;
                         if (!other.Role.jjcInfoList.TryGetValue(R._id, out log)) other.Role.jjcInfoList[R._id] = log = new Dictionary<int, JjcSaveConfig>();
                         log[log.Count] = j;
@@ -704,6 +706,15 @@ namespace GameServer
             Info.Coin -= coin; Info.Diamond -= diamond;
         }
 
+        // Stamina as the client counts it (FatigueTimer): Fatigue at RecordFatigueTime and a point for each 10 minutes since, up to
+        // MaxFatigue. Brought up to now before a request spends or grants any, keeping the part of a point under way.
+        void Refill()
+        {
+            long now = DateTime.UtcNow.Ticks, step = TimeSpan.TicksPerMinute * 10, points = Math.Max(0, (now - Info.RecordFatigueTime) / step);
+            if (Info.Fatigue + points >= Info.MaxFatigue) { Info.Fatigue = Math.Max(Info.Fatigue, Info.MaxFatigue); Info.RecordFatigueTime = now; }
+            else { Info.Fatigue += (int)points; Info.RecordFatigueTime += points * step; }
+        }
+
         void PaySP(int sp)
         {
             if (Info.SP < sp) throw new Refuse("天赋点不足");
@@ -742,7 +753,11 @@ namespace GameServer
             int n = type == GetNewCardType.Point10 || type == GetNewCardType.Diamond10 || type == GetNewCardType.ProbDiamond10 ? 10 : 1;
             CheckBag(n);
             PriceConfig price;
-            if (T.Prices.TryGetValue(type, out price))
+            // A single gold or famous draw is free once its free hours have passed since the last free one, as the store shows it (StoreGetCardTime).
+            long now = DateTime.UtcNow.Ticks;
+            bool free = type == GetNewCardType.Diamond ? Info.LastGetDiamondCardTick + TimeSpan.TicksPerHour * Info.GetDiamondCardFreeHour <= now
+                : type == GetNewCardType.ProbDiamond && Info.LastGetProbDiamodCardTick + TimeSpan.TicksPerHour * Info.GetProbDiamondCardFreeHour <= now;
+            if (T.Prices.TryGetValue(type, out price) && !free)
             {
                 if (price.Unit == UnitType.FriendPoint) { if (Info.Point < price.Price) throw new Refuse("友情点不足"); Info.Point -= price.Price; }
                 else if (price.Unit == UnitType.Coin) Pay(price.Price, 0);
@@ -757,8 +772,8 @@ namespace GameServer
                 R.Bag.Add(card);
                 cards.Add(card);
             }
-            if (type == GetNewCardType.Diamond) Info.LastGetDiamondCardTick = DateTime.UtcNow.Ticks;
-            if (type == GetNewCardType.ProbDiamond) Info.LastGetProbDiamodCardTick = DateTime.UtcNow.Ticks;
+            if (free && type == GetNewCardType.Diamond) Info.LastGetDiamondCardTick = now;
+            if (free && type == GetNewCardType.ProbDiamond) Info.LastGetProbDiamodCardTick = now;
             Me.Count(PermitType.GetNewCard, n);
             return v2 ? (object)new RewardConfig { roleInfo = Info, RewardCards = cards } : R;
         }

@@ -65,7 +65,7 @@ public class Buildings2Tests
         Assert.True(GameHost.Until(() => GameHost.Find("Main/Btn_Record") != null));
         GameHost.Click("Main/Btn_Record");
         string row = Text("Record/Grid/Record0/Label_Tip0");
-        Assert.True(row != null && row.StartsWith("攻擂 在 ") && row.EndsWith(" 挑战你, 你胜利了!"), GameHost.Screen());
+        Assert.True(row != null && row.StartsWith("攻擂 在 ") && row.EndsWith(" 挑战你, 你失败了!"), GameHost.Screen());
         Assert.Null(GameHost.Find("Record/Grid/Record1"));
     }
 

@@ -147,6 +147,25 @@ public class BuildingsTests
         Assert.Equal(bag + 1, UIDataManager.Instance.role.Bag.Count);
     }
 
+    // The gold draw (Tab2) shown free, as a new role's first is, costs nothing on the server; the next one, its free
+    // hours counting down again, costs its price.
+    [Fact]
+    public void StoreFreeDrawCostsNothingAndTheNextItsPrice()
+    {
+        var role = Player("bld-free", "免费");
+        GameHost.Click("Map/Store");
+        string free = "Store/Tab/GetCard/Tab2/CardTexture/RefTime1";
+        Assert.True(GameHost.Until(() => GameHost.Find(free) != null && Text(free) == "本次免费"), GameHost.Screen());
+        int diamond = role.RoleInfo.Diamond, bag = role.Bag.Count;
+        GameHost.Click("Store/Tab/GetCard/Tab2/Button");
+        Assert.True(GameHost.Until(() => UIDataManager.Instance.role.Bag.Count == bag + 1), GameHost.Screen());
+        Assert.Equal(diamond, UIDataManager.Instance.role.RoleInfo.Diamond);
+        Assert.True(GameHost.Until(() => Text(free).EndsWith("后免费")), Text(free));
+        GameHost.Click("Store/Tab/GetCard/Tab2/Button");
+        Assert.True(GameHost.Until(() => UIDataManager.Instance.role.Bag.Count == bag + 2), GameHost.Screen());
+        Assert.Equal(diamond - 280, UIDataManager.Instance.role.RoleInfo.Diamond);
+    }
+
     // The store's other tabs: props from the shop table bought with gold after the confirm box, and the
     // recharge list, whose buy goes to the platform's payment and credits nothing here (unpaid).
     [Fact]
