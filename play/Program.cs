@@ -84,7 +84,7 @@ public static class Program
         if (parts.Length == 0) return true;
         GameObject target = parts.Length > 1 ? Locate(uiRoot.transform, parts[1]) : null;
         string gui = parts.Length > 1 ? Drawn(parts[1]) : null;
-        if (gui != null && (parts[0] == "click") == gui.StartsWith("Button#")) { GUI.Give(gui, parts.Length > 2 ? parts[2] : ""); return true; }
+        if (gui != null && (parts[0] == "click") == gui.StartsWith("Button#")) { GUI.Give(gui, parts.Length > 2 ? parts[2] : ""); Frames(Frame); return true; }
         switch (parts[0])
         {
             case "show": foreach (var l in Show(uiRoot)) Console.WriteLine(l); break;
