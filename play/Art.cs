@@ -71,8 +71,8 @@ public static class Art
             for (var p = c.transform; p.parent != null; p = p.parent)
                 if (p.name == "Main_main" && p.parent.gameObject.GetComponents<GoodManager>().Length == 0) p.parent.gameObject.AddComponent<GoodManager>();
         // The store's draw tab holds the countdowns to its free draws (StoreGetCardTime, read by the draws and shown on RefTime1 and RefTime2).
-        if (c is UILabel && c.name == "RefTime1" && c.transform.parent.parent.parent.gameObject.GetComponents<StoreGetCardTime>().Length == 0)
-            c.transform.parent.parent.parent.gameObject.AddComponent<StoreGetCardTime>();
+        var drawTab = c is UILabel && c.name == "RefTime1" ? c.transform.parent.parent.parent.gameObject : null;
+        if (drawTab != null && drawTab.GetComponents<StoreGetCardTime>().Length == 0) drawTab.AddComponent<StoreGetCardTime>();
         // The draw's reveal: a tap on the card's back flips it once its fade ends; the buttons draw again or close.
         var chouka = c as Chouka;
         if (chouka != null)

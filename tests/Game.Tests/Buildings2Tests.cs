@@ -145,8 +145,7 @@ public class Buildings2Tests
         Assert.True(GameHost.Until(() => GameHost.Screen().Contains("陌生")), GameHost.Screen());
         GameHost.Click("AidSelect/ClipView/Panel/ItemRoot/Item(Clone)");
         GameHost.Click("AidSelect/Btn_Confirm");
-        Assert.True(GameHost.Until(() => GameHost.Find("Embattle") != null && GameHost.Find("Embattle").GetComponent<UiEmbattle>().IsLoadHeros
-            && !GameHost.Find("Embattle").GetComponent<UiEmbattle>().NeedWait), GameHost.Screen());
+        Assert.True(GameHost.Until(GameHost.TeamReady), GameHost.Screen());
         GameHost.Click("Embattle/Trigger_Commit");
         Func<GameManager> game = () => UnityEngine.Object.FindObjectOfType<GameManager>();
         string treasure = "PlotManagerInfinite/Treasure/TeasureAniOb";

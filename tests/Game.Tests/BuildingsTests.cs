@@ -47,7 +47,7 @@ public class BuildingsTests
         // team 2, last chosen, is empty: the commit is refused with the screen's hint
         PlayerPrefs.SetInt("TeamNum", 2);
         GameHost.Click("MapMessage/Detial/Tips4/Enter");
-        Assert.True(GameHost.Until(() => GameHost.Find("Embattle") != null && Embattle().IsLoadHeros && !Embattle().NeedWait));
+        Assert.True(GameHost.Until(GameHost.TeamReady));
         var team = Embattle();
         Assert.Equal(SceneControl.BattleType.Level, SceneControl.Instance.battleType);
         team.Trigger_Commit.SendMessage("OnClick");
@@ -105,7 +105,7 @@ public class BuildingsTests
         row.gameObject.SendMessage("OnClick");
         GameHost.Click("AidSelect/Btn_Confirm");
         Assert.Equal(nick, UIDataManager.Instance.AidRole.Nick);
-        Assert.True(GameHost.Until(() => GameHost.Find("Embattle") != null && Embattle().IsLoadHeros && !Embattle().NeedWait), GameHost.Screen());
+        Assert.True(GameHost.Until(GameHost.TeamReady), GameHost.Screen());
         Assert.Single(CardItem.CList, c => c.IsAidHeros);
         Assert.True(DataSource.HasAidHero);
         Assert.Equal(UIDataManager.Instance.AidRole._id, DataSource.AidHeroRoleId);
@@ -125,7 +125,7 @@ public class BuildingsTests
             GameHost.Click("Chapter0/Sections/item0");
             Assert.True(GameHost.Until(() => GameHost.Find("MapMessage/Detial/Tips4/Enter") != null));
             GameHost.Click("MapMessage/Detial/Tips4/Enter");
-            Assert.True(GameHost.Until(() => GameHost.Find("Embattle") != null && Embattle().IsLoadHeros && !Embattle().NeedWait));
+            Assert.True(GameHost.Until(GameHost.TeamReady));
         };
         open();
         Assert.Equal("7", Embattle().LabelLeadshipCurrent.text);

@@ -125,6 +125,13 @@ public static class GameHost
         return UIDataManager.Instance.role;
     }
 
+    /// <summary>The team screen (UiEmbattle) open with its heroes laid out.</summary>
+    public static bool TeamReady()
+    {
+        var team = Find("Embattle");
+        return team != null && team.GetComponent<UiEmbattle>().IsLoadHeros && !team.GetComponent<UiEmbattle>().NeedWait;
+    }
+
     /// <summary>The guide's step saved on the server, as the guide saves it (Cmds1.SetTutorialStep).</summary>
     public static void SaveStep(int step)
     {
