@@ -11,7 +11,7 @@ public class Language
     /// <summary>
     /// By hero Country - 1.
     /// </summary>
-    public static readonly string[] CountrySign = { "魏", "蜀", "吴", "群" };
+    public static readonly string[] CountrySign = { "蜀", "吴", "魏", "群" };
 
     /// <summary>
     /// By GetNewCardType value; ten-draws sit one after their single draw.
