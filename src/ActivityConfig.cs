@@ -102,9 +102,8 @@ public class ActivityConfig : ConfigBaseItem
                     string current = DateTime.Now.ToString("HH:mm");
                     if (current.CompareTo(start.PadLeft(5, '0')) >= 0 && current.CompareTo(end.PadLeft(5, '0')) <= 0)
                     {
-                        // Only the time of day is compared, so a claim made on any earlier day
-                        // inside the same window still counts as claimed.
-                        if (last.CompareTo(start.PadLeft(5, '0')) >= 0 && last.CompareTo(end.PadLeft(5, '0')) <= 0)
+                        // A claim counts only when it was made today, inside the same window.
+                        if (new DateTime(LastGainRewardTime).ToLocalTime().Date == DateTime.Now.Date && last.CompareTo(start.PadLeft(5, '0')) >= 0 && last.CompareTo(end.PadLeft(5, '0')) <= 0)
                         {
                             state = true;
                         }
