@@ -49,6 +49,7 @@ public class ActivityMediator : BaseMediator
 				if(activtyList.Count == 0)
 				{
                     UITool.ShowMsgBox("暂无活动");
+					UITool.ShowLoading(false);
 					return;
 				}
 				// Newest OpenTime first; equal times fall back to ascending _id so the order is
@@ -221,7 +222,7 @@ public class ActivityMediator : BaseMediator
 			}
 			
 		}
-		return true;
+		return false;
 	}
 }
 
