@@ -344,6 +344,7 @@ public class ArenaManager : MonoBehaviour {
 
 		if(role == null){
 			Debug.Log("-------------------- challenge role is null! --------------------- kxr ");
+			return;
 		}
 		
 		// With no challenges left the lineup request is never sent.
@@ -409,9 +410,8 @@ public class ArenaManager : MonoBehaviour {
 
 		var battleConfigs = UIDataManager.Instance.GetBattleConfig(2);
 
-		// Passing a null list here would throw inside CheckTeamIsNull before the later null check
-		// runs.
-		if(CheckTeamIsNull(battleConfigs))
+		// A null team 2 list is treated like an empty team and falls back to team 1.
+		if(battleConfigs == null || CheckTeamIsNull(battleConfigs))
 		{
 			//队伍2为空执行本操作
 			Debug.LogError(" --------------------UIDataManager.Instance.GetBattleConfig(2) is null -------------------- tmq ");
@@ -512,12 +512,12 @@ public class ArenaManager : MonoBehaviour {
 			                               + role.RoleInfo.HeadCard.CardId 
 										   + DataSource.GetImageInfo(role.RoleInfo.HeadCard.lvData[role.RoleInfo.HeadCard.CurrQualityIndex].Quality);
 
-		Cmds1.GetRoleZhen(role._id, GetRoleZhenCallback, null);
+		Cmds1.GetRoleZhen(role._id, GetRoleZhenCallback, e => UiGameInfo.GAME_STATE = 0);
 	}
 
 	private void GetRoleZhenCallback (ZhenConfig zhenConfig) {
-		Debug.Log ("zhenConfig  ----------------------------------------- " + zhenConfig.Waves [0].Heros.Count);
 		UiGameInfo.GAME_STATE = 0;
+		Debug.Log ("zhenConfig  ----------------------------------------- " + zhenConfig.Waves [0].Heros.Count);
 		Debug.Log ("------------------- zhenConfig.Waves.Count ------------------- kxr " + zhenConfig.Waves.Count);
 		string icon = string.Empty;
 		List<HeroConfig> ll = new List<HeroConfig> ();
@@ -550,8 +550,8 @@ public class ArenaManager : MonoBehaviour {
 		SurfaceLabels[3].text = "胜利场数:"+ winnum;
 		SurfaceRoleIconSprite.spriteName = iconId;
 
-		for(int i=0;i<5;i++){
-			SurfaceHeroInfo[i].SetHeroInfo(heros[i].CardId);
+		for(int i=0;i<5 && i<heros.Count;i++){
+			SurfaceHeroInfo[i].SetHeroInfo("C" + heros[i].CardId + DataSource.GetImageInfo(heros[i].lvData[heros[i].CurrQualityIndex].Quality));
 		}
 	}
 
@@ -677,9 +677,18 @@ public class ArenaManager : MonoBehaviour {
 		}
 		NGUITools.SetActive (RecordGO, true);
 		if (UIDataManager.Instance.role.jjcInfoList != null) {
+			Dictionary<int, JjcSaveConfig> allRecords = new Dictionary<int, JjcSaveConfig> ();
+			int recordKey = 0;
 			foreach (Dictionary<int, JjcSaveConfig> values in UIDataManager.Instance.role.jjcInfoList.Values) {
-				InstanceRecordPrefab (values);
+				if (values == null) {
+					continue;
+				}
+				foreach (var de in values) {
+					allRecords [recordKey] = de.Value;
+					recordKey = recordKey + 1;
+				}
 			}
+			InstanceRecordPrefab (allRecords);
 		}
 	}
 	
