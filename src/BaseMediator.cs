@@ -139,6 +139,8 @@ public abstract class BaseMediator : Mediator {
     /// Clearing go means a later OpenView runs Init again instead of Open.
     /// </summary>
     public virtual void Destory() {
+        if (_isOpen)
+            CloseView();
         if (go != null) {
             GameObject.Destroy(go);
             go = null;
