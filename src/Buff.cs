@@ -82,17 +82,19 @@ public class Buff : MonoBehaviour
 	}
 	public void Destroy_Fire(HeroManager target)
 	{
-		Breed.Instance().Get("BuffFire").Unspawn(this.GameObject);
+		Breed.Instance().Get("FireHit").Unspawn(this.GameObject);
         
 	}
 	public void Destroy_Thunder(HeroManager target)
 	{
-		Breed.Instance().Get("BuffElectricity").Unspawn(this.GameObject);
+		Breed.Instance().Get("ThunderHit").Unspawn(this.GameObject);
+		RecoverAffect_Thunder(target);
         
 	}
 	public void Destroy_Poison(HeroManager target)
 	{
-		Breed.Instance().Get("BuffPoison").Unspawn(this.GameObject);
+		Breed.Instance().Get("PoisonHit").Unspawn(this.GameObject);
+		RecoverAffect_Poison(target);
 	}
 
 	private IEnumerator Follow(HeroManager target)
@@ -198,16 +200,15 @@ public class Buff : MonoBehaviour
     #region Destroy self
 
     /// <summary>
-    /// Only ice returns its object to the pool here. Fire, thunder and poison only stop their
-    /// coroutines and leave the object active.
+    /// Each kind stops its coroutines and returns its object to its pool here.
     /// </summary>
     void DestroySelf_Ice() { 
 		StopAllCoroutines();
 		Breed.Instance().Get("BuffIce").Unspawn(this.GameObject);
 	}
-	void DestroySelf_Fire() { StopAllCoroutines(); }
-	void DestroySelf_Thunder() { StopAllCoroutines(); }
-	void DestroySelf_Poison() { StopAllCoroutines(); }
+	void DestroySelf_Fire() { StopAllCoroutines(); Breed.Instance().Get("FireHit").Unspawn(this.GameObject); }
+	void DestroySelf_Thunder() { StopAllCoroutines(); Breed.Instance().Get("ThunderHit").Unspawn(this.GameObject); }
+	void DestroySelf_Poison() { StopAllCoroutines(); Breed.Instance().Get("PoisonHit").Unspawn(this.GameObject); }
 
     #endregion
 	
@@ -269,8 +270,8 @@ public class Buff : MonoBehaviour
         // Applies negative PoisonValue; recovery passes the positive value to undo it.
         SkillTool.SubPhyDamagePoint(target, - DataSource.PoisonValue);
 		SkillTool.SubSkillDamagePoint(target, - DataSource.PoisonValue);
-        target.RoleData.HasDebuff = false;
-        target.RoleData.HasDebuffPoinson = false;
+        target.RoleData.HasDebuff = true;
+        target.RoleData.HasDebuffPoinson = true;
         target.RoleData.DebuffPoint = this;
     }
 
