@@ -15,6 +15,7 @@ public class BuffManager : MonoBehaviour {
     GameObject _currentBuff;
     int _currentBuffNum;
     int _buffTimeCount;
+    Coroutine _buffRoutine;
 
     //冰冻
     float _iceStoreData;
@@ -93,7 +94,7 @@ public class BuffManager : MonoBehaviour {
             _iceStoreData = target.ModelManager.TimeScale;
             SkillTool.Freeze(target);
 
-            StartCoroutine(IceBuff(target, v, r, _iceStoreData, durTime));
+            _buffRoutine = StartCoroutine(IceBuff(target, v, r, _iceStoreData, durTime));
         }
     }
 
@@ -121,7 +122,7 @@ public class BuffManager : MonoBehaviour {
         }
 
         //目标解除状态
-        SkillTool.ATKS_Change(target, (int)oldvalue);
+        SkillTool.ATKS_Change(target, oldvalue);
 
         RoleData data = target.GetComponent<RoleData>();
         data.HasDebuff = false;
@@ -160,7 +161,7 @@ public class BuffManager : MonoBehaviour {
             roleData.HasDebuff = true;
             roleData.HasDebuffFire = true;
 
-            StartCoroutine(Fire(target, v, r, durTime));
+            _buffRoutine = StartCoroutine(Fire(target, v, r, durTime));
         }
     }
 
@@ -170,6 +171,8 @@ public class BuffManager : MonoBehaviour {
         _currentBuffNum = 3;
         if (_currentBuff == null)
             yield break;
+
+        _buffTimeCount = 0;
 
         while (true)
         {
@@ -222,6 +225,8 @@ public class BuffManager : MonoBehaviour {
             RoleData roleData = target.GetComponent<RoleData>();
             roleData.HasDebuff = true;
             roleData.HasDebuffPoinson = true;
+
+            _buffRoutine = StartCoroutine(Poison(target, v, r, 0, durTime));
         }
     }
 
@@ -285,7 +290,7 @@ public class BuffManager : MonoBehaviour {
             // _thunderValue back, so that value must stay constant while the effect runs.
             SkillTool.ATKS_Change(target, -_thunderValue);
 
-            StartCoroutine(Thunder(target, v, r, durTime));
+            _buffRoutine = StartCoroutine(Thunder(target, v, r, durTime));
         }
     }
 
@@ -384,9 +389,10 @@ public class BuffManager : MonoBehaviour {
         if (!owner_script.HasDebuff)
             return;
 
-        // This stops every coroutine on the component, including pending 2.5 second marker
-        // unspawns and hit-splash unspawns.
-        StopAllCoroutines();
+        // This stops only the active debuff coroutine, so pending 2.5 second marker
+        // unspawns and hit-splash unspawns still run.
+        if (_buffRoutine != null)
+            StopCoroutine(_buffRoutine);
 
         BuffOff(_currentBuffNum);
 
@@ -409,6 +415,12 @@ public class BuffManager : MonoBehaviour {
         {
             SkillTool.ATKS_Change(owner, _thunderValue);
         }
+
+        owner_script.HasDebuff = false;
+        owner_script.HasDebuffIce = false;
+        owner_script.HasDebuffFire = false;
+        owner_script.HasDebuffPoinson = false;
+        owner_script.HasDebuffThnder = false;
     }
 
     /// <summary>
