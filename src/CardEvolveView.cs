@@ -289,6 +289,7 @@ public class CardEvolveView : BaseView
                 DataReader.ReadEvolvCostList((data) =>
                 {
                     UIDataManager.Instance.evolveCostList = data;
+                    if (currLevelData == null) return;
                     costCoinNum = UIDataManager.Instance.evolveCostList != null ? UIDataManager.Instance.evolveCostList[Mathf.Clamp(currLevelData.Quality - 1, 0, UIDataManager.Instance.evolveCostList.Count - 1)].Coin : 0;
                     costCoin.text = costCoinNum.ToString();
                 });
