@@ -30,7 +30,7 @@ public class CardGrid : MonoBehaviour
         while (true)
         {
             if (CardListOb != null)
-                CardListOb[m].GetComponent<CardAnimaControl>().Setup(configs[m]);
+                CardListOb[m - Mathf.Max(0, configs.Count - CardListOb.Count)].GetComponent<CardAnimaControl>().Setup(configs[m]);
 
             i++;
             if (i >= 10)
