@@ -135,9 +135,9 @@ public class CardGridItem : BaseItem
             {
                 if (name != null)
                 {
-                    // LV is written under the name check and LD under the leader check; a prefab
-                    // with name but no LV, or leader but no LD, throws.
-                    LV.text = "Lv.";
+                    // LV is written under the name check and LD under the leader check; each is
+                    // skipped when the prefab leaves it out.
+                    if (LV != null) LV.text = "Lv.";
                     name.text = vo.Name.ToString();
                 }
                 if (m_level != null)
@@ -150,17 +150,17 @@ public class CardGridItem : BaseItem
                     // tag instead of fight power.
                     if (vo.lvData[vo.CurrQualityIndex].Leadership == 999)
                     {
-                        LD.text = "[ff0000]"+"经验卡"+"[-]";
+                        if (LD != null) LD.text = "[ff0000]"+"经验卡"+"[-]";
                         leader.text = string.Empty;
                     }
                     else if (vo.lvData[vo.CurrQualityIndex].Leadership == 998)
                     {
-                        LD.text = "[ff0000]" + "金币卡" + "[-]";
+                        if (LD != null) LD.text = "[ff0000]" + "金币卡" + "[-]";
                         leader.text = string.Empty;
                     }
                     else
                     {
-                        LD.text = "战力";
+                        if (LD != null) LD.text = "战力";
                         leader.text = vo.HeroFightNum().ToString();
                     }
                 }
@@ -303,7 +303,7 @@ public class CardGridItem : BaseItem
             }
             if (m_level != null)
             {
-                LV.text = string.Empty;
+                if (LV != null) LV.text = string.Empty;
                 m_level.text = string.Empty;
             }
             if (starList != null)
@@ -316,7 +316,7 @@ public class CardGridItem : BaseItem
             if (leader != null)
             {
                 leader.text = string.Empty;
-                LD.text = string.Empty;
+                if (LD != null) LD.text = string.Empty;
             }
             if (toggle != null)
             {
