@@ -363,7 +363,7 @@ public class CardUpgradeView : BaseView
             }
             // The progress bar measures the remainder against the next step. At MaxLv the clamp
             // reuses the MaxLv cost.
-            baseExp = UIDataManager.Instance.GetLevelUpExp(Mathf.Clamp(mainVO.Level + addLevel + 1, mainVO.Level, data.MaxLv), data.Quality);
+            baseExp = UIDataManager.Instance.GetLevelUpExp(Mathf.Clamp(mainVO.Level + addLevel, mainVO.Level, data.MaxLv), data.Quality);
 
             int level = Mathf.Clamp(mainVO.Level + addLevel, mainVO.Level, data.MaxLv);
             nextHp.text = "生命：" + (data.Hp_Max + level * data.Hp_MaxDelta).ToString();
