@@ -83,10 +83,11 @@ public class ChooseTeamManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Cancels tweens on this object; the Tip bob tween is on the Tip object.
+	/// Cancels tweens on this object and the Tip bob tween on the Tip object.
 	/// </summary>
 	void OnDisable()
 	{
 		LeanTween.cancel(this.gameObject);
+		LeanTween.cancel(Tip);
 	}
 }
