@@ -237,8 +237,8 @@ public class Chouka : MonoBehaviour {
 		HasRote = false;
 		FinishRote = false;
 		HasClick = false;
-		// All-zero quaternion; it is written directly and not built through Quaternion.identity.
-		CardBMaskt.transform.rotation = new Quaternion(0,0,0,0);
+		// Identity rotation, so the back faces forward again.
+		CardBMaskt.transform.rotation = Quaternion.identity;
 		InsCardMsLoad.SetActive(false);
 		Ef.SetActive(false);
 		this.CardBMaskt.gameObject.SetActive(true);
