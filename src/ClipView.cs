@@ -153,7 +153,7 @@ public class ClipView : BaseView {
         else if (oldCount > newCount) {
             // With countMax set, the list keeps countMax slots: entries past countMax are dropped
             // and the slots between newCount and countMax are reset to null.
-            if (this.countMax == 0)
+            if (this.countMax <= newCount)
                 this.RemoveItemRange(newCount, difference);
             else if (this.countMax > newCount) {
                 this.RemoveItemRange(this.countMax, oldCount - this.countMax);
