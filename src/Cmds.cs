@@ -14,6 +14,10 @@ public static class Cmds
 
     #region 接口相关
 
+    private class CoroutineHost : MonoBehaviour
+    {
+    }
+
     private static MonoBehaviour _mono;
     /// <summary>
     /// Created lazily and kept across scene loads, so coroutines started here are not stopped when
@@ -28,7 +32,7 @@ public static class Cmds
             {
                 var go = new GameObject("CmdStaticObject");
                 GameObject.DontDestroyOnLoad(go);
-                var m = go.AddComponent<MonoBehaviour>();
+                var m = go.AddComponent<CoroutineHost>();
                 _mono = m;
             }
             return _mono;
