@@ -9,6 +9,7 @@ using System.Text;
 /// value.
 /// </summary>
 public static class Cmds1 { //web api 方法类
+    private class CoroutineHost : MonoBehaviour { }
     private static MonoBehaviour _mono;
     public static MonoBehaviour Mono //用于启动协程
     {
@@ -20,7 +21,7 @@ public static class Cmds1 { //web api 方法类
                 GameObject.DontDestroyOnLoad(obj);
                 // Coroutines need a live MonoBehaviour to run on; this component exists only to
                 // host them.
-                MonoBehaviour mono = obj.AddComponent<MonoBehaviour>();
+                MonoBehaviour mono = obj.AddComponent<CoroutineHost>();
                 _mono = mono;
             }
             return _mono;
