@@ -203,12 +203,23 @@ public class ConvertHelper
         else
         {
             Debug.Log("Server Error T_T !!!");
-            // On a non-200 status the body is still decoded as an envelope, and the error callback
-            // runs only if that envelope is marked Error.
-            ExchangeData resultExchangeData = DeserializeFromBase64String<ExchangeData>(response.Text);
-            if (resultExchangeData.header.method == ExchangeMethod.Error)
+            // On a non-200 status the body is decoded as an envelope when possible. Any other reply
+            // still reaches the error callback with the status.
+            ExchangeData resultExchangeData = null;
+            try
+            {
+                resultExchangeData = DeserializeFromBase64String<ExchangeData>(response.Text);
+            }
+            catch (Exception)
+            {
+            }
+            if (resultExchangeData != null && resultExchangeData.header != null && resultExchangeData.header.method == ExchangeMethod.Error)
             {
                 ErrorCallBack("[Exchange Error]:" + resultExchangeData.body, error);
+            }
+            else
+            {
+                ErrorCallBack("[Exchange Error]:" + response.status, error);
             }
         }
     }
