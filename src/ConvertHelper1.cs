@@ -208,10 +208,21 @@ public class ConvertHelper1
         else
         {
             Debug.Log("Server Error T_T !!!");
-            ExchangeData resultExchangeData = DeserializeFromBase64String<ExchangeData>(response.Text);
-            if (resultExchangeData.header.method == ExchangeMethod.Error)
+            ExchangeData resultExchangeData = null;
+            try
+            {
+                resultExchangeData = DeserializeFromBase64String<ExchangeData>(response.Text);
+            }
+            catch (Exception)
+            {
+            }
+            if (resultExchangeData != null && resultExchangeData.header != null && resultExchangeData.header.method == ExchangeMethod.Error)
             {
                 ErrorCallBack("[Exchange Error]:" + resultExchangeData.body, error);
+            }
+            else
+            {
+                ErrorCallBack("[Exchange Error]:" + response.status, error);
             }
         }
     }
