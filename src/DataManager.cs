@@ -166,7 +166,9 @@ public class DataManager : MonoBehaviour {
         // CriticalCheck gives 0 on a dodge or a null target and at least 1 otherwise, so any
         // result under 10 counts as a miss here.
         if (RoleData.PassDamage < 10) {
-            RoleData.Target.DataManager.Miss();
+            if (RoleData.Target != null) {
+                RoleData.Target.DataManager.Miss();
+            }
             return;
         }
 
