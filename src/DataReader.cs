@@ -21,9 +21,16 @@ public class DataReader
     {
         WWW www = new WWW(Global.ServerSource + "/api/user/Version");
         yield return www;
-        // Any reply that differs from the stored version counts as a new version and forces every
-        // table to be refetched.
+        // Any non-empty reply received without error that differs from the stored version counts
+        // as a new version and forces every table to be refetched.
         string serverVersion = www.text;
+        if (!string.IsNullOrEmpty(www.error) || string.IsNullOrEmpty(serverVersion))
+        {
+            refresh = false;
+            PreReadData();
+            callback.Invoke();
+            yield break;
+        }
         // Keyed per server address, so each server is compared against its own stored version.
         string versionKey = "DataVersion_" + Global.ServerSource;
         string versionStr = string.Empty;
