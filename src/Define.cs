@@ -537,9 +537,9 @@ public class HeroConfig:ConfigBaseItem
 }
 
 /// <summary>
-/// This class has no ProtoContract attribute of its own, although it is listed as a subtype of
-/// ConfigBaseItem.
+/// This class is listed as a subtype of ConfigBaseItem.
 /// </summary>
+[ProtoBuf.ProtoContract]
 public class AssistSkillConfig : ConfigBaseItem
 {
     [ProtoBuf.ProtoMember(2)]
