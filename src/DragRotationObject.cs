@@ -93,10 +93,10 @@ public class DragRotationObject : MonoBehaviour
       target = mTrans;
     }
     float delta = restrictTo - restrictFrom;
-    // restrictFrom is moved into 0..360 while the span to restrictTo is kept. Example: -30..60
+    // restrictFrom is moved into 90..450 while the span to restrictTo is kept. Example: -30..60
     // becomes 330..420.
     restrictFrom = restrictFrom % 360;
-    while ( restrictFrom < 0 )
+    while ( restrictFrom < 90 )
     {
       restrictFrom += 360;
     }
@@ -137,6 +137,7 @@ public class DragRotationObject : MonoBehaviour
         mTouchID = UICamera.currentTouchID;
         mPressed = true;
         mStarted = false;
+        mDragStarted = false;
         CancelMovement ();
         CancelSpring ();
 
@@ -274,7 +275,7 @@ public class DragRotationObject : MonoBehaviour
     else
     {
       // While pressed, Move starts again from the live angle on each frame.
-      mTargetPos = target != null ? target.eulerAngles : Vector3.zero;
+      mTargetPos = target != null ? target.localEulerAngles : Vector3.zero;
     }
 
     NGUIMath.SpringDampen ( ref mMomentum, 9f, delta );
@@ -282,7 +283,7 @@ public class DragRotationObject : MonoBehaviour
 
   public void CancelMovement ()
   {
-    mTargetPos = target != null ? target.eulerAngles : Vector3.zero;
+    mTargetPos = target != null ? target.localEulerAngles : Vector3.zero;
     mMomentum = Vector3.zero;
   }
 
