@@ -59,6 +59,7 @@ public class EffectItem : MonoBehaviour
         // through is ignored.
         if (_isShotEf && target.GetComponent<HeroManager>() == Target)
         {
+            IsShotEf = false;
             SkillManager mySkillManager = SourceObj.GetComponent<SkillManager>();
             List<HeroManager> hitEmemyList = new List<HeroManager>{target.GetComponent<HeroManager>()};
             mySkillManager.MySkillHit(hitEmemyList);
@@ -158,9 +159,13 @@ public class EffectItem : MonoBehaviour
                 transform.localEulerAngles = Vector3.zero;
                 SkeletonAnimation.state.SetAnimation(0, "boom", false);
                 SkeletonAnimation.skeleton.SetSlotsToSetupPose();
-                // This hit runs in addition to any trigger hit in OnTriggerEnter while IsShotEf is
-                // still true.
-                SourceObj.gameObject.GetComponent<SkillManager>().MySkillHit(Target);
+                // This hit runs only if no trigger hit in OnTriggerEnter has already disarmed the
+                // shot.
+                if (_isShotEf)
+                {
+                    IsShotEf = false;
+                    SourceObj.gameObject.GetComponent<SkillManager>().MySkillHit(Target);
+                }
                 yield return new WaitForSeconds(1f);
                 IsShotEf = false;
                 Breed.Instance().Get(MyPoolName).Unspawn(gameObject);
