@@ -33,6 +33,10 @@ public class FatigueTimer : MonoBehaviour
 
     void Update()
     { 
+        if (UIDataManager.Instance.role == null)
+        {
+            return;
+        }
         int fatigue1 = GetCurrFatigue();
         if (fatigue1 >= UIDataManager.Instance.role.RoleInfo.MaxFatigue)
         {
