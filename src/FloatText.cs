@@ -176,6 +176,7 @@ public class FloatLabel
 			
 			//未产生缩放播放
 			sTween.enabled = false;
+			go.transform.localScale = Vector3.one;
 			break;
 		default:
 			time = 0;
