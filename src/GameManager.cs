@@ -1095,6 +1095,9 @@ public class GameManager : MonoBehaviour
             case GameInfiniti.CheckRecover:
 				GameCheckRecoverInfi();
 				break;
+            case GameInfiniti.PlayerTeamRecover:
+				PlayerTeamRecover();
+				break;
             case GameInfiniti.ReStart:
 				ReStart();
 				break;
@@ -1193,7 +1196,7 @@ public class GameManager : MonoBehaviour
 
     void ChangeScence()
     {
-        ResManager.Instance.GetRes(Config.GetScenePath(Wave+1), LoadHelper =>
+        ResManager.Instance.GetRes(Config.GetScenePath(Math.Min(Wave + 1, 18)), LoadHelper =>
         {
 			var num = Wave + 1;
 			// Scene index for the bundle lookup is capped at 18. For example, wave 25 uses scene
@@ -2691,6 +2694,7 @@ public class GameManager : MonoBehaviour
     {
         FightNum = 3;
         SetLabelFightNum_Normal();
+        FightRecoverPosCurrent = FightRecoverPos3;
         PlayerTeamClearBuff();
         TeamMainManager.SetFight(FightNum);
         TeamMainManager.EnemyTeamManager3.TeamOpenAnimation();
