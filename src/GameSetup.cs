@@ -370,7 +370,9 @@ public class GameSetup : MonoBehaviour {
 
 	private void InfiClearEnemyData() {
 		foreach (var heroManager in AllEnemyHeros) {
-			Destroy(heroManager);
+			if (heroManager != null) {
+				Destroy(heroManager.gameObject);
+			}
 		}
 	}
 
@@ -1442,6 +1444,10 @@ public class GameSetup : MonoBehaviour {
 		private void Finish(HeroManager hero) {
 			hero.GameManager = this._gameSetup.GameManager;
 			_gameSetup.AllPlayerHeros.Add(hero);
+			CheckLoaded();
+		}
+
+		private void CheckLoaded() {
 			// The mode chosen here must match the Setup* method that started the load. Each mode
 			// keeps its own counter chain, and an unlisted mode throws instead of silently
 			// stalling.
@@ -1486,10 +1492,10 @@ public class GameSetup : MonoBehaviour {
 		}
 
 		private void FinishLoadPlay(LoadHelper data) {
-			// A hero with seat 0 returns before Finish, so the load counter is never bumped for
-			// it; a team that contains one never reaches its load-complete step.
+			// A hero with seat 0 is not placed on the field; it is only counted as loaded.
 			if(_battleConfig.seat == 0)
 			{
+				CheckLoaded();
 				return;
 			}
 
@@ -1613,11 +1619,11 @@ public class GameSetup : MonoBehaviour {
 		private int _w;
 
 		public void CreateGo(string seat, HeroDropConfig info, GameSetup gameSetup, int wave = 0) {
-			// A wave slot with no hero still counts toward ResCountEnemys, so the counter is
-			// bumped here to keep the totals matched. This bypasses the per-mode check, so if the
-			// empty slot is the last one to arrive, the enemy side is never reported as loaded.
+			// A wave slot with no hero still counts toward ResCountEnemys, so it goes through the
+			// per-mode check here to keep the totals matched.
 			if (info.Hero == null) {
-				gameSetup.LoadCountEnemys++;
+				_gameSetup = gameSetup;
+				CheckLoaded();
 				return;
 			}
 			_seat = seat;
@@ -1630,6 +1636,10 @@ public class GameSetup : MonoBehaviour {
 		private void Finish(HeroManager hero) {
 			hero.GameManager = this._gameSetup.GameManager;
 			_gameSetup.AllEnemyHeros.Add(hero.gameObject.GetComponent<HeroManager>());
+			CheckLoaded();
+		}
+
+		private void CheckLoaded() {
 			switch (GameManager.GAMEMODE) {
 				case GameManager.GameMODE.NORMAL: {
 					_gameSetup.NoralResCheckEnemy();
