@@ -41,8 +41,8 @@ public class GuildIconSettingView : BasePanel
     public OpenType openType;
 
     /// <summary>
-    /// Chosen indexes: [0] icon, [1] pattern, [2] colour. Each stays 0 until picked, even when
-    /// setVO showed another starting emblem.
+    /// Chosen indexes: [0] icon, [1] pattern, [2] colour. Each starts from the emblem given to
+    /// setVO and changes when picked.
     /// </summary>
     public int[] ioncId = new int[3];
     public GuildIconSettingView(GameObject go)
@@ -211,6 +211,9 @@ public class GuildIconSettingView : BasePanel
         Icon.spriteName = "gonghui_icon" + content[0]; ;
         Shade.spriteName = "gonghui_icontext" + content[1];
         mColor.color = Config.GetColor(int.Parse(content[2]));
+        int.TryParse(content[0], out ioncId[0]);
+        int.TryParse(content[1], out ioncId[1]);
+        ioncId[2] = int.Parse(content[2]);
     }
 
     private void ShowIcon(Type type)
