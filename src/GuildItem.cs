@@ -49,7 +49,7 @@ public class GuildItem : BaseItem
                 str = "(已申请)";
             }
             //我的公会
-            if (UIDataManager.Instance.mSociatyMemberConfig != null && vo._id == UIDataManager.Instance.sociatyConfig._id)
+            if (UIDataManager.Instance.mSociatyMemberConfig != null && UIDataManager.Instance.sociatyConfig != null && vo._id == UIDataManager.Instance.sociatyConfig._id)
             {
                 str = "(我的公会)";
             }
