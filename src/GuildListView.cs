@@ -205,7 +205,7 @@ public class GuildListView : BaseView {
             if (UIDataManager.Instance.sociatyConfig != null) {
             
                 if (a._id == UIDataManager.Instance.sociatyConfig._id) {
-                    return -1;
+                    return (b._id == UIDataManager.Instance.sociatyConfig._id) ? 0 : -1;
                 }
                 if (b._id == UIDataManager.Instance.sociatyConfig._id) {
                     return 1;
