@@ -167,7 +167,7 @@ public class HeroCardDetailView : BaseView
                 {
                     UIDataManager.Instance.skillLevelConfigList = data;
                     
-                    if (vo != null)
+                    if (vo != null && vo.SkillKill != null)
                     {
                         // Uses Level + 2, the same as Set, so the cost shown is the same whichever
                         // path fills it.
@@ -245,7 +245,14 @@ public class HeroCardDetailView : BaseView
         if (model.name != "Hero_" + vo.CardId)
         {
             model.SetActive(false);
-            ResManager.Instance.GetRes(Config.GetHeroPath(vo.CardId), HeroResLoaded);
+            var loadCardId = vo.CardId;
+            ResManager.Instance.GetRes(Config.GetHeroPath(vo.CardId), delegate(LoadHelper data)
+            {
+                if (this.vo != null && this.vo.CardId == loadCardId)
+                {
+                    HeroResLoaded(data);
+                }
+            });
         }
         else
         {
@@ -298,11 +305,19 @@ public class HeroCardDetailView : BaseView
 
         // Stored skill level is zero-based, so Level + 1 is the shown value, capped by hero level
         // in the display.
-        skillLevelLabel.text = (vo.SkillKill.Level + 1) + "/" + vo.Level.ToString();
-        skillCdlabel.text = vo.SkillKill.SkillCD.ToString() + "s";
+        if (vo.SkillKill != null)
+        {
+            skillLevelLabel.text = (vo.SkillKill.Level + 1) + "/" + vo.Level.ToString();
+            skillCdlabel.text = vo.SkillKill.SkillCD.ToString() + "s";
+        }
+        else
+        {
+            skillLevelLabel.text = string.Empty;
+            skillCdlabel.text = string.Empty;
+        }
         //如果数据下载了,才更新技能提升需求金货
         
-        if (UIDataManager.Instance.skillLevelConfigList != null)
+        if (UIDataManager.Instance.skillLevelConfigList != null && vo.SkillKill != null)
         {
             skillCoinLabel.text = UIDataManager.Instance.GetSkillLevelUpCoin(vo.SkillKill.Level + 2).ToString();
         }

@@ -72,8 +72,8 @@ public class HeroMenuView : BaseView
 
     private void HeroResLoaded(LoadHelper data)
     {
-        // On a load error the model stays hidden.
-        if (data.loadError) return;
+        // On a load error, or when another hero was asked for since, the model stays hidden.
+        if (data.loadError || data.Url != Config.GetHeroPath(heroItem.vo.CardId)) return;
         GameObject rt = (GameObject)data.www.assetBundle.mainAsset;
         SkeletonDataAsset source = rt.GetComponent<HeroManager>().MySkeletonAnimation.skeletonDataAsset;
 

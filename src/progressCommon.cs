@@ -133,8 +133,8 @@ public class ProgressBar : Progress
 
     private void HeroResLoaded(LoadHelper data)
 	{
-	    // On error the model stays hidden.
-	    if (data.loadError)
+	    // On error, or when a later Show asked for another hero, the model stays as it is.
+	    if (data.loadError || data.Url != currUrl)
 	    {
 	        return;
 	    }
