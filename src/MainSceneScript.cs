@@ -179,11 +179,16 @@ public class MainSceneScript : MonoBehaviour
     {
         aimAngle = angleArr[moveIndex];
         // A snap needs a fast swipe ending within checkFastDragTiem; otherwise the map stays where
-        // it was dragged, even if moveIndex already changed.
+        // it was dragged and moveIndex is restored.
         if (dragType == MOVETYPE.FASTDRAG && dragTime <= checkFastDragTiem)
         {
             targetRotation = Quaternion.AngleAxis(aimAngle, Vector3.forward);
             startMove = true;
+        }
+        else if (dragType == MOVETYPE.FASTDRAG)
+        {
+            moveIndex += dirction == MOVEDIRCTION.RIGHT ? -1 : 1;
+            dragType = MOVETYPE.NORMALDRAG;
         }
     }
 }
