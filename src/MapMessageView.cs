@@ -800,7 +800,7 @@ public class MapMessageView : BasePanel
 
 
         }
-        // Unlike MainShow, this loop shows every enemy in the list, up to six.
+        // This loop shows every enemy in the list, up to six.
         List<HeroConfig> herolist = DataSource.CurrentEnemyZhen.GetListHero();
         //遍历所有怪物
         for (int i = 0; i < 6; i++)
@@ -1201,9 +1201,8 @@ public class MapMessageView : BasePanel
             //遍历所有怪物
             for (int i = 0; i < 6; i++)
             {
-                // The last hero in the list is never drawn or counted toward combat power, unlike
-                // in LimitenShow.
-                if (i < herolist.Count - 1)
+                // Every hero in the list is drawn and counted toward combat power, up to six.
+                if (i < herolist.Count)
                 {
 
 
