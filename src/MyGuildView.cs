@@ -199,14 +199,14 @@ public class MyGuildView : BaseView
     }
 
     /// <summary>
-    /// Example: 101205 gives icon 5, shade 12 and colour 1205 (the last four digits).
+    /// Example: 101205 gives icon 5, shade 12 and colour 10 (the leading pair).
     /// </summary>
     public void SetIcon(int code)
     {
         iconCode = code;
         guildIcon.spriteName = "gonghui_icon" + code % 100;
         guildShade.spriteName = "gonghui_icontext" + code / 100 % 100;
-        guildColor.spriteName = "gonghui_icon_texture" + code % 10000;
+        guildColor.spriteName = "gonghui_icon_texture" + code / 10000;
     }
 
     SociatyConfig mySociatyConfig;
