@@ -216,12 +216,12 @@ public class MyUIWrap : MonoBehaviour
           // The slot leaves one side and jumps a whole zone width to the other side, where it
           // takes the entry for its new position.
           localPos.x = localPos.x + extentsD2;
-          result = CheckItemMove ( item, localPos );
+          result &= CheckItemMove ( item, localPos );
         }
         else if ( num3 > extents )
         {
           localPos.x = localPos.x - extentsD2;
-          result = CheckItemMove ( item, localPos );
+          result &= CheckItemMove ( item, localPos );
         }
         else
         {
@@ -247,12 +247,12 @@ public class MyUIWrap : MonoBehaviour
         if ( num3 < -extents )
         {
           localPos.y = localPos.y + extentsD2;
-          result = CheckItemMove ( item, localPos );
+          result &= CheckItemMove ( item, localPos );
         }
         else if ( num3 > extents )
         {
           localPos.y = localPos.y - extentsD2;
-          result = CheckItemMove ( item, localPos );
+          result &= CheckItemMove ( item, localPos );
         }
         else
         {
@@ -275,7 +275,7 @@ public class MyUIWrap : MonoBehaviour
       {
         // Maps the panel offset onto 0..1 over the scrollable length of (totalLine - viewLine)
         // lines.
-        _scrollValue = lpos.x / ((totalLine - viewLine) * ceilSize.x);
+        _scrollValue = -lpos.x / ((totalLine - viewLine) * ceilSize.x);
       }
       else
       {
@@ -314,8 +314,8 @@ public class MyUIWrap : MonoBehaviour
       Vector3 coffset = mPanel.clipOffset;
       if ( mHorizontal )
       {
-        lpos.x = panelStartPos.x + ioffset.x;
-        coffset.x = panelStartClipOffset.x - ioffset.x;
+        lpos.x = panelStartPos.x - ioffset.x;
+        coffset.x = panelStartClipOffset.x + ioffset.x;
       }
       else
       {
