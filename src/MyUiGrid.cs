@@ -313,10 +313,11 @@ public class MyUiGrid : UIWidgetContainer
         {
 
             var pos = new Vector3(cellWidth * index, 0, -Row);
-            // A card already within 0.5 of its slot is skipped and does not use up an index, so
-            // the next card takes that slot.
+            // A card already within 0.5 of its slot is not moved but still uses up its index, so
+            // the next card takes the following slot.
             if (Mathf.Abs(ob.transform.position.x - pos.x) < 0.5f)
             {
+                index--;
                 continue;
             }
             if (noAnimation)
