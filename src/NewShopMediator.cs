@@ -129,8 +129,8 @@ public class NewShopMediator : BaseMediator
             UIDataManager.Instance.ShopItemListConfig = param;
             UIDataManager.Instance.NewShopItemConfigDictionary = param.ShopItemList;
             UITool.ShowLoading(false, true);
-            // The panel opens only after data arrives. On error the loading overlay stays and the
-            // panel does not open.
+            // The panel opens only after data arrives. On error GameStart's ErrorCallBack hides the
+            // loading overlay and shows the message; the panel does not open.
             base.Open();
         }, (string error) =>
         {
