@@ -59,6 +59,7 @@ public class RecorItemView:BaseView
 		int stateCount = state == false ? 0 : 1;
 		MUiLabel.text = role.Nick + " 在 " + dateTime + " 与你决斗, " + _state;
 		Debug.Log("ShowGO[mInt]11..." + ShowGO[stateCount]);
+		NGUITools.SetActive(ShowGO[1 - stateCount], true);
 		NGUITools.SetActive(ShowGO[stateCount], false);
 	}
 	/// <summary>
@@ -93,6 +94,7 @@ public class RecorItemView:BaseView
         int stateCount = state == false ? 0 : 1;
         MUiLabel.text = roleName + " 在 " + dateTime + " 挑战你, " + _state;
 
+        NGUITools.SetActive(ShowGO[1 - stateCount], true);
         NGUITools.SetActive(ShowGO[stateCount], false);
     }
 }

@@ -54,8 +54,7 @@ public class RecordManager : MonoBehaviour
     public void SetRecordInfo(Role role, string dateTime, bool state)
     {
         string text = (state == true) ? "你胜利了!" : "你失败了!";
-        // A win hides ShowGO[1] and a loss hides ShowGO[0]; the other object keeps its current
-        // state.
+        // A win hides ShowGO[1] and shows ShowGO[0]; a loss the other way round.
         int index = (state == true) ? 1 : 0;
 
         MUiLabel.text = role.Nick
@@ -65,6 +64,7 @@ public class RecordManager : MonoBehaviour
                             + text;
 
         Debug.Log("ShowGO[mInt]11..." + ShowGO[index]);
+        NGUITools.SetActive(ShowGO[1 - index], true);
         NGUITools.SetActive(ShowGO[index], false);
     }
 
@@ -105,6 +105,7 @@ public class RecordManager : MonoBehaviour
         string text = (state == true) ? "你胜利了!" : "你失败了!";
         int index = (state == true) ? 1 : 0;
         MUiLabel.text = roleName + " 在 " + dateTime + " 挑战你, " + text;
+        NGUITools.SetActive(ShowGO[1 - index], true);
         NGUITools.SetActive(ShowGO[index], false);      
     }
 }
