@@ -191,6 +191,7 @@ public class ShengJI : MonoBehaviour
         LabelTlv.text = uplv.ToString();
         LabelClead.text = currentlead.ToString();
         LabelTlead.text = uplead.ToString();
+        LabelTanlent.text = tanlent.ToString();
 
 
         // Go is started without arguments, so its value parameters always keep their defaults;
