@@ -1323,10 +1323,9 @@ public class SkillBiSha : MonoBehaviour
         // each hit.
         SkillTool.XiXue(owner, (int) roleData.SkillDataBiSha[1]);
 
-        // Hurt animations are turned off here, and nothing in this method turns them back on.
+        // Hurt animations are turned off here, and SMaChao turns them back on.
         owner.RoleData.CanHurtAnimation = false;
-        // Nothing shown removes this subscription, so the life steal handler stays on after the
-        // cast.
+        // SMaChao removes this subscription and the life steal rate after SkillDurationTime.
         dataManager.CheckAfterHitEnemy += XiXue;
         StartCoroutine(SMaChao(owner));
     }
@@ -1335,6 +1334,11 @@ public class SkillBiSha : MonoBehaviour
     {
         yield return new WaitForSeconds(1f);
         LabelManager.XiXue_up(owner);
+        yield return new WaitForSeconds(DataSource.SkillDurationTime);
+
+        SkillTool.XiXue(owner, -(int) owner.RoleData.SkillDataBiSha[1]);
+        owner.RoleData.CanHurtAnimation = true;
+        owner.DataManager.CheckAfterHitEnemy -= XiXue;
     }
 
     /// <summary>
@@ -2070,11 +2074,10 @@ public class SkillBiSha : MonoBehaviour
 
     private void SBuLianShi(HeroManager owner, DataManager dataManager, RoleData roleData, List<HeroManager> targetList)
     {
-        // Each hit heals the lowest-HP ally by a skill-damage amount, treated as a max-HP point by
-        // HpRecover.
+        // Each hit heals the lowest-HP ally by a skill-damage amount, applied as a flat HP amount.
         var val = SkillTool.GetMySkillDamage(owner, roleData.SkillDataBiSha[0]);
         var target = owner.TargetSelect.HpLowOne(TargetSelect.Type.owner);
-        HpRecover(target, val);
+        SkillTool.HpRecover(target, val);
     }
 
     /// <summary>
