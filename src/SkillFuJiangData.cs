@@ -419,8 +419,8 @@ public class SkillFuJiangData : MonoBehaviour {
 	void XuShu(HeroManager owner, DataManager dataManager, RoleData roleData, List<HeroManager> targetList)
 	{
 		List<HeroManager> heros = GetRowHeros(owner);
-		// Chance and duration are stored in fields of this component, so a later XuShu call (or
-		// ZhangJiao, which writes the same fields) replaces the values every subscribed ally uses.
+		// Chance and duration are stored in fields of this component, so a later XuShu call
+		// replaces the values every subscribed ally uses.
 		_valueXuShu0 = owner.RoleData.SkillDataSpecial[0];
 		_valueXuShu1 = SkillTool.GetIceTime(owner) ;
 		// Dead owner unsubscribes the row; living owner subscribes the whole row, including
@@ -465,9 +465,8 @@ public class SkillFuJiangData : MonoBehaviour {
 		HeroManager target = owner.RoleData.Target;
 		if(SkillTool.CheckDebuff_Poinson(target))
 		{
-			// Adds PassDamage times (1 + p%) on top of itself: PassDamage 100 with p = 50 adds
-			// 150, giving 250, not 150.
-			double val = owner.RoleData.PassDamage * (1 + roleData.SkillDataSpecial[0] * 0.01);
+			// Adds p% of PassDamage: PassDamage 100 with p = 50 adds 50, giving 150.
+			double val = owner.RoleData.PassDamage * (roleData.SkillDataSpecial[0] * 0.01);
 			owner.RoleData.PassDamage += (int)val;
 		}
 	}
@@ -480,9 +479,8 @@ public class SkillFuJiangData : MonoBehaviour {
 	//10515 张苞
 	void ZhangBao(HeroManager owner, DataManager dataManager, RoleData roleData, List<HeroManager> targetList)
 	{
-		// The int cast of SkillDataSpecial[0] * 0.01f truncates to 0 for values under 100, so the
-		// critical change is zero in that range; the next line scales CriticalAdd by (1 + p%).
-		SkillTool.Critical_Change(owner,(int)(roleData.SkillDataSpecial[0] * 0.01f));
+		// Adds p to the critical chance; the next line scales CriticalAdd by (1 + p%).
+		SkillTool.Critical_Change(owner,roleData.SkillDataSpecial[0]);
 		owner.RoleData.CriticalAdd = (int)(owner.RoleData.CriticalAdd * (1 + roleData.SkillDataSpecial[0] * 0.01f));
 	}
 	
@@ -631,9 +629,8 @@ public class SkillFuJiangData : MonoBehaviour {
 	//30507 张辽
 	void ZhangLiao(HeroManager owner, DataManager dataManager, RoleData roleData, List<HeroManager> targetList)
 	{
-		// Sets the skill-damage reduction factor outright rather than adding to it, overwriting
-		// any earlier value.
-		owner.RoleData._aSubSkillDamage = 0.99f;
+		// Adds p% to the skill-damage reduction factor, stacking with earlier values.
+		owner.RoleData._aSubSkillDamage += roleData.SkillDataSpecial[0] * 0.01f;
 	}
 	
 	public void SZhangLiao(HeroManager owner, DataManager dataManager, RoleData roleData, List<HeroManager> targetList)
@@ -1149,9 +1146,9 @@ public class SkillFuJiangData : MonoBehaviour {
 		HeroManager target = owner.RoleData.Target;
 		if(SkillTool.CheckDebuff_Fire(target))
 		{
-			// Like SZhouCang but adds the sum to PassDamage instead of assigning it: PassDamage
-			// 100, Hp 500, p = 10 adds 150 for 250.
-			double val = owner.RoleData.PassDamage + owner.RoleData.Hp * roleData.SkillDataSpecial[0] * 0.01;
+			// Adds p% of the owner's current Hp to PassDamage: PassDamage 100, Hp 500, p = 10
+			// adds 50 for 150.
+			double val = owner.RoleData.Hp * roleData.SkillDataSpecial[0] * 0.01;
 			owner.RoleData.PassDamage += (int)val;
 		}
 	}
@@ -1248,7 +1245,7 @@ public class SkillFuJiangData : MonoBehaviour {
 	//30319 程昱
 	void ChengYu(HeroManager owner, DataManager dataManager, RoleData roleData, List<HeroManager> targetList)
 	{
-		SkillTool.Critical_Change(owner,(int)(roleData.SkillDataSpecial[0] * 0.01f));
+		SkillTool.Critical_Change(owner,roleData.SkillDataSpecial[0]);
 	}
 	
 	//李典
@@ -1388,10 +1385,10 @@ public class SkillFuJiangData : MonoBehaviour {
 	void ZhangJiao(HeroManager owner, DataManager dataManager, RoleData roleData, List<HeroManager> targetList)
 	{
 		List<HeroManager> heros = GetRowHeros(owner);
-		// This writes XuShu's fields, not _valueZhangJiao0/1; SZhangJiao reads its chance from the
+		// This writes _valueZhangJiao0/1; SZhangJiao reads its chance from the
 		// hurt hero's own skill data instead.
-		_valueXuShu0 = owner.RoleData.SkillDataSpecial[0];
-		_valueXuShu1 = SkillTool.GetIceTime(owner) ;
+		_valueZhangJiao0 = owner.RoleData.SkillDataSpecial[0];
+		_valueZhangJiao1 = SkillTool.GetIceTime(owner) ;
 		if(SkillTool.CheckHeroDie(owner))
 		{
 			for (int i = heros.Count - 1; i >= 0; i--) {
@@ -1443,11 +1440,10 @@ public class SkillFuJiangData : MonoBehaviour {
 		List<HeroManager> heros = owner.RoleData.Team.MyHeros;
 		for (int i = heros.Count - 1; i >= 0; i--)
 		{
-			// The loop returns at the first Sex 0 hero met from the end of the list, so heroes
-			// before it get no reduction.
+			// Sex 0 heroes are skipped and get no reduction.
 			if(heros[i].RoleData.Sex == 0)
 			{
-				return;
+				continue;
 			}
 			SkillTool.SubPhyDamagePoint(heros[i] , roleData.SkillDataSpecial[0]);
 			SkillTool.SubSkillDamagePoint(heros[i] , roleData.SkillDataSpecial[0]);
@@ -1500,8 +1496,8 @@ public class SkillFuJiangData : MonoBehaviour {
 	{
 		if(SkillTool.CheckDebuff_Thunder(owner.RoleData.Target))
 		{
-			// Same doubling form as SFaZheng, applied when the target carries the thunder debuff.
-			double val = owner.RoleData.PassDamage * (1 + roleData.SkillDataSpecial[0] * 0.01);
+			// Adds p% of PassDamage when the target carries the thunder debuff.
+			double val = owner.RoleData.PassDamage * (roleData.SkillDataSpecial[0] * 0.01);
 			owner.RoleData.PassDamage += (int)val;
 		}
 	}
