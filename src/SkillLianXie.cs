@@ -211,8 +211,7 @@ public class SkillLianXie : MonoBehaviour
         int count = 0;
         HeroManager hero1 = null;
         HeroManager hero2 = null;
-        // The buff fires on every later pass once both heroes are found, so with more teammates
-        // left to scan the same three heroes can be buffed again.
+        // The buff fires once, as soon as both heroes are found, and the scan then stops.
         for (int i = myteam.Count - 1; i >= 0; i--)
         {
             if (myteam[i].RoleData.Name == heros[0])
@@ -238,6 +237,7 @@ public class SkillLianXie : MonoBehaviour
                     buff(owner, value, true);
                     owner.RoleData.LianXieOpen3 = true;
                     Debug.Log(owner.RoleData.Name + " 发动联携3，获得buff的对象为：" + owner.RoleData.Name + "和" + hero1.RoleData.Name + " & " + hero2.RoleData.Name + "其值为：" + value);
+                    return;
                 }
             }
 
