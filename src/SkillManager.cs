@@ -242,8 +242,9 @@ public class SkillManager : MonoBehaviour
             case MySkillType.Transformation:
                 Transformation();
                 break;
-            // WeaponReplace passes TrySkillHit and takes the cooldown but does nothing here.
+            // WeaponReplace passes TrySkillHit and takes the cooldown, then swaps the weapon.
             case MySkillType.WeaponReplace:
+                WeaponReplace();
                 break;
             case MySkillType.PassiveSkill:
                 MySkillHit();
@@ -496,8 +497,8 @@ public class SkillManager : MonoBehaviour
             return;
         }
         // All three names are required even though the old name is not used below.
-        HeroManager.MyModel.GetComponent<SkeletonAnimation>().skeleton.SetAttachment(WeapSlotName, WeapNewName);
         HeroManager.MyModel.GetComponent<SkeletonAnimation>().skeleton.SetSlotsToSetupPose();
+        HeroManager.MyModel.GetComponent<SkeletonAnimation>().skeleton.SetAttachment(WeapSlotName, WeapNewName);
 
     }
     #endregion
