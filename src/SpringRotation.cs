@@ -45,7 +45,7 @@ public class SpringRotation : MonoBehaviour
     value = currentQ;
 
     //检查与目标相差值是否一致，则跳到目标角度
-    if ( mThreshold >= Mathf.Abs ( target.z - currentQ.eulerAngles.z) )
+    if ( mThreshold >= Mathf.Abs ( Mathf.DeltaAngle ( currentQ.eulerAngles.z, target.z ) ) )
     {
       value = targetQ;
       enabled = false;
