@@ -96,13 +96,13 @@ public class SurfaceHeroInfoView : BaseView
         SurfaceRoleIconSprite.spriteName = "C" + role.RoleInfo.HeadCard.CardId + 
                 DataSource.GetImageInfo(role.RoleInfo.HeadCard.lvData[role.RoleInfo.HeadCard.CurrQualityIndex].Quality);
 
-		Cmds1.GetRoleZhen (role._id, GetRoleZhenCallback);
+		Cmds1.GetRoleZhen (role._id, GetRoleZhenCallback, e => UiGameInfo.GAME_STATE = 0);
 	}
 
 	void GetRoleZhenCallback(ZhenConfig zhenConfig)
 	{
-		Debug.Log ("zhenConfig  ----------------------------------------- " + zhenConfig.Waves[0].Heros.Count);
 		UiGameInfo.GAME_STATE = 0;
+		Debug.Log ("zhenConfig  ----------------------------------------- " + zhenConfig.Waves[0].Heros.Count);
         string heroQualityIcon = "";
 		Debug.Log ("------------------- zhenConfig.Waves.Count ------------------- dev " + zhenConfig.Waves.Count);
         List<HeroConfig> tempList = new List<HeroConfig>();
@@ -154,9 +154,9 @@ public class SurfaceHeroInfoView : BaseView
 			SurfaceHeroInfo[i].SetHeroInfo(string.Empty);
 		}
 
-		// heros must hold at least five entries.
-		for (int i = 0; i < 5; i++) {
-			SurfaceHeroInfo[i].SetHeroInfo(heros[i].CardId);
+		// Assumes at most five heroes, matching the five slots built in InitStatic.
+		for (int i = 0, len = heros.Count; i < len; i++) {
+			SurfaceHeroInfo[i].SetHeroInfo("C" + heros[i].CardId + DataSource.GetImageInfo(heros[i].lvData[heros[i].CurrQualityIndex].Quality));
 		}
 	}
 }
