@@ -309,10 +309,9 @@ public class TalentView : BaseView
         SubTalentConfig subTalent = UIDataManager.Instance.role.Talents[talentLine].SubTalents[index];
 
         nameLabel.text = subTalent.Name;
-        // The cost shown is always taken from the first effect's SP and SkillBook, whatever the
-        // current level.
-        needPoint = Mathf.Abs(subTalent.Effects[0].SP);
-        bookPoint = Mathf.Abs(subTalent.Effects[0].SkillBook);
+        // The cost shown is taken from the SP and SkillBook of the next effect to learn.
+        needPoint = Mathf.Abs(subTalent.Effects[GetTalentLevel(subTalent)].SP);
+        bookPoint = Mathf.Abs(subTalent.Effects[GetTalentLevel(subTalent)].SkillBook);
 
         pointLabel.text = needPoint + "";
         if (UIDataManager.Instance.role.KillBooks == null)
