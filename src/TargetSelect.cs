@@ -219,7 +219,7 @@ public class TargetSelect : MonoBehaviour
 
 
     /// <summary>
-    /// Same selection as HpHightOne, comparing current Hp rather than HpMax.
+    /// Same selection as HpHightOne, comparing HpMax rather than current Hp.
     /// </summary>
     public HeroManager HpMaxHightOne(Type type)
     {
@@ -236,7 +236,7 @@ public class TargetSelect : MonoBehaviour
         }
         for (int i = heros.Count - 1; i >= 0; i--)
         {
-            int temphp = heros[i].RoleData.Hp;
+            int temphp = heros[i].RoleData.HpMax;
             if (temphp >= maxhp)
             {
                 maxhp = temphp;
@@ -403,8 +403,9 @@ public class TargetSelect : MonoBehaviour
         List<HeroManager> target = new List<HeroManager>();
         heros = SelectOwernOrEnmey();
         var count = heros.Count;
-        // With exactly one hero the result is that hero; with zero heroes the code falls through
-        // to indexing and throws.
+        // With exactly one hero the result is that hero; with zero heroes the result is an empty
+        // list.
+        if (count == 0) return target;
         if (count < 2 && count > 0) return SelectFirst(heros);
         var num = UnityEngine.Random.Range(0, count);
         var num2 = UnityEngine.Random.Range(0, count);
@@ -490,9 +491,12 @@ public class TargetSelect : MonoBehaviour
             return target;
         }
         var num = UnityEngine.Random.Range(0, count);
-        var num2 = UnityEngine.Random.Range(0, count);
-        var num3 = UnityEngine.Random.Range(0, count);
-        // Any repeated index replaces the whole pick with heroes 0, 1 and 2.
+        var num2 = UnityEngine.Random.Range(0, count - 1);
+        if (num2 >= num) num2++;
+        var num3 = UnityEngine.Random.Range(0, count - 2);
+        if (num3 >= Math.Min(num, num2)) num3++;
+        if (num3 >= Math.Max(num, num2)) num3++;
+        // num, num2 and num3 are drawn distinct, so this fallback is not reached.
         if (num == num2 || num == num3 || num2 == num3)
         {
             var hero = heros[0];
@@ -536,8 +540,11 @@ public class TargetSelect : MonoBehaviour
             return target;
         }
         var num = UnityEngine.Random.Range(0, count);
-        var num2 = UnityEngine.Random.Range(0, count);
-        var num3 = UnityEngine.Random.Range(0, count);
+        var num2 = UnityEngine.Random.Range(0, count - 1);
+        if (num2 >= num) num2++;
+        var num3 = UnityEngine.Random.Range(0, count - 2);
+        if (num3 >= Math.Min(num, num2)) num3++;
+        if (num3 >= Math.Max(num, num2)) num3++;
         if (num == num2 || num == num3 || num2 == num3)
         {
             var hero = heros[0];
