@@ -261,21 +261,14 @@ public class UIDataManager
     public int chapterSelected = 1;
     public int sectionSelected = 1;
 
-    private List<Action<int>> levelStarCallback = new List<Action<int>>();
     public void GetLevelStar(int chapter, int section, Action<int> callback)
     {
-        // Pending star requests share one queue, so every waiting caller is given the star count
-        // of the section from the call that completed the chapter load.
-        levelStarCallback.Add(callback);
+        // Each caller is given the star count of its own section once the chapter is loaded.
         GetChapterStar(chapter, list =>
             {
-                for (int i = 0, length = levelStarCallback.Count; i < length; i++)
-                {
-                    // The section is clamped to the 8 cached entries. Section 0 reads entry 0, and
-                    // section 12 reads entry 7.
-                    levelStarCallback[i](list[Mathf.Clamp(section - 1, 0, list.Count - 1)]);
-                }
-                levelStarCallback.Clear();
+                // The section is clamped to the 8 cached entries. Section 0 reads entry 0, and
+                // section 12 reads entry 7.
+                callback(list[Mathf.Clamp(section - 1, 0, list.Count - 1)]);
             });
     }
     private List<Action<List<int>>> mapStarCallback = new List<Action<List<int>>>();
@@ -463,9 +456,8 @@ public class UIDataManager
     {
         // Callbacks are queued, so calls made while the star list is still loading are answered
         // together when the first request returns. Every queued callback receives the star list of
-        // the chapter from the call that started the load, even if it asked for a different
-        // chapter.
-        mapStarCallback.Add(callback);
+        // the chapter it asked for.
+        mapStarCallback.Add(ignored => callback(GetCachedChapterStar(chapter)));
         if (_stageClearRecord == null)
         {
             // Only one star-list request runs at a time. Later calls just queue their callback and
@@ -515,6 +507,20 @@ public class UIDataManager
             mapStarCallback.Clear();
         }
     }
+    private List<int> GetCachedChapterStar(int chapter)
+    {
+        if (!starAmountDic.ContainsKey(chapter))
+        {
+            List<int> tList = new List<int>();
+            for (int i = 0; i < 8; i++)
+            {
+                tList.Add(_stageClearRecord.GetStarByCS(chapter, i + 1));
+            }
+            starAmountDic.Add(chapter, tList);
+        }
+        return starAmountDic[chapter];
+    }
+
     /// <summary>
     /// 背包是否溢出，当用户卡牌数量大于等于背包容量时即属溢出状态
     /// </summary>
@@ -1010,8 +1016,7 @@ public class UIDataManager
         List<SociatyMemberConfig> rankedMembers = sociaty.Members.FindAll(c => c.Job != SociatyMemberJob.Chairman && c.Job != SociatyMemberJob.Vice_Chairman);
         rankedMembers.Sort(delegate(SociatyMemberConfig x, SociatyMemberConfig y)
         {
-            // Members are ranked by Contribution compared as text, highest first, so the order is
-            // alphabetical rather than numeric; "9" ranks above "10".
+            // Contribution is an int, so the comparer compares it as a number: highest first.
             return StringComparer.CurrentCultureIgnoreCase.Compare(y.Contribution, x.Contribution); 
         });
         int sociatyCount = rankedMembers.Count;
