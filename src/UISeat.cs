@@ -246,7 +246,7 @@ public class UISeat : MonoBehaviour
 			OnClick();
 		if (UiState == State.SkillGo)
 			yield break;
-		while (true)
+		while (_uiState == State.CdReady)
 		{
 			yield return new WaitForSeconds(0.1f);
 			if (GameManager.SkillCanUse)

@@ -133,8 +133,8 @@ public class UiSkillManager : MonoBehaviour
         QuUseSkill = false;
     }
     /// <summary>
-    /// Polls every 0.1 s; the head seat is removed only once its click leaves it in SkillGo, so a
-    /// press that fails keeps retrying and blocks the seats behind it.
+    /// Polls every 0.1 s; the head seat is removed once its click leaves it out of CdReady (fired,
+    /// or its hero died), so a press that fails keeps retrying and blocks the seats behind it.
     /// </summary>
     IEnumerator QueueUseSkill()
     {
@@ -149,7 +149,7 @@ public class UiSkillManager : MonoBehaviour
 
                 go.OnClick();
 
-                if (go.UiState == UISeat.State.SkillGo)
+                if (go.UiState != UISeat.State.CdReady)
                 {
                     QueueSkill.Dequeue();
                     UnityEngine.Debug.LogError(" QueueSkill.Dequeue" + go.HeroManager.RoleData.Name);
