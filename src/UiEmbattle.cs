@@ -630,13 +630,13 @@ public class UiEmbattle : MonoBehaviour
         
         LeaderShipSet_Sub(info);
         TeamFightSet_Sub(item);
+        Row1.Remove(ob);
+        Row2.Remove(ob);
         if (IsLeader(info))
         {
             info.hero.Type = 0;
             ReSetLeader();
         }
-        Row1.Remove(ob);
-        Row2.Remove(ob);
         RemoveHero_InStoreTeam(info);
         CurrentCard = null;
         BlankCard.SetActive(true);
@@ -1873,6 +1873,7 @@ public class UiEmbattle : MonoBehaviour
             return;
         }
         
+        SceneControl.Instance.heroList = GetResMs_Normal();
         var chapterId = UIDataManager.Instance.chapterSelected;
         var stadgeId = UIDataManager.Instance.sectionSelected;
         SceneControl.Instance.LoadFightLevel(chapterId, stadgeId);
@@ -1907,9 +1908,9 @@ public class UiEmbattle : MonoBehaviour
         if (DataSource.CurrentPlyaerTeam.Count > 0 && DataSource.PaTaZhenConfigs != null && DataSource.PaTaZhenConfigs.Count != 0)
         {
             SceneControl.Instance.LoadFightLevel(1, 1);
-            HasCommit = false;
             gameObject.SetActive(false);
         }
+        HasCommit = false;
     }
 
     void CardInfo_Load(CardItem card, bool needGridStart = true)
