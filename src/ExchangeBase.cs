@@ -283,13 +283,18 @@ public class ExchangeHelper<T, TU> : ExchangeBase
         else
         {
             Log.Fenmetro("Server Error T_T !!!");
-            // Non-200 replies are decoded as an envelope. If it is not marked Error, state stays
-            // Wait and CheckExchange returns without advancing.
-            ExchangeData resultExchangeData = ConvertHelper1.DeserializeFromBase64String<ExchangeData>(response.Text);
-            if (resultExchangeData.header.method == ExchangeMethod.Error)
+            // Non-200 replies are decoded as an envelope when possible; any other reply fails with
+            // the status, so the queue moves on.
+            state = ExchangeResult.Error;
+            errorText = "[Exchange Error]:" + response.status;
+            try
             {
-                state = ExchangeResult.Error;
-                errorText = resultExchangeData.body;
+                ExchangeData resultExchangeData = ConvertHelper1.DeserializeFromBase64String<ExchangeData>(response.Text);
+                if (resultExchangeData.header.method == ExchangeMethod.Error)
+                    errorText = resultExchangeData.body;
+            }
+            catch (Exception)
+            {
             }
         }
         // Every path that reaches this point hands control back to the queue.
