@@ -66,6 +66,7 @@ public class Buildings2Tests
         GameHost.Click("Main/Btn_Record");
         string row = Text("Record/Grid/Record0/Label_Tip0");
         Assert.True(row != null && row.StartsWith("攻擂 在 ") && row.EndsWith(" 挑战你, 你失败了!"), GameHost.Screen());
+        Assert.NotNull(GameHost.Find("Record/Grid/Record0/Button_Again"));   // a lost record offers the rematch
         Assert.Null(GameHost.Find("Record/Grid/Record1"));
     }
 
@@ -100,6 +101,22 @@ public class Buildings2Tests
         var bead = Assert.Single(UIDataManager.Instance.role.KillBooks);
         Assert.Equal(("统帅", 1), (bead.ForTalent, bead.Count));
         Assert.NotNull(GameHost.Find("Tab/Bag/ClipView/Panel/ItemRoot/Item(Clone)/Icon"));
+    }
+
+    // A sub-talent learned once shows and charges the cost of its next effect.
+    [Fact]
+    public void TalentShowsTheNextEffectsCost()
+    {
+        Enter("b2-talent-next", "天赋二");
+        GameHost.Click("Map/Talent");
+        Assert.True(GameHost.Until(() => GameHost.Find("Tab/Talent/TalentDetail/ConfirmBtn") != null));
+        GameHost.Click("TalentDetail/ConfirmBtn");
+        Assert.True(GameHost.Until(() => Text("Tab/PointLeft/Label") == "2"), GameHost.Screen());
+        GameHost.Click("TalentIcon/Panel/Skill0/Icon0");
+        Assert.Equal("1", Text("TalentDetail/TalentPoint/Label"));
+        GameHost.Click("TalentDetail/ConfirmBtn");
+        Assert.True(GameHost.Until(() => Text("Tab/PointLeft/Label") == "1"), GameHost.Screen());
+        Assert.Equal("2", Text("TalentDetail/TalentPoint/Label"));
     }
 
     // Dungeons (OnClickBtn case 6 → OPEN_DUP PataDup, case 10 → OPEN_DUP TimeLimitDup): the tower's first floor and today's

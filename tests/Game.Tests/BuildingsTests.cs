@@ -42,6 +42,8 @@ public class BuildingsTests
         GameHost.Click(sections + "item2");
         Assert.True(GameHost.Until(() => GameHost.Find("MapMessage/Detial/Title") != null && Text("MapMessage/Detial/Title") == "长坂坡"));
         Assert.Equal("6", Text("MapMessage/Detial/Tips4/TiliShow/Tili"));
+        // the stage's three enemies, the last one included
+        Assert.Equal(3, Enumerable.Range(0, 6).Count(i => GameHost.Find("MapMessage/Detial/Tips1/Enemy/Sprite" + i).GetComponent<UISprite>().alpha == 1f));
         Assert.Equal(1, UIDataManager.Instance.chapterSelected);
         Assert.Equal(3, UIDataManager.Instance.sectionSelected);
         // team 2, last chosen, is empty: the commit is refused with the screen's hint

@@ -63,7 +63,8 @@ public class CoreTests
         Global.ServerSource = GameHost.Server;
     }
 
-    // Outside libraries: Cmds1 calls go over HTTP.Request to the test's own peer; a reply and a refusal come back through the callbacks.
+    // Outside libraries: Cmds1 calls go over HTTP.Request to the test's own peer; a reply and a refusal come back through the callbacks,
+    // and a server error page fails its call without stalling the queue for the next one.
     [Fact]
     public void Cmds1OverHttpToOwnPeer()
     {
@@ -89,6 +90,11 @@ public class CoreTests
                         ? new ExchangeData { header = new DataHeader { method = ExchangeMethod.GetTips }, body = ConvertHelper1.SerializeToBase64(new List<string> { "提示一" }) }
                         : new ExchangeData { header = new DataHeader { method = ExchangeMethod.Error }, body = "不给" };
                     var bytes = Encoding.UTF8.GetBytes(ConvertHelper1.SerializeToBase64(reply));
+                    if (req.header.method == ExchangeMethod.GetAllVIPList)
+                    {
+                        ctx.Response.StatusCode = 500;
+                        bytes = Encoding.UTF8.GetBytes("<html>Internal Server Error</html>");
+                    }
                     ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
                     ctx.Response.OutputStream.Close();
                 }
@@ -106,6 +112,12 @@ public class CoreTests
             Cmds1.GetAllSkillDesc(d => Assert.Fail("refused call answered"), e => error = e);
             Assert.Equal("不给", Wait(() => error));
             Assert.Equal(new[] { "/api/user2/DataExchange/ GetTips", "/api/user2/DataExchange/ GetAllSkillDesc" }, paths);
+            error = null;
+            tips = null;
+            Cmds1.GetAllVIPList(v => Assert.Fail("error page answered"), e => error = e);
+            Cmds1.GetTips(t => tips = t, e => Assert.Fail(e));
+            Assert.Equal("[Exchange Error]:500", Wait(() => error));
+            Assert.Equal(new[] { "提示一" }, Wait(() => tips));
         }
         finally { http.Stop(); Global.ServerSource = GameHost.Server; }
     }
@@ -131,7 +143,8 @@ public class CoreTests
         Assert.Equal("http://x", list[2].IP);
     }
 
-    // Infrastructure: a table fetched after a new data version is cached by ResManager and read back later without the server.
+    // Infrastructure: a table fetched after a new data version is cached by ResManager and read back later without the server,
+    // also after a version check that could not reach it.
     [Fact]
     public void TableCachedAndReadWithoutServer()
     {
@@ -154,6 +167,12 @@ public class CoreTests
             DataReader.ReadLevelData(d => cached = d);
             Assert.NotNull(cached);
             Assert.Equal(fetched.Count, cached.Count);
+            done = false;
+            cached = null;
+            GameStart.Instance.StartCoroutine(DataReader.ReadDataByVersion(() => done = true));
+            Assert.True(GameHost.Until(() => done));
+            DataReader.ReadLevelData(d => cached = d);
+            Assert.Equal(fetched.Count, Wait(() => cached).Count);
         }
         finally { Global.ServerSource = GameHost.Server; }
     }

@@ -91,6 +91,16 @@ public class MenuTests
         Assert.Equal(diamond + 200, Info.Diamond);
     }
 
+    // The daily window's rule that the activity screen and the server read: a claim made yesterday leaves today's reward open.
+    [Fact]
+    public void ActivityClaimedYesterdayIsOpenAgainToday()
+    {
+        var daily = new ActivityConfig { GetTime = "00:00-23:59", LastGainRewardTime = System.DateTime.UtcNow.AddDays(-1).Ticks };
+        Assert.Equal(2, daily.IsRewardCanGet);
+        daily.LastGainRewardTime = System.DateTime.UtcNow.Ticks;
+        Assert.Equal(1, daily.IsRewardCanGet);
+    }
+
     // 甲 sees the server's players as strangers and asks friends by nick: a server player accepts at once, an unknown nick is refused.
     [Fact]
     public void FriendsStrangersAndFindByNick()
