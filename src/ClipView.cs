@@ -151,11 +151,11 @@ public class ClipView : BaseView {
         if (oldCount < newCount)
             this.AddItem<T>(voList.GetRange(oldCount, difference));
         else if (oldCount > newCount) {
-            // With countMax set, the list keeps countMax slots: entries past countMax are dropped
-            // and the slots between newCount and countMax are reset to null.
+            // With countMax above newCount, the list keeps countMax slots: entries past countMax
+            // are dropped and the slots between newCount and countMax are reset to null.
             if (this.countMax <= newCount)
                 this.RemoveItemRange(newCount, difference);
-            else if (this.countMax > newCount) {
+            else {
                 this.RemoveItemRange(this.countMax, oldCount - this.countMax);
                 for (int i = newCount; i < this.countMax; i++)
                     this.ResetItemAt(null, i);
