@@ -468,17 +468,7 @@ public class UIDataManager
             {
                 isLoadingMapStar = false;
                 _stageClearRecord = param;
-                if (!starAmountDic.ContainsKey(chapter))
-                {
-                    List<int> tList = new List<int> { };
-                    // Each chapter is cached as exactly 8 section entries. Sections are 1-based,
-                    // so section n is stored at index n-1.
-                    for (int i = 0; i < 8; i++)
-                    {
-                        tList.Add(_stageClearRecord.GetStarByCS(chapter, i + 1));
-                    }
-                    starAmountDic.Add(chapter, tList);
-                }
+                GetCachedChapterStar(chapter);
 
                 for (int i = 0, length = mapStarCallback.Count; i < length; i++)
                 {
@@ -490,15 +480,7 @@ public class UIDataManager
         }
         else
         {
-            if (!starAmountDic.ContainsKey(chapter))
-            {
-                List<int> tList = new List<int> { };
-                for (int i = 0; i < 8; i++)
-                {
-                    tList.Add(_stageClearRecord.GetStarByCS(chapter, i + 1));
-                }
-                starAmountDic.Add(chapter, tList);
-            }
+            GetCachedChapterStar(chapter);
 
             for (int i = 0, length = mapStarCallback.Count; i < length; i++)
             {
@@ -512,6 +494,8 @@ public class UIDataManager
         if (!starAmountDic.ContainsKey(chapter))
         {
             List<int> tList = new List<int>();
+            // Each chapter is cached as exactly 8 section entries. Sections are 1-based, so
+            // section n is stored at index n-1.
             for (int i = 0; i < 8; i++)
             {
                 tList.Add(_stageClearRecord.GetStarByCS(chapter, i + 1));
