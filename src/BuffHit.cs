@@ -67,8 +67,7 @@ public class BuffHit : MonoBehaviour
     }
 
     /// <summary>
-    /// Maps a type to the pool name it was spawned from. Types with no case here, such as HpCurrent
-    /// and IceBuff, fall to default and nothing is unspawned.
+    /// Maps a type to the pool name it was spawned from.
     /// </summary>
     private void DestorySomeBuff(BuffType type)
     {
@@ -94,6 +93,15 @@ public class BuffHit : MonoBehaviour
                 break;
             case BuffType.CurtailDamage:
                 DestroyBuffEffect("CurtailDamage");
+                break;
+            case BuffType.HpCurrent:
+                DestroyBuffEffect("HpCurrent");
+                break;
+            case BuffType.Critical:
+                DestroyBuffEffect("Critical");
+                break;
+            case BuffType.IceBuff:
+                DestroyBuffEffect("IceBuff");
                 break;
             default:
                 break;
@@ -140,7 +148,7 @@ public class BuffHit : MonoBehaviour
     //暴击
     public void GoCritical(HeroManager target, int durationTime) {
         ParticleSystem.Play(true);
-        StartCoroutine(Follow(target, BuffType.HpCurrent, durationTime));
+        StartCoroutine(Follow(target, BuffType.Critical, durationTime));
     }
 
     //伤害减免
@@ -230,5 +238,6 @@ public class BuffHit : MonoBehaviour
         Death = 6,
         IceBuff = 7,
         AtkSpeed = 8,
+        Critical = 9,
     }
 }

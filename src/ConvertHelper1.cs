@@ -124,7 +124,12 @@ public class ConvertHelper1
         else if (response.status == 200)
         {
             Debug.Log("response method: " + method.ToString());
-            if (response.Text != null)
+            // A reply with no body fails like an error reply.
+            if (string.IsNullOrEmpty(response.Text))
+            {
+                ErrorCallBack("[Exchange Error]:" + response.status, error);
+            }
+            else
             {
                 ExchangeData resultExchangeData = DeserializeFromBase64String<ExchangeData>(response.Text);
                 if (resultExchangeData.header.method == ExchangeMethod.Error)

@@ -64,10 +64,9 @@ public static class DataSource {
                 continue;
             }
 
-            // The config that comes back is changed in place, and the card entry keeps a reference
-            // to it, so quality set here belongs to that shared object. Unlike the fragment loop
-            // below, a null result is not checked before use.
-            HeroConfig config = UIDataManager.Instance.GetHeroBaseConfigByName(name);
+            // Each key takes its own copy of the table's config, so its quality stays with its
+            // cards. Unlike the fragment loop below, a null result is not checked before use.
+            HeroConfig config = ProtoBuf.Serializer.DeepClone(UIDataManager.Instance.GetHeroBaseConfigByName(name));
             config.CurrQualityIndex = 0;
             config.lvData[0].Quality = System.Convert.ToInt16(quality);
 

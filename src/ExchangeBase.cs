@@ -197,7 +197,13 @@ public class ExchangeHelper<T, TU> : ExchangeBase
         else if (response.status == 200)
         {
             Log.Fenmetro("response method: " + method.ToString());
-            if (response.Text != null)
+            // A reply with no body fails like an error reply, so the queue moves on.
+            if (string.IsNullOrEmpty(response.Text))
+            {
+                state = ExchangeResult.Error;
+                errorText = "[Exchange Error]:" + response.status;
+            }
+            else
             {
                 ExchangeData resultExchangeData = ConvertHelper1.DeserializeFromBase64String<ExchangeData>(response.Text);
                 if (resultExchangeData.header.method == ExchangeMethod.Error)

@@ -57,15 +57,15 @@ public class FloatText
 			break;
 		}
 		
-		// Every label is a child of this one object, so this position applies to any label still
-		// playing.
-		go.transform.localPosition = pos;
+		// Every label is a child of this one object, so each label moves from its own origin and
+		// labels still playing stay where they are.
 		FloatLabel floatLabel = GetFreeLabel();
 		if (floatLabel == null)
 		{
 			floatLabel = new FloatLabel(go);
 			labelList.Add(floatLabel);
 		}
+		floatLabel.origin = pos;
 		floatLabel.SetText(text, type, count);
 		floatLabel.Play();
 	}
@@ -105,6 +105,7 @@ public class FloatLabel
 	private float time;
 
 	public bool free = true;
+	public Vector3 origin;
 
 	private TweenPosition pTween;
 	private TweenAlpha aTween;
@@ -160,8 +161,8 @@ public class FloatLabel
 			int z = -10;
 			//产生位移播放
 			pTween.ResetToBeginning();
-			pTween.from = new Vector3(0f, -50f, z);
-			pTween.to = new Vector3(0f, 50f, z);
+			pTween.from = origin + new Vector3(0f, -50f, z);
+			pTween.to = origin + new Vector3(0f, 50f, z);
 			pTween.duration = 1.2f;
 			pTween.delay = 0f;
 			pTween.PlayForward();
@@ -227,20 +228,20 @@ public class FloatLabel
 			// Held at the origin for the same 0.2 s delay as the fade and scale tweens.
 			if (ct < 0)
 			{
-				go.transform.localPosition = Vector3.zero; 
+				go.transform.localPosition = origin; 
 			}
 			else
 			{
 				switch (direction)
 				{
 				case 0:
-					go.transform.localPosition = new Vector3(0, vy * delayTime - ay * delayTime * delayTime + vy * ct - ay * ct * ct, 0);
+					go.transform.localPosition = origin + new Vector3(0, vy * delayTime - ay * delayTime * delayTime + vy * ct - ay * ct * ct, 0);
 					break;
 				case 1:
-					go.transform.localPosition = new Vector3(- vx * ct, vy * delayTime - ay * delayTime * delayTime + vy * ct - ay * ct * ct, 0);
+					go.transform.localPosition = origin + new Vector3(- vx * ct, vy * delayTime - ay * delayTime * delayTime + vy * ct - ay * ct * ct, 0);
 					break;
 				case 2:
-					go.transform.localPosition = new Vector3(vx * ct, vy * delayTime - ay * delayTime * delayTime + vy * ct - ay * ct * ct, 0);
+					go.transform.localPosition = origin + new Vector3(vx * ct, vy * delayTime - ay * delayTime * delayTime + vy * ct - ay * ct * ct, 0);
 					break;
 				}
 			}

@@ -2185,11 +2185,9 @@ public class SkillBiSha : MonoBehaviour
         SkillTool.HpRecoverHpMAXPoint(owner, roleData.SkillDataBiSha[0]);
         //提升攻击
         AtkAdd(owner, (int) roleData.SkillDataBiSha[1]);
-        // Note that the timed ATK buff uses SkillDataBiSha[0], the heal percentage, while AtkAdd
-        // above uses [1], and only the DurBuff part is reverted.
-        StartCoroutine(DurBuff(Atk_ChangePoint, owner,
-            new List<HeroManager> {owner}, (int) roleData.SkillDataBiSha[0],
-            DataSource.SkillBuffDuration));
+        LabelManager.Atk_up(owner);
+        // SPanZhang takes the same [1] back after SkillBuffDuration.
+        StartCoroutine(SPanZhang(owner, roleData));
     }
 
     private IEnumerator SPanZhang(HeroManager owner, RoleData roleData)

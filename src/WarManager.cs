@@ -247,8 +247,8 @@ public class WarManager : MonoBehaviour
         else
         {
             Debug.Log("CloseWarInfoAction is null! 委托为null，请添加委托! WarManager.Init.CloseWarInfoAction");
-            // The fallback handler stays installed, so later calls also reactivate WarGO and then
-            // hide the panel.
+            // The fallback handler stays installed, so every call reactivates WarGO and then hides
+            // the panel.
             CloseWarInfoAction = () =>
             {
                 if (!NGUITools.GetActive(WarGO))
@@ -257,9 +257,6 @@ public class WarManager : MonoBehaviour
                 }
             };
             CloseWarInfoAction();
-            // On the call that installs the fallback, this return skips the hide below, so the
-            // country panel stays active.
-            return;
         }
         if (_WarCountryInfoGo != null && NGUITools.GetActive(_WarCountryInfoGo))
         {

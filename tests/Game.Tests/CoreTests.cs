@@ -64,7 +64,7 @@ public class CoreTests
     }
 
     // Outside libraries: Cmds1 calls go over HTTP.Request to the test's own peer; a reply and a refusal come back through the callbacks,
-    // and a server error page fails its call without stalling the queue for the next one.
+    // and a server error page or an empty answer fails its call without stalling the queue for the next one.
     [Fact]
     public void Cmds1OverHttpToOwnPeer()
     {
@@ -95,6 +95,7 @@ public class CoreTests
                         ctx.Response.StatusCode = 500;
                         bytes = Encoding.UTF8.GetBytes("<html>Internal Server Error</html>");
                     }
+                    if (req.header.method == ExchangeMethod.GetNoticeList) bytes = new byte[0];
                     ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
                     ctx.Response.OutputStream.Close();
                 }
@@ -117,6 +118,12 @@ public class CoreTests
             Cmds1.GetAllVIPList(v => Assert.Fail("error page answered"), e => error = e);
             Cmds1.GetTips(t => tips = t, e => Assert.Fail(e));
             Assert.Equal("[Exchange Error]:500", Wait(() => error));
+            Assert.Equal(new[] { "提示一" }, Wait(() => tips));
+            error = null;
+            tips = null;
+            Cmds1.GetNoticeList(n => Assert.Fail("empty answer answered"), e => error = e);
+            Cmds1.GetTips(t => tips = t, e => Assert.Fail(e));
+            Assert.Equal("[Exchange Error]:200", Wait(() => error));
             Assert.Equal(new[] { "提示一" }, Wait(() => tips));
         }
         finally { http.Stop(); Global.ServerSource = GameHost.Server; }

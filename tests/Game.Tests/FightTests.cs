@@ -80,6 +80,19 @@ public class FightTests
         Assert.Single(server.Bag, h => h.Name == "赵云");
     }
 
+    // A reward that drops one hero at two qualities, as the fight's answer names its cards: each dropped card keeps
+    // its own quality, and the hero table keeps its own.
+    [Fact]
+    public void DroppedCardsKeepTheirOwnQuality()
+    {
+        Start("dropq", GameManager.GameMODE.NORMAL);
+        SceneControl.Instance.StartCoroutine(DataReader.ReadDataByVersion(() => { }));
+        Assert.True(GameHost.Until(() => UIDataManager.Instance.GetHeroBaseConfigByName("赵云") != null));
+        DataSource.GetFightReward(UIDataManager.Instance.GetRewardFromString("卡牌(赵云,1,3);卡牌(赵云,1,2)"));
+        Assert.Equal(new[] { 3, 2 }, DataSource.DropFightCards.Select(c => c.MyHeroConfig.lvData[0].Quality));
+        Assert.Equal(1, UIDataManager.Instance.GetHeroBaseConfigByName("赵云").lvData[0].Quality);
+    }
+
     // A weaker team loses the first fight: the game ends as lost, the fail sign and panel show, no win is sent.
     [Fact]
     public void WeakerTeamLosesTheStage()
@@ -272,17 +285,20 @@ public class FightTests
 
     // A kill skill's timed buff: Zhuge Jin (card 20324) raises its own side's attack by its value (50%) for
     // SkillBuffDuration; the hits while it lasts deal the raised attack, then it ends and the attack returns.
-    [Fact]
-    public void AttackBuffRaisesDamageThenExpires()
+    // Pan Zhang (card 20321) heals by its first value and raises his attack by the second for the same time.
+    [Theory]
+    [InlineData("fightbuff", "20324", new[] { 50 })]
+    [InlineData("fightpz", "20321", new[] { 10, 50 })]
+    public void AttackBuffRaisesDamageThenExpires(string account, string card, int[] values)
     {
-        Start("fightbuff", GameManager.GameMODE.PVP);
+        Start(account, GameManager.GameMODE.PVP);
         Global.ChallengeRole = new Role { _id = "arena-foe", Nick = "对手", Talents = new System.Collections.Generic.List<TalentConfig>() };
         var p = H("P1", 100, 100000);
-        p.CardId = "20324";
+        p.CardId = card;
         p.SkillKill.SkillCD = 60;
         p.SkillKill.SkillTargetType = 0; // on its own side
-        p.SkillKill.LevelData.Add(new SkillData { Values = new System.Collections.Generic.List<int> { 50 } });
-        p.SkillKill.AddDelt.Add(0);
+        p.SkillKill.LevelData.Add(new SkillData { Values = values.ToList() });
+        foreach (var v in values) p.SkillKill.AddDelt.Add(0);
         DataSource.CurrentPlyaerTeam = FightScene.Team(p);
         DataSource.CurrentEnemyZhen = FightScene.Stage(1, 1, Wave("E1", 1, 1000000));
         var s = FightScene.Build().Started();
